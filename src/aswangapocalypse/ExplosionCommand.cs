@@ -1,0 +1,22 @@
+using UnityEngine;
+using strange.extensions.command.impl;
+
+namespace aswangapocalypse
+{
+	public class ExplosionCommand : Command
+	{
+		[Inject] public GameObject gameObjectParam { get; set; }
+
+		/// <summary>
+		/// Spawns the explosion prefab at the given object's local position under its parent.
+		/// </summary>
+		public override void Execute()
+		{
+			GameObject enemykilled = GameObject.Instantiate(Resources.Load("EnemyExplosion", typeof(GameObject))) as GameObject;
+			enemykilled.transform.parent =  gameObjectParam.transform.parent.transform;
+			enemykilled.transform.localPosition = gameObjectParam.transform.localPosition;
+			enemykilled.transform.localScale = Vector3.one * 50;
+
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+namespace aswangapocalypse
+{
+    public interface IPowerUp
+    {
+        void UsePowerUp();
+    }
+}

@@ -1,0 +1,78 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace aswangapocalypse {
+/// <summary>
+/// Laser turret: it aims, fires, holds its aim for 5 rate units, then waits 4 more before the next
+/// shot.
+/// </summary>
+public class StayShootLaser : IAIState
+{
+    Transform player;
+    Transform parent;
+    MonsterView m;
+    Ship myShip;
+    bool wait, waitToRotate;
+
+    bool whileNotReady = true;
+
+    Quaternion qrot = new Quaternion();
+
+    public StayShootLaser() {
+        
+    }
+
+    public void OnEnterAI(Transform p, Transform target)
+    {
+        Debug.Log("ENTER STAYSHOOT SPREAD STATE: " + p.name);
+        parent = p;
+        m = p.GetComponent<MonsterView>();
+        myShip = p.GetComponent<Ship>();
+        m.enumState = AISTATE.RUN;
+        player = target;
+        whileNotReady = false;
+    }
+
+    public void OnExitAI(Transform t, Transform target)
+    {
+        Debug.Log("EXIT STAYSHOOT SPREAD STATE: " + t.name);
+    }
+
+    public void ExecuteAI()
+    {
+        if (whileNotReady) return;
+        // While waitToRotate is set, the aim stays frozen so the laser keeps its direction.
+        if (waitToRotate) return;
+        
+            
+        // Unlike the other states, player is not checked for null here, so the target passed in on
+        // entry must exist.
+        qrot = Quaternion.FromToRotation(m.transform.up, player.transform.position - m.transform.position) * m.transform.rotation;
+        
+        qrot.x = m.transform.rotation.x;
+        qrot.y = m.transform.rotation.y;
+        m.transform.rotation = qrot;
+
+        if (wait) return;
+        if (m.enumState == AISTATE.DEAD) return;
+        Debug.Log ("SHOOTING SPREAD BULLET");
+        // The laser is set up before the shot is fired.
+        myShip.InitializeLaser();
+        m.ShootBullet();
+        waitToRotate = true;
+        wait = true;
+
+        parent.GetComponent<MonoBehaviour>().StartCoroutine(BulletCoolDown());
+    }
+
+    IEnumerator BulletCoolDown() {
+        // With attackRateFactor 1 the shots come 9 seconds apart: 5 with aim frozen plus 4
+        // tracking.
+        yield return new WaitForSeconds(5 * Utilities.attackRateFactor);
+        waitToRotate = false;
+        yield return new WaitForSeconds(4f * Utilities.attackRateFactor);
+        wait = false;
+    }
+}//END CLASS NAME
+}
