@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the LANRITOR plug-in components.
+/// </summary>
+public interface ILPIPlugin
+{
+}

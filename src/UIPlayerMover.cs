@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIPlayerMover : MonoBehaviour {
+
+	public enum MOVE_STATE {
+		IDLE,
+		MOVING
+	};
+}

@@ -1,0 +1,175 @@
+// Stand-in for the App42 SDK's core types (com.shephertz.app42.paas.sdk.csharp): the callback interface, the
+// exceptions with their HTTP and app error codes, the plain response, ServiceAPI and the services' common base.
+// Any api and secret key is accepted; each api key is one app with its own data in App42Backend.
+// Callbacks run synchronously, before the call returns.
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using com.shephertz.app42.paas.sdk.csharp.avatar;
+using com.shephertz.app42.paas.sdk.csharp.customcode;
+using com.shephertz.app42.paas.sdk.csharp.game;
+using com.shephertz.app42.paas.sdk.csharp.pushNotification;
+using com.shephertz.app42.paas.sdk.csharp.social;
+using com.shephertz.app42.paas.sdk.csharp.storage;
+using com.shephertz.app42.paas.sdk.csharp.upload;
+using com.shephertz.app42.paas.sdk.csharp.user;
+
+namespace com.shephertz.app42.paas.sdk.csharp
+{
+	public interface App42CallBack
+	{
+		void OnSuccess(object response);
+		void OnException(Exception ex);
+	}
+
+	public class App42Exception : Exception
+	{
+		private int httpErrorCode;
+		private int appErrorCode;
+
+		public App42Exception(string message, int httpErrorCode, int appErrorCode) : base(message)
+		{
+			this.httpErrorCode = httpErrorCode;
+			this.appErrorCode = appErrorCode;
+		}
+
+		public int GetHttpErrorCode()
+		{
+			return httpErrorCode;
+		}
+
+		public int GetAppErrorCode()
+		{
+			return appErrorCode;
+		}
+
+		public override string ToString()
+		{
+			return GetType().Name + " (HTTP " + httpErrorCode + ", app error " + appErrorCode + "): " + Message;
+		}
+	}
+
+	public class App42BadParameterException : App42Exception
+	{
+		public App42BadParameterException(string message, int httpErrorCode, int appErrorCode) : base(message, httpErrorCode, appErrorCode)
+		{
+		}
+	}
+
+	public class App42NotFoundException : App42Exception
+	{
+		public App42NotFoundException(string message, int httpErrorCode, int appErrorCode) : base(message, httpErrorCode, appErrorCode)
+		{
+		}
+	}
+
+	public class App42SecurityException : App42Exception
+	{
+		public App42SecurityException(string message, int httpErrorCode, int appErrorCode) : base(message, httpErrorCode, appErrorCode)
+		{
+		}
+	}
+
+	/// <summary>A plain success answer; its text is a small JSON object.</summary>
+	public class App42Response
+	{
+		private string strResponse;
+
+		public App42Response(string strResponse)
+		{
+			this.strResponse = strResponse;
+		}
+
+		public string GetStrResponse()
+		{
+			return strResponse;
+		}
+
+		public override string ToString()
+		{
+			return strResponse;
+		}
+	}
+
+	public class ServiceAPI
+	{
+		private string apiKey;
+		private string secretKey;
+
+		public ServiceAPI(string apiKey, string secretKey)
+		{
+			this.apiKey = apiKey;
+			this.secretKey = secretKey;
+		}
+
+		public UserService BuildUserService() { return new UserService(apiKey, secretKey); }
+		public StorageService BuildStorageService() { return new StorageService(apiKey, secretKey); }
+		public GameService BuildGameService() { return new GameService(apiKey, secretKey); }
+		public ScoreBoardService BuildScoreBoardService() { return new ScoreBoardService(apiKey, secretKey); }
+		public CustomCodeService BuildCustomCodeService() { return new CustomCodeService(apiKey, secretKey); }
+		public PushNotificationService BuildPushNotificationService() { return new PushNotificationService(apiKey, secretKey); }
+		public SocialService BuildSocialService() { return new SocialService(apiKey, secretKey); }
+		public AvatarService BuildAvatarService() { return new AvatarService(apiKey, secretKey); }
+		public UploadService BuildUploadService() { return new UploadService(apiKey, secretKey); }
+	}
+
+	/// <summary>What every service shares: its app's keys, the session and admin key, and the answer to a callback.</summary>
+	public abstract class App42Service
+	{
+		protected string apiKey;
+		protected string secretKey;
+		protected string sessionId;
+		protected string adminKey;
+
+		protected App42Service(string apiKey, string secretKey)
+		{
+			this.apiKey = apiKey;
+			this.secretKey = secretKey;
+		}
+
+		public void SetSessionId(string sessionId)
+		{
+			this.sessionId = sessionId;
+		}
+
+		public void SetAdminKey(string adminKey)
+		{
+			this.adminKey = adminKey;
+		}
+
+		protected App42Backend Backend
+		{
+			get { return App42Backend.ForApp(apiKey); }
+		}
+
+		/// <summary>Runs the call and hands its result to OnSuccess, or its App42 error to OnException.</summary>
+		protected static void Answer(App42CallBack callBack, Func<object> call)
+		{
+			object response;
+			try
+			{
+				response = call();
+			}
+			catch (App42Exception e)
+			{
+				callBack.OnException(e);
+				return;
+			}
+			catch (JsonException e)
+			{
+				callBack.OnException(new App42BadParameterException("The JSON document is not valid: " + e.Message, 400, 1400));
+				return;
+			}
+			callBack.OnSuccess(response);
+		}
+
+		/// <summary>The plain answer of an accepted call: {"success":true, ...details}.</summary>
+		protected static App42Response Accepted(JObject details)
+		{
+			JObject response = new JObject();
+			response["success"] = true;
+			response.Merge(details);
+			return new App42Response(response.ToString(Formatting.None));
+		}
+	}
+}

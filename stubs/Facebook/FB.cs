@@ -1,0 +1,162 @@
+// Stand-in for the Facebook SDK for Unity (6.x, global namespace): FB with Init, Login, Logout, API, Feed and
+// AppRequest, and the delegates and FBResult they use. A plain sign-in stand-in, no network: Login signs in one local
+// user, the Graph answers come from that user and FB.StandInFriends. Callbacks run synchronously.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+public delegate void InitDelegate();
+
+public delegate void HideUnityDelegate(bool isGameShown);
+
+public delegate void FacebookDelegate(FBResult result);
+
+public class FBResult
+{
+	/// <summary>Null on success.</summary>
+	public string Error;
+	public string Text;
+}
+
+public enum HttpMethod
+{
+	GET,
+	POST
+}
+
+public static class FB
+{
+	private const string StandInUserId = "100000000000001";
+	private const string StandInUserName = "Test User";
+	private const string StandInUserFirstName = "Test";
+	private const string StandInUserEmail = "test.user@example.com";
+
+	/// <summary>When a test sets it, the next Login is cancelled (and the flag cleared).</summary>
+	public static bool StandInCancelNextLogin;
+
+	/// <summary>The local user's friends as (id, name): "/me/friends" and the AppRequest friend picker answer with them.</summary>
+	public static List<(string id, string name)> StandInFriends = new List<(string id, string name)>();
+
+	private static bool isInitialized;
+	private static string userId;
+	private static string accessToken;
+	private static int lastNumber;
+
+	public static bool IsInitialized { get { return isInitialized; } }
+	public static bool IsLoggedIn { get { return userId != null; } }
+	public static string UserId { get { return userId; } }
+	public static string AccessToken { get { return accessToken; } }
+
+	/// <summary>Forgets the sign-in, the init, the friends and the cancel flag (for tests).</summary>
+	public static void StandInReset()
+	{
+		isInitialized = false;
+		userId = null;
+		accessToken = null;
+		lastNumber = 0;
+		StandInCancelNextLogin = false;
+		StandInFriends.Clear();
+	}
+
+	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
+	{
+		isInitialized = true;
+		if (onInitComplete != null)
+		{
+			onInitComplete();
+		}
+	}
+
+	public static void Login(string scope, FacebookDelegate callback)
+	{
+		if (StandInCancelNextLogin)
+		{
+			StandInCancelNextLogin = false;
+			Answer(callback, null, new JObject { { "cancelled", true } });
+			return;
+		}
+		userId = StandInUserId;
+		accessToken = Guid.NewGuid().ToString("N");
+		Answer(callback, null, new JObject { { "user_id", userId }, { "access_token", accessToken } });
+	}
+
+	public static void Logout()
+	{
+		userId = null;
+		accessToken = null;
+	}
+
+	/// <summary>Answers "/me" (the local user) and "/me/friends" (StandInFriends); anything else: Error "unsupported".</summary>
+	public static void API(string query, HttpMethod method, FacebookDelegate callback)
+	{
+		string path = query.Split('?')[0].Trim('/');
+		if (path == "me")
+		{
+			Answer(callback, null, new JObject { { "id", StandInUserId }, { "name", StandInUserName }, { "first_name", StandInUserFirstName }, { "email", StandInUserEmail } });
+		}
+		else if (path == "me/friends")
+		{
+			JArray data = new JArray();
+			foreach ((string id, string name) friend in StandInFriends)
+			{
+				data.Add(new JObject { { "id", friend.id }, { "name", friend.name } });
+			}
+			Answer(callback, null, new JObject { { "data", data } });
+		}
+		else
+		{
+			Answer(callback, "unsupported", null);
+		}
+	}
+
+	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", FacebookDelegate callback = null)
+	{
+		if (!IsLoggedIn)
+		{
+			Answer(callback, "not logged in", null);
+			return;
+		}
+		lastNumber++;
+		Answer(callback, null, new JObject { { "id", userId + "_" + lastNumber } });
+	}
+
+	/// <summary>Sends to `to`, or, when it is null, to every StandInFriends id (the friend picker's answer).</summary>
+	public static void AppRequest(string message, string[] to = null, string title = "", FacebookDelegate callback = null)
+	{
+		if (!IsLoggedIn)
+		{
+			Answer(callback, "not logged in", null);
+			return;
+		}
+		JArray ids = new JArray();
+		if (to != null)
+		{
+			foreach (string id in to)
+			{
+				ids.Add(id);
+			}
+		}
+		else
+		{
+			foreach ((string id, string name) friend in StandInFriends)
+			{
+				ids.Add(friend.id);
+			}
+		}
+		lastNumber++;
+		Answer(callback, null, new JObject { { "request", lastNumber.ToString() }, { "to", ids } });
+	}
+
+	private static void Answer(FacebookDelegate callback, string error, JObject text)
+	{
+		if (callback == null)
+		{
+			return;
+		}
+		FBResult result = new FBResult();
+		result.Error = error;
+		result.Text = text == null ? null : text.ToString(Formatting.None);
+		callback(result);
+	}
+}

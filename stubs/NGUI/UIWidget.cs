@@ -1,0 +1,14 @@
+// Stand-in for NGUI's UIWidget (plain): the base of the drawn widgets, holding their tint.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	// Where a widget or a layout is anchored; the callers only name Top.
+	public enum Pivot
+	{
+		Center,
+		Top
+	}
+
+	public Color color = Color.white;
+}

@@ -1,0 +1,90 @@
+// Replacement for StrangeIoC's commands (Command, CommandBinder, SignalCommandBinder): a key bound to command
+// types; each trigger creates new commands, injects them (the payload by its type) and runs Execute.
+using System;
+using System.Collections.Generic;
+using strange.extensions.injector.impl;
+using strange.extensions.signal.impl;
+
+namespace strange.extensions.command.api
+{
+	public interface ICommand
+	{
+		void Execute();
+	}
+}
+
+namespace strange.extensions.command.impl
+{
+	using strange.extensions.command.api;
+
+	public class Command : ICommand
+	{
+		public virtual void Execute() { }
+	}
+
+	public class CommandBinding
+	{
+		internal readonly List<Type> commands = new List<Type>();
+
+		public CommandBinding To<T>() where T : ICommand
+		{
+			commands.Add(typeof(T));
+			return this;
+		}
+	}
+
+	public class CommandBinder
+	{
+		protected readonly InjectionBinder injectionBinder;
+		readonly Dictionary<object, CommandBinding> bindings = new Dictionary<object, CommandBinding>();
+
+		public CommandBinder(InjectionBinder injectionBinder)
+		{
+			this.injectionBinder = injectionBinder;
+		}
+
+		public virtual CommandBinding Bind<T>()
+		{
+			CommandBinding binding;
+			if (!bindings.TryGetValue(typeof(T), out binding))
+			{
+				binding = new CommandBinding();
+				bindings[typeof(T)] = binding;
+			}
+			return binding;
+		}
+
+		// Runs, in binding order, a new instance of each command bound to key.
+		public void ReactTo(object key, Type payloadType, object payload)
+		{
+			CommandBinding binding;
+			if (!bindings.TryGetValue(key, out binding))
+				return;
+			Dictionary<Type, object> values = null;
+			if (payloadType != null)
+				values = new Dictionary<Type, object> { { payloadType, payload } };
+			foreach (Type type in binding.commands.ToArray())
+			{
+				ICommand command = (ICommand)Activator.CreateInstance(type);
+				injectionBinder.Inject(command, values);
+				command.Execute();
+			}
+		}
+	}
+
+	// Keys are signal types: the signal is bound as an injectable singleton (unless already bound), and each of
+	// its dispatches runs the commands bound to it.
+	public class SignalCommandBinder : CommandBinder
+	{
+		public SignalCommandBinder(InjectionBinder injectionBinder) : base(injectionBinder) { }
+
+		public override CommandBinding Bind<T>()
+		{
+			if (injectionBinder.GetBinding<T>() == null)
+				injectionBinder.Bind<T>().ToSingleton();
+			BaseSignal signal = (BaseSignal)(object)injectionBinder.GetInstance<T>();
+			signal.commands = (payloadType, payload) => ReactTo(typeof(T), payloadType, payload);
+			return base.Bind<T>();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+// Replacement for StrangeIoC's event dispatcher and implicit-binding namespaces: src only imports them
+// (`using`) and calls nothing in them, so each holds one empty marker that makes the namespace exist.
+namespace strange.extensions.dispatcher.eventdispatcher.api
+{
+	internal static class Imported { }
+}
+
+namespace strange.extensions.implicitBind
+{
+	internal static class Imported { }
+}

@@ -1,0 +1,116 @@
+// Engine stand-in: the one static driver of the stand-in's own (not a Unity class). The example and the
+// tests use it to build scenes and prefabs, step frames, set input, press OnGUI buttons and reset.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static partial class Engine
+	{
+		static float fixedStep = 0.02f;
+		static string playerPrefsFile, wwwFolder;
+		static readonly List<Exception> exceptions = new List<Exception>();
+		static readonly List<string> openedUrls = new List<string>();
+
+		// Seconds per frame before Time.timeScale (Time.deltaTime = FixedStep * timeScale).
+		public static float FixedStep { get { return fixedStep; } set { fixedStep = value; } }
+
+		// When set, PlayerPrefs are loaded from this file now and written to it on every change.
+		public static string PlayerPrefsFile
+		{
+			get { return playerPrefsFile; }
+			set { playerPrefsFile = value; PlayerPrefs.Load(value); }
+		}
+
+		// When set, WWW reads <WwwFolder>/<host>/<path> instead of going to the network.
+		public static string WwwFolder { get { return wwwFolder; } set { wwwFolder = value; } }
+
+		// Exceptions thrown by message methods and coroutines (logged and swallowed, as the engine does).
+		public static IList<Exception> Exceptions { get { return exceptions; } }
+
+		// Application.OpenURL targets and Application.Quit.
+		public static IList<string> OpenedUrls { get { return openedUrls; } }
+		public static bool QuitRequested { get; internal set; }
+
+		public static int LoadedLevel { get { return loadedLevel; } }
+
+		// What the last OnGUI pass drew: "[Button] label", "label text", "[TextField] value".
+		public static IList<string> LastGuiPass { get { return GUI.lastPass; } }
+
+		// Drops every object without messages; clears time, input, GUI, PlayerPrefs, settings and registries.
+		public static void Reset()
+		{
+			ClearRuntime();
+			Time.Reset();
+			Input.Reset();
+			GUI.Reset();
+			Resources.Reset();
+			Physics2DWorld.Reset();
+			Random.Seed(1);
+			fixedStep = 0.02f;
+			playerPrefsFile = null;
+			wwwFolder = null;
+			PlayerPrefs.Reset();
+			exceptions.Clear();
+			openedUrls.Clear();
+			QuitRequested = false;
+		}
+
+		public static void RegisterScene(int index, Action build)
+		{
+			scenes[index] = build;
+		}
+
+		// Same as Application.LoadLevel: during a frame it takes effect at the frame's end.
+		public static void LoadScene(int index)
+		{
+			LoadLevel(index);
+		}
+
+		public static void Step(int frames = 1)
+		{
+			for (int i = 0; i < frames; i++)
+				Frame();
+		}
+
+		// An asset that Resources.Load(path) returns (a prefab from NewPrefab, a TextAsset, ...).
+		public static void RegisterResource(string path, Object asset)
+		{
+			Resources.registry[path] = asset;
+		}
+
+		// A GameObject outside the scene: it gets no messages, nor do its children and components.
+		public static GameObject NewPrefab(string name)
+		{
+			return new GameObject(name, true);
+		}
+
+		// The components of that type (or deriving from it) on objects active in the scene.
+		public static List<Component> ActiveComponents(Type type)
+		{
+			List<Component> list = new List<Component>();
+			foreach (GameObject go in SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (type.IsInstanceOfType(c) && !c.destroyed)
+							list.Add(c);
+			return list;
+		}
+
+		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+		public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
+		public static void SetMousePosition(Vector3 value) { Input.mousePosition = value; }
+
+		// Input.GetKeyDown(key) is true during the next frame only.
+		public static void PressKey(KeyCode key) { Input.keysNext.Add(key); }
+
+		// Input.GetMouseButtonDown(button) is true during the next frame only.
+		public static void PressMouseButton(int button) { Input.buttonsNext.Add(button); }
+
+		// The next OnGUI pass's Button with this label returns true (once).
+		public static void PressGuiButton(string label) { GUI.pressed.Add(label); }
+
+		// The next OnGUI pass's TextField number index (from 0, in drawing order) returns this value.
+		public static void SetGuiTextField(int index, string value) { GUI.typed[index] = value; }
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for Unity's MonoBehaviour (engine stand-in): coroutines, and the hooks that the StrangeIoC
+// replacement (same assembly) uses to follow a behaviour's life. Message methods (Awake, Start, Update, ...)
+// are found by name by the Engine, not declared here.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started, enableCalled;
+
+		// Called right after the Awake step of this behaviour (whether or not its class declares Awake).
+		internal virtual void EngineAfterAwake() { }
+		// Called right after the Start step of this behaviour (whether or not its class declares Start).
+		internal virtual void EngineAfterStart() { }
+		// Called right after the OnDestroy step when the behaviour is really destroyed.
+		internal virtual void EngineAfterDestroy() { }
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Engine.StartCoroutine(this, routine, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator routine = Engine.CallForRoutine(this, methodName, value);
+			if (routine == null)
+				return null;
+			return Engine.StartCoroutine(this, routine, methodName);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Engine.StopCoroutines(this, methodName, null);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Engine.StopCoroutines(this, null, routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this, null, null);
+		}
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+	}
+}
