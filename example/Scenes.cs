@@ -1,15 +1,22 @@
-using UnityEngine;
-
 namespace Example
 {
 	/// <summary>
-	/// Unity's scenes and prefabs, built in code.
+	/// Unity's scenes and prefabs, built in code, for each mode.
 	/// </summary>
 	public static class Scenes
 	{
-		public static void Register()
+		public const string APP42_TESTER = "app42-tester";
+		public const string BITCOIN_TESTER = "bitcoin-tester";
+
+		public static void Register(string mode)
 		{
-			Engine.RegisterScene(0, () => { });
+			if (mode == APP42_TESTER || mode == BITCOIN_TESTER)
+			{
+				TesterScenes.Register(mode);
+				return;
+			}
+			MenuScenes.Register();
+			GamePrefabs.Register();
 		}
 	}
 }

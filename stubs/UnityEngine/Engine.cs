@@ -37,7 +37,8 @@ namespace UnityEngine
 		// What the last OnGUI pass drew: "[Button] label", "label text", "[TextField] value".
 		public static IList<string> LastGuiPass { get { return GUI.lastPass; } }
 
-		// Drops every object without messages; clears time, input, GUI, PlayerPrefs, settings and registries.
+		// Destroys every object as a quit does (OnDisable, OnDestroy); clears time, input, GUI, PlayerPrefs, settings
+		// and registries.
 		public static void Reset()
 		{
 			ClearRuntime();

@@ -498,6 +498,11 @@ namespace UnityEngine
 
 		static void ClearRuntime()
 		{
+			// As when the application quits: every object gets OnDisable and OnDestroy, so what it
+			// subscribed to static events is let go before the next run.
+			foreach (GameObject go in SceneObjects())
+				if (go.transform.parent == null && !go.destroyed)
+					DestroyObject(go);
 			foreach (GameObject go in scene)
 				foreach (GameObject g in Subtree(go))
 				{

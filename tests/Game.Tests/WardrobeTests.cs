@@ -12,7 +12,7 @@ namespace Game.Tests
 		[Fact]
 		public void BuyingASuitDeductsItsPriceAndTooFewCoinsChangeNothing()
 		{
-			Host.Start(Host.GAME, null);
+			Host.Start(Host.GAME, null, Host.OfflineFolder);
 			WardrobeManager wardrobe = new WardrobeManager();
 			wardrobe.InitItems();
 			int price = wardrobe.GetPriceByIndex(4);

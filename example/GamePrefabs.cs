@@ -1,0 +1,9 @@
+namespace Example
+{
+	public static class GamePrefabs
+	{
+		public static void Register()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Example
+{
+	public static class MenuScenes
+	{
+		public static void Register()
+		{
+		}
+	}
+}

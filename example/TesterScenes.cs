@@ -1,0 +1,9 @@
+namespace Example
+{
+	public static class TesterScenes
+	{
+		public static void Register(string mode)
+		{
+		}
+	}
+}
