@@ -522,12 +522,12 @@ namespace soltalor
 							LANRITORPluginEventHandler OnRefreshAccessTokenSuccess = null;
 							LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 							OnRefreshAccessTokenSuccess = delegate(object dataRefreshAccessToken) {
-								LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbLinkPostFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
+								LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbPostToWallLocalFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
 							};
 							OnRefreshAccessTokenFail = delegate(object dataRefreshAccessToken) {
 								this.errorNeedRetry = true;
 								retryDelegates.Enqueue(delegate(object retryData){
-									LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbLinkPostFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
+									LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbPostToWallLocalFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
 								});
 							};
 							RefreshExpiredAccessToken(userName, appIndex, fbid, fbAccessToken, OnRefreshAccessTokenSuccess, OnRefreshAccessTokenFail);
@@ -538,13 +538,13 @@ namespace soltalor
 					// was not token expired exception
 					this.errorNeedRetry = true;
 					retryDelegates.Enqueue(delegate(object retryData){
-						LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbLinkPostFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
+						LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbPostToWallLocalFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
 					});
 				}else{
 					Debug.LogError("ERROR, retried multiple times already");
 				}
 			};
-			LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbLinkPostFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
+			LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbPostToWallLocalFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
 		}
 
 		protected void UpdateAvatarFromFB(string userName, int appIndex, string fbid, string fbAccessToken){
@@ -797,7 +797,7 @@ namespace soltalor
 			LANRITORPluginEventHandler OnSuccess = null;
 			LANRITORPluginEventHandler OnFail = null;
 			OnSuccess = delegate(object data) {
-				Debug.Log("successfully logged in user "+userName);
+				Debug.Log("successfully logged in user "+((User)data).userName);
 				Debug.Log("session id: "+((User)data).sessionId);
 				if(LANRITORApp42PluginConfig.isACLApp[appIndex]){
 					aclLoggedInUser = (User)data;

@@ -1,0 +1,310 @@
+using System;
+using System.IO;
+using System.Linq;
+using com.shephertz.app42.paas.sdk.csharp;
+using com.shephertz.app42.paas.sdk.csharp.storage;
+using Example;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The two test screens of src/soltalor, driven by their OnGUI buttons; results read from the
+	/// screen, the log (Debug.Log goes to the console) and the App42 stand-in's data.
+	/// </summary>
+	public class TesterTests : IDisposable
+	{
+		readonly StringWriter log = new StringWriter();
+		readonly TextWriter console = Console.Out;
+
+		public TesterTests()
+		{
+			Console.SetOut(log);
+		}
+
+		public void Dispose()
+		{
+			Console.SetOut(console);
+		}
+
+		// The screen's own reset clears what an earlier test's screen left in the statics (its
+		// sign-in flag, the service APIs); then the log starts empty.
+		void Start(string mode, string www = null)
+		{
+			Host.Start(mode, null, www ?? Host.OnlineFolder);
+			Do("press reset", "frames 2");
+			log.GetStringBuilder().Clear();
+		}
+
+		// The App42 screen with its ACL column (app 1) initialized.
+		void StartApp42()
+		{
+			Start(Scenes.APP42_TESTER);
+			Do("press initialize app42", "frames 3");
+		}
+
+		void StartFacebook()
+		{
+			StartApp42();
+			Do("press FB - init fb", "press FB - login", "frames 1");
+		}
+
+		static void Do(params string[] commands)
+		{
+			foreach (string command in commands)
+				Host.Command(command);
+		}
+
+		static string Screen()
+		{
+			return string.Join("\n", Engine.LastGuiPass);
+		}
+
+		static App42Backend App(int index)
+		{
+			return App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[index]);
+		}
+
+		static JObject OnlyDoc(Storage storage)
+		{
+			Assert.Single(storage.GetJsonDocList());
+			return JObject.Parse(storage.GetJsonDocList()[0].GetJsonDoc());
+		}
+
+		// ---- App42 screen ----
+
+		[Fact]
+		public void SignInOpensTheScreenAndPushCallbacksReachIt()
+		{
+			Start(Scenes.APP42_TESTER);
+			Assert.Contains("[Button] initialize app42", Screen());
+
+			Do("call LANRITORApp42Plugin.OnPushDeviceToken token-1", "call LANRITORApp42Plugin.OnPushNotificationReceived hello", "frames 1");
+			Assert.Contains("device key: token-1", Screen());
+			Assert.Contains("App42 push init finished: token-1", log.ToString());
+			Assert.Contains("App42 push receive finished: hello", log.ToString());
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void RetryReplaysAFailedCallThreeTimesAndResetStartsOver()
+		{
+			StartApp42();
+			Do("press create new user", "press create new user", "frames 1");
+			Assert.Contains("[Button] retry", Screen());
+
+			Do("press retry", "press retry", "press retry", "frames 1");
+			Assert.Equal(4, log.ToString().Split("failed to create new user").Length - 1);
+			Assert.Contains("ERROR, retried multiple times already", log.ToString());
+			Assert.DoesNotContain("[Button] retry", Screen());
+
+			Do("press reset", "frames 2");
+			Assert.False(LANRITORApp42Plugin.IsAppInitialized("guestUser", 1));
+			Assert.Contains("[Button] initialize app42", Screen());
+		}
+
+		[Fact]
+		public void InitializeApp42StartsEachColumnsApp()
+		{
+			StartApp42();
+			Do("press initialize app42", "frames 3");
+			Assert.Contains("successfully created app42 serviceApiDictionaryKey: guestUser:1", log.ToString());
+			Assert.Contains("successfully created app42 serviceApiDictionaryKey: guestUser:0", log.ToString());
+			Assert.Equal(2, Engine.LastGuiPass.Count(line => line == "[Button] initialize app backend (runonce)"));
+		}
+
+		[Fact]
+		public void BackendInitStoresTheVersionThatTheClientIsCheckedAgainst()
+		{
+			StartApp42();
+			Do("press initialize app backend (runonce)", "press check client version");
+			Assert.Equal("0.0.1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "AdminTest", "dataContent", "clientVersion"))["win_ver"]);
+			Assert.Contains("client versions match", log.ToString());
+
+			Do("set LANRITORApp42PluginTester.testClientVersion 0.0.2", "press check client version");
+			Assert.Contains("client versions do not match", log.ToString());
+		}
+
+		[Fact]
+		public void CreateLogOutAndLogInAUser()
+		{
+			StartApp42();
+			Do("set LANRITORApp42PluginTester.newUserName ann", "set LANRITORApp42PluginTester.newUserPassword pw", "press create new user", "frames 1");
+			Assert.Contains("latest created/logged in username: ann", Screen());
+
+			Do("press logout user (app42)", "frames 1");
+			Assert.DoesNotContain("latest created/logged in username: ann", Screen());
+
+			Do("set LANRITORApp42PluginTester.loginUserName ann", "set LANRITORApp42PluginTester.loginUserPassword pw", "press login user (app42)", "frames 1");
+			Assert.Contains("latest created/logged in username: ann", Screen());
+			Assert.Contains("successfully logged in user ann", log.ToString());
+		}
+
+		[Fact]
+		public void UserDataIsSavedAndReadBack()
+		{
+			StartApp42();
+			Do("press create new user", "set LANRITORApp42PluginTester.dummyDataValue v1", "press update/save test user data", "press get test user data");
+			Assert.Equal("v1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "TestCollection", "dataKey", "testKey"))["dataValue"]);
+			Assert.Contains("data retrieved: dataKey: testKey, dataValue: v1", log.ToString());
+		}
+
+		[Fact]
+		public void FileUrlIsThatOfTheVersionedName()
+		{
+			StartApp42();
+			Do("press test get file");
+			Assert.Contains("url: " + App42Backend.FILE_URL_BASE + "files/levels.json_2", log.ToString());
+		}
+
+		[Fact]
+		public void PushRegisterSendAndUnregister()
+		{
+			StartApp42();
+			Do("call LANRITORApp42Plugin.OnPushDeviceToken token-2", "press create new user",
+				"press register device token", "press send notification to user", "press unregister all user devices");
+			Assert.Contains("\"deviceToken\":\"token-2\"", log.ToString());
+			Assert.Contains("push notification data: {\"success\":true,\"userName\":\"tester\",\"message\":\"sending test notification\"}", log.ToString());
+			Assert.Contains("successfully unregistered all devices", log.ToString());
+		}
+
+		[Fact]
+		public void FacebookInitLoginAndLink()
+		{
+			StartFacebook();
+			Assert.True(FB.IsLoggedIn);
+			Assert.Contains("finished login and app42 linking", log.ToString());
+			Assert.Contains("fbid: " + FB.UserId, Screen());
+
+			Do("press FB - store/link fb user to app42");
+			Assert.Contains("successfully linked user: guestUser to fbid: " + FB.UserId, log.ToString());
+		}
+
+		[Fact]
+		public void FacebookSharesLinkPictureStatusAndWallPost()
+		{
+			StartFacebook();
+			Do("press FB - share link on fb", "press FB - share link on fb with pic", "press FB - update status", "press FB - post to wall");
+			foreach (string done in new[] { "shared fb link", "shared fb link with pic", "updated fb status", "posted to fb wall" })
+				Assert.Contains("successfully " + done, log.ToString());
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void AvatarIsCreatedReadAndDeleted()
+		{
+			StartFacebook();
+			Do("press FB - update avatar", "press FB - get avatar");
+			Assert.Contains("successfully got avatar: Avatar name: testAvatar, userName: guestUser", log.ToString());
+
+			Do("press FB - delete avatar", "press FB - get avatar");
+			Assert.Contains("successfully deleted avatar: Avatar name: testAvatar", log.ToString());
+			Assert.Contains("failed to get avatar: App42NotFoundException", log.ToString());
+		}
+
+		[Fact]
+		public void App42ErrorPathsFailWithoutAResult()
+		{
+			Start(Scenes.APP42_TESTER, Host.OfflineFolder);
+			Do("press initialize app42", "frames 3");
+			Assert.Contains("failed to create app42 serviceApiDictionaryKey", log.ToString());
+			Assert.False(LANRITORApp42Plugin.IsAppInitialized("guestUser", 1));
+
+			Start(Scenes.APP42_TESTER);
+			Do("press initialize app42", "frames 3", "press check client version");
+			Assert.Contains("failed to check client versions", log.ToString());
+
+			LANRITORApp42Plugin.pushDeviceToken = string.Empty;
+			Do("press create new user", "press register device token");
+			Assert.Contains("failed to register device", log.ToString());
+
+			Do("press logout user (app42)", "set LANRITORApp42PluginTester.loginUserPassword wrong", "press login user (app42)", "frames 1");
+			Assert.Contains("failed to log in user", log.ToString());
+			Assert.DoesNotContain("latest created/logged in username", Screen());
+		}
+
+		// ---- Bitcoin screen ----
+
+		void StartBitcoin()
+		{
+			Start(Scenes.BITCOIN_TESTER);
+			Do("press initialize app42", "frames 3");
+		}
+
+		[Fact]
+		public void BitcoinInitializeStartsTheWalletApp()
+		{
+			StartBitcoin();
+			Assert.Contains("successfully created app42 serviceApiDictionaryKey: bitcoinUser:2", log.ToString());
+			Assert.Contains("[Button] get bank data", Screen());
+		}
+
+		[Fact]
+		public void TestBackendIsSeededWithUsersAndScores()
+		{
+			StartBitcoin();
+			Do("press initialize test backend (runonce - test only)", "frames 3");
+			Assert.Contains("finished getting/setting user scores", log.ToString());
+			Assert.Equal(15, App(3).FindAllDocuments("ALIENS", "BitCoinUser").GetJsonDocList().Count);
+			Assert.Equal("bitcoinaddress_7", (string)OnlyDoc(App(3).FindDocumentByKeyValue("ALIENS", "BitCoinUser", "name", "testuser_7"))["bitcoinAddress"]);
+			var ranking = App(3).GetTopNRankings("OhCrop", 20).GetScoreList();
+			Assert.Equal(15, ranking.Count);
+			Assert.Equal("testuser_15", ranking[0].GetUserName());
+		}
+
+		[Fact]
+		public void AppBackendInitStoresTheBank()
+		{
+			StartBitcoin();
+			Do("press initialize app backend (runonce)");
+			Assert.Contains("successfully initialized app backend", log.ToString());
+			JObject bank = OnlyDoc(App(2).FindDocumentByKeyValue("WALLET", "BANK", "name", "lanritor"));
+			Assert.Equal("0", (string)bank["amount"]);
+		}
+
+		[Fact]
+		public void BankDataAndTheRateFromTheWwwFolderAreShown()
+		{
+			StartBitcoin();
+			Do("press initialize app backend (runonce)", "press get bank data", "frames 2");
+			Assert.Contains("loaded bank data: name: lanritor, amount: 0", log.ToString());
+			Assert.Contains("bitcoins available: " + 0.00001634f + " bitcoins", Screen());
+		}
+
+		[Fact]
+		public void ExchangeStoresAWalletRequest()
+		{
+			StartBitcoin();
+			Do("set LANRITORBitcoinPluginTester.guiCurrBitCoinAmount 2", "set LANRITORBitcoinPluginTester.guiBitCoinAddress addr-1", "press exchange bits for in-app currency");
+			Assert.Contains("successfully saved bitcoin transaction", log.ToString());
+			JObject wallet = OnlyDoc(App(2).FindAllDocuments("WALLET", "UserWallets"));
+			Assert.Equal("addr-1", (string)wallet["address"]);
+			Assert.Equal("2", (string)wallet["amount"]);
+		}
+
+		[Fact]
+		public void AwardTopRankersRunsTheCustomCode()
+		{
+			StartBitcoin();
+			Do("press test custom code - awardtoprankers", "frames 3", "press test custom code - awardtoprankers");
+			Assert.Equal(2, log.ToString().Split("successfully ran custom code awardtoprankers").Length - 1);
+			Assert.Equal(1, log.ToString().Split("successfully created serviceapi for target app").Length - 1);
+		}
+
+		[Fact]
+		public void BitcoinErrorPathsStoreNothing()
+		{
+			StartBitcoin();
+			Do("set LANRITORBitcoinPluginTester.guiCurrBitCoinAmount lots", "press exchange bits for in-app currency");
+			Assert.Contains("ERROR - non-float amount passed", log.ToString());
+			Assert.Throws<App42NotFoundException>(() => App(2).FindAllDocuments("WALLET", "UserWallets"));
+
+			Do("press get bank data", "frames 1");
+			Assert.Contains("failed to load bank data", log.ToString());
+			Assert.Contains("[Button] retry", Screen());
+			Assert.DoesNotContain("bitcoins available", Screen());
+		}
+	}
+}
