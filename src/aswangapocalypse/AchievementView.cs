@@ -62,11 +62,13 @@ namespace aswangapocalypse
         }
         private void DisplayItems()
         {
-            for (int x = 0; x < parentGrid.transform.childCount; x++)
+            for (int x = parentGrid.transform.childCount - 1; x >= 0; x--)
             {
-                // Removes the rows left over from the last time the list was shown.
-                parentGrid.GetComponent<UIGrid>().RemoveChild(parentGrid.GetComponent<UIGrid>().GetChild(x));
-                Destroy(parentGrid.GetComponent<UIGrid>().GetChild(x).gameObject);
+                // Removes the rows left over from the last time the list was shown, from the end,
+                // since each removal shifts the later rows down.
+                Transform row = parentGrid.GetComponent<UIGrid>().GetChild(x);
+                parentGrid.GetComponent<UIGrid>().RemoveChild(row);
+                Destroy(row.gameObject);
             }
             // First pass adds the done entries and the second adds the rest, so claimable rows
             // appear at the top of the grid.

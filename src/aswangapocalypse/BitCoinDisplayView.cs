@@ -26,15 +26,16 @@ namespace aswangapocalypse {
 		}
 
 		public void SaveBitCoinWallet(){
-			// The panel hides itself right after storing the wallet, so the confirmation or
-			// failure box appears over the leaderboard instead.
+			// The panel hides itself after storing the wallet, so the confirmation or failure box
+			// appears over the leaderboard instead; it hides only after the save, since hiding
+			// drops its handlers of the result.
 			gameSettings.SetBitCoinWallet(myBitCoinWallet.value);
-			gameObject.SetActive (false);
 			// A score is only re-sent when a player score id exists; otherwise no save result
 			// arrives for this panel to report.
 			if(BitCoinManager.Instance.playerScoreId != string.Empty){
 				BitCoinManager.Instance.SaveScore(0, true);
 			}
+			gameObject.SetActive (false);
 		}
 
 		/// <summary>
@@ -49,9 +50,8 @@ namespace aswangapocalypse {
 		}
 		
 		private void SetBitcoinInfo(){
-			// The saved wallet goes into the placeholder text, so the input value itself starts
-			// out empty.
-			myBitCoinWallet.defaultText = gameSettings.GetBitCoinWallet ();
+			// The saved wallet is the field's value, so saving without retyping keeps it.
+			myBitCoinWallet.value = gameSettings.GetBitCoinWallet ();
 			pricePool.text = gameSettings.GetPricePool ();
 			currentPrice.text = gameSettings.GetCurrentPrice ();
 		}

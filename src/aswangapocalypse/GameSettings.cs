@@ -110,11 +110,11 @@ namespace aswangapocalypse
 		}
 
 		/// <summary>
-		/// Returns an empty string when no wallet key is stored.
+		/// Returns an empty string when no wallet key is stored or it holds the "nowallet" sentinel.
 		/// </summary>
 		public string GetBitCoinWallet ()
 		{
-			if (ObscuredPrefs.HasKey ("BitCoinWallet")) {
+			if (ObscuredPrefs.HasKey ("BitCoinWallet") && ObscuredPrefs.GetString ("BitCoinWallet") != "nowallet") {
 				bitCoinWallet = ObscuredPrefs.GetString ("BitCoinWallet");
 				return bitCoinWallet;
 			} else if (ObscuredPrefs.GetString ("BitCoinWallet") == "nowallet") {

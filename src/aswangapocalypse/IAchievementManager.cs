@@ -18,8 +18,8 @@ namespace aswangapocalypse
         SCORING_MACHINE,
         FRED_SLAYER,
         BARNEY_SLAYER,
-        EUGENE_SLAYER,
         SUNNY_SLAYER,
+        EUGENE_SLAYER,
         RICHARD_SLAYER,
         SCORER,
         SPIKE_SLAYER

@@ -85,6 +85,7 @@ namespace aswangapocalypse
 		IEnumerator SafeLifeTime()
 		{
 			yield return new WaitForSeconds( 10 );   
+			Destroy( this.gameObject );
 		}
 
 		void OnHitParent( int whatever )

@@ -77,11 +77,14 @@ namespace aswangapocalypse
             // them.
             GetGameData();
             Utilities.speedFactor = 1;
+            Utilities.attackRateFactor = 1;
             playerCheck = true;
             // Zeroed after GetGameData has loaded maxEnemyCount, so the first spawns wait for
             // MonsterTimer to raise the limit to 1 after 30 seconds.
             maxEnemyCount=0;
             MonsterView.count = 0;
+            // The stick is a scene object, which the prefab cannot reference.
+            joystickGO = GameObject.Find("CNJoystickMovement");
             GameObject player = Instantiate(playerGO);
             player.transform.parent = playerPlaceHolder;
             player.transform.localScale = new Vector3(44f, 44f, 1f);
@@ -258,7 +261,7 @@ namespace aswangapocalypse
                     yield return new WaitForSeconds(30);
                 }
                 else
-                    yield break;
+                    yield return 0;
             }
         }
 

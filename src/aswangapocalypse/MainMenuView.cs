@@ -337,9 +337,9 @@ public class MainMenuView : View {
 
 
 	/// <summary>
-	/// Shows the loading screen for up to 60 seconds. It hides the screen itself only when the game
-	/// goes offline; online, other handlers such as OnLoadFBNewAccount or OnCancelFBLogin dispatch
-	/// false.
+	/// Shows the loading screen for up to 60 seconds. It hides the screen when the game goes offline
+	/// or the time is up; online, other handlers such as OnLoadFBNewAccount or OnCancelFBLogin
+	/// dispatch false sooner.
 	/// </summary>
 	private IEnumerator StartWithLoading(){
 		loadLoadingScreen.Dispatch(true);
@@ -354,6 +354,7 @@ public class MainMenuView : View {
 			timer += Time.deltaTime;
 			yield return 0;
 		}
+		loadLoadingScreen.Dispatch(false);
 	}
 
 	private void OnDisable(){
@@ -553,8 +554,8 @@ public class MainMenuView : View {
 		usernameSetup.SetActive(false);
 		inviteFriends.SetActive (false);
 
-		// "isUsingGyro" is stored as a float, 1 or 0. Any value above 0 means gyro, and gyro is
-		// the default when the key is missing.
+		// "isUsingGyro" is stored as a float, 1 or 0. Any value above 0 means gyro, and the
+		// joystick is the default when the key is missing, as in GameSettings.
 		if (ObscuredPrefs.HasKey ("isUsingGyro")) {
 			if(ObscuredPrefs.GetFloat("isUsingGyro") > 0){
 				ActivateGyro();
@@ -563,7 +564,7 @@ public class MainMenuView : View {
 				ActivateJoystick();
 			}
 		} else {
-			ActivateGyro();
+			ActivateJoystick();
 		}	
 
 		ActivateSFX (gameSettings.isSFXOn);
@@ -1121,13 +1122,13 @@ public class MainMenuView : View {
 	}
 	
 	/// <summary>
-	/// Polls every 5 seconds for an ad. It stops for good once an ad is watched, or when the view
-	/// goes inactive.
+	/// Polls every 5 seconds for an ad. It stops for good once an ad is watched (also one watched
+	/// during the wait), or when the view goes inactive.
 	/// </summary>
 	private IEnumerator CheckVideoAvail() {
 		while (this.gameObject.activeSelf && !watchOnce) {
 			yield return new WaitForSeconds(5.0f);
-			if (adInterface.videoReady) {
+			if (adInterface.videoReady && !watchOnce) {
 				adsButton.GetComponent<BoxCollider>().enabled = true;
 				freeCoinsAnim.SetBool("isReady",true);
 			}else {
@@ -1179,8 +1180,8 @@ public class MainMenuView : View {
 	}
 	
 	/// <summary>
-	/// The name is rejected if its normalised form appears anywhere in the filter text as a
-	/// substring. This also rejects names that are only part of a longer entry.
+	/// The name is rejected if its normalised form contains any entry of the filter list, one
+	/// entry a line.
 	/// </summary>
 	public void ClickSaveEntryData() {
 		bool containsProfanity = false;
@@ -1192,8 +1193,10 @@ public class MainMenuView : View {
 			
 			data = data.ToLower();
 			
-			if(data.Contains(chkname)) {
-				containsProfanity = true;
+			foreach (string entry in data.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)) {
+				if(chkname.Contains(entry)) {
+					containsProfanity = true;
+				}
 			}
 			
 			if(!containsProfanity) {

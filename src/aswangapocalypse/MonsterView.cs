@@ -202,6 +202,8 @@ namespace aswangapocalypse
             {
                 life--;
             }
+            if (onHitMe != null)
+                onHitMe(life);
 
                 if (life <= 0)
                 {

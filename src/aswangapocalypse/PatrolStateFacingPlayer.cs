@@ -54,7 +54,7 @@ namespace aswangapocalypse{
 			}
 
 			if(player == null){
-				player = GameObject.FindGameObjectWithTag("player").transform;
+				player = GameObject.FindGameObjectWithTag("Player").transform;
 				return;
 			}
 			

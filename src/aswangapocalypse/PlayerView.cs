@@ -214,9 +214,9 @@ namespace aswangapocalypse {
 			Vector3 dir = new Vector3 (MovementJoystick.GetAxis ("Horizontal"), MovementJoystick.GetAxis ("Vertical"), 0);
 
 			// Unlike tilt, stick axes are not clamped here, so the factor 2 gives full-stick speed
-			// of gyroSpeed × 2 × deltaTime.
-			vel.x = dir.x * gyroSpeed * Time.deltaTime * 2f;
-			vel.y = dir.y * gyroSpeed * Time.deltaTime * 2f;
+			// of joystickSpeed × 2 × deltaTime.
+			vel.x = dir.x * joystickSpeed * Time.deltaTime * 2f;
+			vel.y = dir.y * joystickSpeed * Time.deltaTime * 2f;
 
 			transform.GetComponent<Rigidbody2D> ().velocity = vel;			
 		}

@@ -51,7 +51,7 @@ public class RunStateFacingPlayer : IAIState
 
         if(player == null) {
             
-            player = GameObject.FindGameObjectWithTag("player").transform;
+            player = GameObject.FindGameObjectWithTag("Player").transform;
 
             return;
         }

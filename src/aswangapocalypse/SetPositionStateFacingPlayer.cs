@@ -55,11 +55,11 @@ public class SetPositionStateFacingPlayer : IAIState
         }
         if (whileNotReady) return;
 
-        // The player is looked up by its "player" tag and the frame is skipped; if no object has
+        // The player is looked up by its "Player" tag and the frame is skipped; if no object has
         // that tag, the .transform access throws.
         if(player == null) {
             
-            player = GameObject.FindGameObjectWithTag("player").transform;
+            player = GameObject.FindGameObjectWithTag("Player").transform;
 
             return;
         }

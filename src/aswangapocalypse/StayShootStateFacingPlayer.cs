@@ -43,7 +43,7 @@ public class StayShootStateFacingPlayer : IAIState
         // The frame with the lookup does not rotate or fire; the throw on a missing tag applies
         // here too.
         if(player == null) {
-            player = GameObject.FindGameObjectWithTag("player").transform;
+            player = GameObject.FindGameObjectWithTag("Player").transform;
             return;
         }
             

@@ -988,6 +988,7 @@ namespace aswangapocalypse
 			isPaused 					= !isPaused;
 
 			onPauseSignal.Dispatch(isPaused);
+			if(gameOverPage.activeSelf)
 			retryCount 					= 0;
 
 			if(!gameOverPage.activeSelf)
@@ -1008,6 +1009,7 @@ namespace aswangapocalypse
 
 		public void OnMainMenu()
 		{
+			Time.timeScale = 1;
 			SaveBestScore();
 			onGoMainMenu.Dispatch();
 			

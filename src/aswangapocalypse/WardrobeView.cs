@@ -55,12 +55,12 @@ namespace aswangapocalypse {
 		}
 		private void InstantiateItems() {
 			
-			for(int i = 0; i < parentGrid.transform.childCount;i++){
+			for(int i = parentGrid.transform.childCount - 1; i >= 0;i--){
 			
-				// Children are removed while counting up the index, so each removal shifts the
-				// rest down.
-				parentGrid.RemoveChild(parentGrid.GetComponent<UIGrid>().GetChild(i));
-				GameObject.Destroy(parentGrid.GetComponent<UIGrid>().GetChild(i).gameObject);			
+				// Each removal shifts the later children down, so rows are taken from the end.
+				Transform row = parentGrid.GetComponent<UIGrid>().GetChild(i);
+				parentGrid.RemoveChild(row);
+				GameObject.Destroy(row.gameObject);			
 			}
 			
 			int newIndex = 0;

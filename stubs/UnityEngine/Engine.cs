@@ -68,6 +68,21 @@ namespace UnityEngine
 			LoadLevel(index);
 		}
 
+		// Runs what the host does during a frame, such as a click or an animation event: the destroys and the
+		// level load it asks for happen at its end, as at a frame's end.
+		public static void Run(Action action)
+		{
+			inFrame = true;
+			try
+			{
+				action();
+			}
+			finally
+			{
+				EndFrame();
+			}
+		}
+
 		public static void Step(int frames = 1)
 		{
 			for (int i = 0; i < frames; i++)

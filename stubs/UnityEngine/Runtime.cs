@@ -476,8 +476,14 @@ namespace UnityEngine
 			GUI.BeginPass();
 			CallAll("OnGUI");
 			GUI.EndPass();
-			ProcessDestroys();
 			Input.EndFrame();
+			EndFrame();
+		}
+
+		// The end of a frame: pending destroys, then a level load asked for during it.
+		static void EndFrame()
+		{
+			ProcessDestroys();
 			inFrame = false;
 			if (pendingLevel >= 0)
 			{
