@@ -306,7 +306,20 @@ namespace Example
 			view.powerUps = powerUps;
 			view.maxEnemySpawn = 3;
 			view.chaosTransitionSpeed = 0.05f;
+			// The round's sounds: the effects in SFX_TYPE order on two sources, the loops, the music.
+			AudioPlayerView sfx = Build.Child<AudioPlayerView>(main, "AudioPlayer");
+			sfx.audioSource = new[] { sfx.gameObject.AddComponent<AudioSource>(), sfx.gameObject.AddComponent<AudioSource>() };
+			sfx.clips = Clips(typeof(SFX_TYPE));
+			LoopSFXView loop = Build.Child<LoopSFXView>(main, "LoopSFX");
+			loop.gameObject.AddComponent<AudioSource>();
+			loop.clips = Clips(typeof(LOOP_SFX_TYPE));
+			Build.Child<BGMPlayerView>(main, "BGMPlayer").gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "GameMusic" };
 			main.transform.localScale = Vector3.one * Px;
+		}
+
+		static AudioClip[] Clips(System.Type names)
+		{
+			return System.Array.ConvertAll(System.Enum.GetNames(names), n => new AudioClip { name = n });
 		}
 
 		// ---- the HUD ----

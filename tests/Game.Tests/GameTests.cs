@@ -248,6 +248,7 @@ namespace Game.Tests
 			Assert.Equal(4, Hud.hearts.Count(h => h.activeSelf));
 			Assert.True(A<HitOverlayView>().hitOverlay.GetComponent<TweenColor>().enabled);
 			Assert.True(Player.GetComponentInChildren<Animator>().GetBool("isHit"));
+			Assert.Contains("HIT_PLAYER", A<AudioPlayerView>().audioSource.SelectMany(a => a.Played));
 
 			// a second shot within the 1.5 s after a hit costs nothing
 			Do("call PlayerAnimatorView.ResetHit");
