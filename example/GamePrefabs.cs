@@ -390,7 +390,9 @@ namespace Example
 			view.backButtonPage = Build.Child(hud, "BackPage", false);
 			view.rewardMessage = Build.Child(hud, "RewardMessage", false);
 			view.savingBlock = Build.Child(hud, "SavingBlock", false);
+			Label(view.savingBlock, "SavingLabel", "Saving score...");
 			view.failSaveWindow = Build.Child(hud, "FailSaveWindow", false);
+			Label(view.failSaveWindow, "FailSaveLabel", "Score not saved. Retry?");
 			view.usernameSetupPage = Build.Child(hud, "UsernameSetup", false);
 			view.username = Build.Child<UIInput>(view.usernameSetupPage, "Username");
 			view.email = Build.Child<UIInput>(view.usernameSetupPage, "Email");

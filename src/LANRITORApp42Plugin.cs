@@ -401,7 +401,7 @@ public class LANRITORApp42Plugin : LANRITORPlugin
         storageService.FindDocumentByKeyValue(databaseName, collection, DATA_CONTENT, adminData.dataContent, callback);
     }
 
-    private static string GetPlatformVersion(AdminDataContentVersion versions)
+    internal static string GetPlatformVersion(AdminDataContentVersion versions)
     {
 #if UNITY_IPHONE
         return versions.ios_ver;

@@ -4,9 +4,10 @@
 // Where the backend data lives. App: LANRITORApp42PluginConfig.APPS.OH_CROP (index 3, api key apiKeys[3]; OH_CROP_QA
 // only when isqabuild), calls made as adminUserName[3], database databaseNames[3] ("ALIENS"):
 // - Admin documents, collection adminCollection[3] ("AdminTest"), each found by its "dataContent":
-//   - "clientVersion" (LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_CLIENT_VER), read by LANRITORApp42Plugin.CheckClientVersion:
+//   - "clientVersion" (LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_CLIENT_VER, as AdminDataContentVersion):
 //     {"dataContent":"clientVersion","ios_ver":"..","android_ver":"..","mac_ver":"..","win_ver":".."}. A client whose
-//     versionBuild differs from its platform's field is out of date. No document: not checked.
+//     versionBuild is older than its platform's field (compared number by number) is out of date. No document: not
+//     checked.
 //   - "maintenance": {"dataContent":"maintenance","maintenance":true,"message":"..."}. No document: no maintenance.
 //   - "announcement": {"dataContent":"announcement","message":"..."}. No document or an empty message: none.
 //   - "rewards": {"dataContent":"rewards","pot":"0.0125","topTenReward":[500,300,200,...]}: the pot (string, read by
@@ -19,7 +20,8 @@
 // - Player records, collection LPPlayerCollection ("LPPlayerTest"), key "uid":
 //   {"uid":"..","name":"..","email":"..","BitCoinWallet":"..","fbid":"..","banned":false,"lastLogin":<Unix seconds>}.
 //   Found at load by "fbid" = FB.UserId when Facebook is logged in, else by "name" = the "username" pref.
-//   "banned": true bans the player; a "lastLogin" on an earlier UTC day gives the daily login.
+//   "banned": true bans the player (no save of the record or its score, no daily login); a "lastLogin" on an earlier
+//   UTC day gives the daily login.
 // - Score documents, collection ScoreCollection ("UserDBOhCrop"), one per player, key "uid":
 //   {"uid":"..","cycle":"<cycle id>","score":123}. The leaderboard is the documents of the current cycle, highest
 //   score first (rows 1..10); a document of an ended cycle is set back to the current cycle with score 0 at load.
@@ -222,7 +224,7 @@ namespace aswangapocalypse
 				return;
 			}
 			record.lastLogin = Now();
-			Save(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", record.uid, record, delegate(Storage storage) {
+			SaveRecord(record, delegate(Storage storage) {
 			}, delegate(object data) {
 				Debug.Log("daily login not stored: " + data);
 			});
@@ -257,7 +259,7 @@ namespace aswangapocalypse
 				bool isNew = record == null;
 				PlayerRecord player = isNew ? NewRecord(name, email, Wallet()) : record;
 				player.fbid = fbid;
-				Save(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", player.uid, player, delegate(Storage saved) {
+				SaveRecord(player, delegate(Storage saved) {
 					record = player;
 					uid = player.uid;
 					if (!isNew)
@@ -303,21 +305,16 @@ namespace aswangapocalypse
 				return;
 			}
 			isEntryLoad = true;
-			LANRITORApp42Plugin.CheckClientVersion(AdminUserName, AppIndex, versionBuild, OnVersionChecked, delegate(object data) {
-				if (data is App42NotFoundException)
-				{
-					OnVersionChecked(true);
-				}
-				else
-				{
-					FailEntry(data);
-				}
-			});
+			// Not LANRITORApp42Plugin.CheckClientVersion, which asks for the same version: only an older client must update.
+			Find(AdminCollection, DATA_CONTENT, LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_CLIENT_VER, delegate(Storage storage) {
+				AdminDataContentVersion stored = Document<AdminDataContentVersion>(storage);
+				OnVersionChecked(stored == null || Version.Parse(versionBuild) >= Version.Parse(LANRITORApp42Plugin.GetPlatformVersion(stored)));
+			}, FailEntry);
 		}
 
-		private void OnVersionChecked(object isSameVersion)
+		private void OnVersionChecked(bool isUpToDate)
 		{
-			isOutDated = !(bool)isSameVersion;
+			isOutDated = !isUpToDate;
 			if (isOutDated)
 			{
 				Raise(OnVersionCheckFail);
@@ -486,6 +483,8 @@ namespace aswangapocalypse
 			playerScoreId = string.Empty;
 			playerCurrentScore = 0;
 			isDeletedFromCycle = false;
+			// the sentinel the leaderboard's wallet reminder looks for, when no wallet is stored
+			ObscuredPrefs.SetString("BitCoinWallet", Wallet());
 		}
 
 		private void LoadScoreDocument()
@@ -538,8 +537,8 @@ namespace aswangapocalypse
 		private void PlayerLoaded()
 		{
 			Raise(OnSuccessGettingPlayerData);
-			// the first load on a later UTC day than the last login
-			hasPendingDailyLogin = record.lastLogin / DAY_SECONDS < Now() / DAY_SECONDS;
+			// the first load on a later UTC day than the last login; none for a banned player, whose record is not saved
+			hasPendingDailyLogin = !isBanned && record.lastLogin / DAY_SECONDS < Now() / DAY_SECONDS;
 			if (hasPendingDailyLogin)
 			{
 				Raise(OnGiveDailyLogin);
@@ -619,7 +618,7 @@ namespace aswangapocalypse
 			player.name = ObscuredPrefs.GetString("username");
 			player.email = ObscuredPrefs.GetString("email");
 			player.BitCoinWallet = Wallet();
-			Save(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", player.uid, player, delegate(Storage storage) {
+			SaveRecord(player, delegate(Storage storage) {
 				record = player;
 				uid = player.uid;
 				if (isNew)
@@ -627,6 +626,21 @@ namespace aswangapocalypse
 					isCreatedPlayer = true;
 				}
 				onSaved();
+			}, onFail);
+		}
+
+		// The whole record is written, so a ban the backend set since the load is kept: such a record is not saved (onFail).
+		private void SaveRecord(PlayerRecord player, Action<Storage> onSaved, H onFail)
+		{
+			Find(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", player.uid, delegate(Storage storage) {
+				PlayerRecord stored = Document<PlayerRecord>(storage);
+				if (stored != null && stored.banned)
+				{
+					isBanned = player.banned = true;
+					onFail("the player is banned");
+					return;
+				}
+				Save(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", player.uid, player, onSaved, onFail);
 			}, onFail);
 		}
 

@@ -165,24 +165,14 @@ namespace aswangapocalypse
 		}
 
 		/// <summary>
-		/// The saving block is shown again here, and its 30 second fail-safe timer restarts.
+		/// The saving block is shown again here, and its 30 second fail-safe timer restarts; then the
+		/// save is tried once more, so its result (the block hidden or the fail window) comes last.
 		/// </summary>
 		public void RetrySave()
 		{
-			BitCoinManager.Instance.SaveScore(scoreval, false);
 			failSaveWindow.gameObject.SetActive(false);
 			EnableSavingBlock();
-			StartCoroutine(RetrySaving());
-		}
-
-		/// <summary>
-		/// Each RetrySave starts another RetrySaving, so once entered the save is repeated every 10
-		/// seconds for as long as this object lives.
-		/// </summary>
-		IEnumerator RetrySaving()
-		{
-			yield return new WaitForSeconds(10);
-			RetrySave();
+			BitCoinManager.Instance.SaveScore(scoreval, false);
 		}
 
 		public void DontRetrySave()
@@ -820,9 +810,12 @@ namespace aswangapocalypse
 				usernameReplaced 				= usernameReplaced.ToLower();
 				profanityWords 					= profanityWords.ToLower();
 
-				if(profanityWords.Contains(usernameReplaced))
+				foreach(string entry in profanityWords.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries))
 				{
-					 isRestrictedName 			= true;
+					if(usernameReplaced.Contains(entry))
+					{
+						 isRestrictedName 		= true;
+					}
 				}
 				
 				if(!isRestrictedName)

@@ -1,6 +1,8 @@
 // Stand-in for the Facebook SDK for Unity (6.x, global namespace): FB with Init, Login, Logout, API, Feed and
 // AppRequest, and the delegates and FBResult they use. A plain sign-in stand-in, no network: Login signs in one local
-// user, the Graph answers come from that user and FB.StandInFriends. Callbacks run synchronously.
+// user, the Graph answers come from that user and FB.StandInFriends. Callbacks run synchronously, except Login's: the
+// login dialog answers on the next frame, through the SDK's own game object, as the real one answers after its caller
+// has gone on.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -70,15 +72,41 @@ public static class FB
 
 	public static void Login(string scope, FacebookDelegate callback)
 	{
-		if (StandInCancelNextLogin)
+		if (dialog == null)
 		{
-			StandInCancelNextLogin = false;
-			Answer(callback, null, new JObject { { "cancelled", true } });
-			return;
+			UnityEngine.GameObject plugin = new UnityEngine.GameObject("UnityFacebookSDKPlugin");
+			UnityEngine.Object.DontDestroyOnLoad(plugin);
+			dialog = plugin.AddComponent<LoginDialog>();
 		}
-		userId = StandInUserId;
-		accessToken = Guid.NewGuid().ToString("N");
-		Answer(callback, null, new JObject { { "user_id", userId }, { "access_token", accessToken } });
+		dialog.answers.Add(delegate {
+			if (StandInCancelNextLogin)
+			{
+				StandInCancelNextLogin = false;
+				Answer(callback, null, new JObject { { "cancelled", true } });
+				return;
+			}
+			userId = StandInUserId;
+			accessToken = Guid.NewGuid().ToString("N");
+			Answer(callback, null, new JObject { { "user_id", userId }, { "access_token", accessToken } });
+		});
+	}
+
+	private static LoginDialog dialog;
+
+	// Answers the logins asked for before this frame.
+	private class LoginDialog : UnityEngine.MonoBehaviour
+	{
+		internal readonly List<Action> answers = new List<Action>();
+
+		void Update()
+		{
+			List<Action> due = new List<Action>(answers);
+			answers.Clear();
+			foreach (Action answer in due)
+			{
+				answer();
+			}
+		}
 	}
 
 	public static void Logout()

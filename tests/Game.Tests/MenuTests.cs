@@ -261,7 +261,6 @@ namespace Game.Tests
 		{
 			MainMenuView menu = Menu(null, null, Host.OnlineFolder);
 			Click("OnClickLogout");
-			Host.Command("frames 1");
 			GameObject overlay = GameObject.Find("LoadingScreen");
 			Assert.Same(GameObject.Find("UIRoot").transform, overlay.transform.parent);
 			Host.Command("frames 3010");
