@@ -21,8 +21,9 @@ namespace Example
 
 		/// <summary>
 		/// The managers first, so BitCoinManager.Instance is set before the splash starts the entry
-		/// load; the clip's animation event is `call AnimatorEndLoadLevel.LoadNextScene`. The splash's
-		/// loading object is not its child, since LoadNextScene moves the splash out of view.
+		/// load; "Main" starts MainContext; the clip's animation event is
+		/// `call AnimatorEndLoadLevel.LoadNextScene`. The splash's loading object is not its child,
+		/// since LoadNextScene moves the splash out of view.
 		/// </summary>
 		static void Splash()
 		{
@@ -31,6 +32,7 @@ namespace Example
 			managers.AddComponent<FBManager>();
 			managers.AddComponent<FacebookManager>();
 			managers.AddComponent<UnibillManager>();
+			new GameObject("Main").AddComponent<MainBootStrap>();
 			GameObject splash = new GameObject("Splash");
 			splash.AddComponent<Animator>();
 			GameObject loading = new GameObject("SplashLoading");
