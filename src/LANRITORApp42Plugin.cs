@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using JsonFx.Json;
 using SimpleJSON;
@@ -38,7 +39,7 @@ public class LANRITORApp42Plugin : LANRITORPlugin
 
     //constants
     // the key of the admin documents
-    private static readonly string DATA_CONTENT = "dataContent";
+    internal const string DATA_CONTENT = "dataContent";
     private static readonly string FILE_VERSION_SEPARATOR = "_";
 
     private static LANRITORPluginEventHandler OnNotificationInit;
@@ -93,13 +94,9 @@ public class LANRITORApp42Plugin : LANRITORPlugin
     /// </summary>
     public static void InitializeAppBackend(string userName, int appIndex, LANRITORPluginEventHandler OnSuccess, LANRITORPluginEventHandler OnFail)
     {
-        StorageService storageService = Prepare(GetServiceAPI(userName, appIndex).BuildStorageService(), appIndex, null);
-
-        LANRITORPluginEventHandler OnVersionSaved = delegate(object data) {
-            InsertAdminDataIfMissing(storageService, appIndex, new AdminDataContentBitcoinNextTrigger(), OnSuccess, OnFail);
-        };
-
-        InsertAdminDataIfMissing(storageService, appIndex, new AdminDataContentVersion(), OnVersionSaved, OnFail);
+        InsertAdminDataIfMissing(userName, appIndex, new AdminDataContentVersion(), delegate(object data) {
+            InsertAdminDataIfMissing(userName, appIndex, new AdminDataContentBitcoinNextTrigger(), OnSuccess, OnFail);
+        }, OnFail);
     }
 
     /// <summary>
@@ -107,18 +104,9 @@ public class LANRITORApp42Plugin : LANRITORPlugin
     /// </summary>
     public static void CheckClientVersion(string userName, int appIndex, string clientVersion, LANRITORPluginEventHandler OnSuccess, LANRITORPluginEventHandler OnFail)
     {
-        StorageService storageService = Prepare(GetServiceAPI(userName, appIndex).BuildStorageService(), appIndex, null);
-
-        UnityCallBack callback = new UnityCallBack();
-        callback.OnCallbackSuccess = delegate(object data) {
-            Storage storage = (Storage)data;
-            AdminDataContentVersion versions = JsonReader.Deserialize<AdminDataContentVersion>(storage.GetJsonDocList()[0].GetJsonDoc());
-            OnSuccess(GetPlatformVersion(versions) == clientVersion);
-        };
-        callback.OnCallbackFail = OnFail;
-
-        storageService.FindDocumentByKeyValue(LANRITORApp42PluginConfig.databaseNames[appIndex], LANRITORApp42PluginConfig.adminCollection[appIndex],
-        DATA_CONTENT, COLLECTION_ADMIN_DATA_CLIENT_VER, callback);
+        FindUserDataByKeyValue(userName, appIndex, null, LANRITORApp42PluginConfig.adminCollection[appIndex], DATA_CONTENT, COLLECTION_ADMIN_DATA_CLIENT_VER, delegate(object data) {
+            OnSuccess(GetPlatformVersion(Document<AdminDataContentVersion>((Storage)data)) == clientVersion);
+        }, OnFail);
     }
 
     // users
@@ -348,7 +336,7 @@ public class LANRITORApp42Plugin : LANRITORPlugin
     #endregion PUBLIC
     #region PRIVATE
 
-    private static ServiceAPI GetServiceAPI(string userName, int appIndex)
+    internal static ServiceAPI GetServiceAPI(string userName, int appIndex)
     {
         string key = ConstructServiceAPIDictionaryKey(userName, appIndex.ToString());
         ServiceAPI serviceAPI;
@@ -382,23 +370,38 @@ public class LANRITORApp42Plugin : LANRITORPlugin
         return callback;
     }
 
-    private static void InsertAdminDataIfMissing(StorageService storageService, int appIndex, AdminDataContent adminData, LANRITORPluginEventHandler OnSuccess, LANRITORPluginEventHandler OnFail)
+    private static void InsertAdminDataIfMissing(string userName, int appIndex, AdminDataContent adminData, LANRITORPluginEventHandler OnSuccess, LANRITORPluginEventHandler OnFail)
     {
-        string databaseName = LANRITORApp42PluginConfig.databaseNames[appIndex];
         string collection = LANRITORApp42PluginConfig.adminCollection[appIndex];
+        FindUserDataOrNull(userName, appIndex, null, collection, DATA_CONTENT, adminData.dataContent, delegate(Storage storage) {
+            if (storage != null)
+            {
+                OnSuccess(storage);
+                return;
+            }
+            InsertUserData(userName, appIndex, null, collection, JsonWriter.Serialize(adminData), OnSuccess, OnFail);
+        }, OnFail);
+    }
 
-        UnityCallBack callback = new UnityCallBack();
-        callback.OnCallbackSuccess = OnSuccess;
-        callback.OnCallbackFail = delegate(object data) {
+    // FindUserDataByKeyValue with null for "no such document" instead of OnFail(App42NotFoundException)
+    internal static void FindUserDataOrNull(string userName, int appIndex, string sessionId, string collection, string key, string value, Action<Storage> OnResult, LANRITORPluginEventHandler OnFail)
+    {
+        FindUserDataByKeyValue(userName, appIndex, sessionId, collection, key, value, delegate(object data) {
+            OnResult((Storage)data);
+        }, delegate(object data) {
             if (data is App42NotFoundException)
             {
-                storageService.InsertJSONDocument(databaseName, collection, JsonWriter.Serialize(adminData), CallBack(OnSuccess, OnFail));
+                OnResult(null);
                 return;
             }
             OnFail(data);
-        };
+        });
+    }
 
-        storageService.FindDocumentByKeyValue(databaseName, collection, DATA_CONTENT, adminData.dataContent, callback);
+    // the first document, or null when there is none
+    internal static T Document<T>(Storage storage) where T : class
+    {
+        return storage == null ? null : JsonReader.Deserialize<T>(storage.GetJsonDocList()[0].GetJsonDoc());
     }
 
     internal static string GetPlatformVersion(AdminDataContentVersion versions)

@@ -98,7 +98,7 @@ namespace aswangapocalypse
 
 		void FillInputs()
 		{
-			for (int i = 0; i < inputs.Length && i < data.Length; i++)
+			for (int i = 0; i < inputs.Length; i++)
 			{
 				if (inputs[i] != null)
 					inputs[i].value = GetData(i).ToString();
@@ -110,7 +110,7 @@ namespace aswangapocalypse
 		/// </summary>
 		public void ClickSetData()
 		{
-			for (int i = 0; i < inputs.Length && i < data.Length; i++)
+			for (int i = 0; i < inputs.Length; i++)
 			{
 				float value;
 				if (inputs[i] != null && float.TryParse(inputs[i].value, out value))

@@ -31,7 +31,6 @@ using System.Linq;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using JsonFx.Json;
-using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.storage;
 using com.shephertz.app42.paas.sdk.csharp.user;
 using H = LANRITORPlugin.LANRITORPluginEventHandler;
@@ -51,7 +50,10 @@ namespace aswangapocalypse
 		public static bool isDeletedFromCycle;
 		public static bool callLoadingOnceMain;
 		/// <summary>The player record's uid; "-1" when the player has none.</summary>
-		public static string uid = "-1";
+		public static string uid
+		{
+			get { return Instance == null || Instance.record == null ? "-1" : Instance.record.uid; }
+		}
 
 		public static event Action OnFailGettingDataFromEntry;
 		public static event Action OnVersionCheckFail;
@@ -80,7 +82,11 @@ namespace aswangapocalypse
 		public string customMessage = string.Empty;
 
 		public LeaderBoardEntry[] leaderboards = new LeaderBoardEntry[0];
-		public LeaderBoardEntry[] cahcedLeaderboards = new LeaderBoardEntry[0];
+		/// <summary>The rows shown first: the same rows, as the list is replaced only once a load has finished.</summary>
+		public LeaderBoardEntry[] cahcedLeaderboards
+		{
+			get { return leaderboards; }
+		}
 		public double[] topTenReward = new double[TOP_TEN];
 		public string myRank = string.Empty;
 		public double myRewardForTop100;
@@ -88,14 +94,20 @@ namespace aswangapocalypse
 		/// <summary>Unix seconds (UTC) when the data was loaded.</summary>
 		public string serverTime = string.Empty;
 		/// <summary>The current cycle's end in Unix seconds, also its id.</summary>
-		public string nextTwoDaysTime = string.Empty;
+		public string nextTwoDaysTime
+		{
+			get { return cycle == null ? string.Empty : cycle.nextTrigger; }
+		}
 		/// <summary>Seconds since serverTime was read.</summary>
 		public float sec;
 		/// <summary>Id of the player's score document; empty when there is none.</summary>
 		public string playerScoreId = string.Empty;
 
 		public bool isCreatedPlayer;
-		public bool isBanned;
+		public bool isBanned
+		{
+			get { return record != null && record.banned; }
+		}
 		public bool hasPendingDailyLogin;
 		public bool isIngameRegisterFB;
 		public bool isFirstGetFB;
@@ -108,7 +120,6 @@ namespace aswangapocalypse
 		private const int TOP_TEN = 10;
 		private const long CYCLE_SECONDS = 2 * 24 * 60 * 60;
 		private const long DAY_SECONDS = 24 * 60 * 60;
-		private const string DATA_CONTENT = "dataContent";
 		private const string MAINTENANCE = "maintenance";
 		private const string ANNOUNCEMENT = "announcement";
 		private const string REWARDS = "rewards";
@@ -128,22 +139,16 @@ namespace aswangapocalypse
 				Destroy(gameObject);
 				return;
 			}
-			// The first instance starts a new run: the shared flags and handlers start over, as at application start.
+			// The first instance starts a new run: the shared flags start over, as at application start.
 			isOffline = isOutDated = isEmptyLeaderboards = isLeaderBoardLoaded = false;
 			isSuccessGettingLeaderboard = checkLeaderBoardOnce = isDeletedFromCycle = callLoadingOnceMain = false;
-			uid = "-1";
-			OnFailGettingDataFromEntry = OnVersionCheckFail = OnMaintenanceTrue = OnMaintenanceFalse = OnServerMessageAvailable = null;
-			OnSuccessLeaderBoardFetch = OnFinishGettingTopTen = OnFailLeaderBoardFetch = null;
-			OnStartSaveScore = OnFinishSaveScore = OnFailSaveScore = OnFinishSavingBitCointWallet = null;
-			OnSuccessGettingPlayerData = OnFinishUpdatingPLayerInfo = OnFailUpdatingPLayerInfo = OnGiveDailyLogin = null;
-			OnGetFBIngame = OnSuccessGettingNewPlayerFromFB = OnLinkAccountLast = OnNotifyUserHisPartOfTopTen = null;
 
 			Instance = this;
 			DontDestroyOnLoad(gameObject);
 
 			// The user service of the bitcoin wallet app, whose admin user LANRITORBitcoinPlugin authenticates.
 			int bitcoinApp = (int)LANRITORApp42PluginConfig.APPS.BITCOIN_WALLET;
-			us = new ServiceAPI(LANRITORApp42PluginConfig.apiKeys[bitcoinApp], LANRITORApp42PluginConfig.secretKeys[bitcoinApp]).BuildUserService();
+			us = LANRITORApp42Plugin.GetServiceAPI(LANRITORApp42PluginConfig.adminUserName[bitcoinApp], bitcoinApp).BuildUserService();
 		}
 
 		void Update()
@@ -223,7 +228,7 @@ namespace aswangapocalypse
 			{
 				return;
 			}
-			record.lastLogin = Now();
+			record.lastLogin = LANRITORHelper.GetUTCTimeStampNow();
 			SaveRecord(record, delegate(Storage storage) {
 			}, delegate(object data) {
 				Debug.Log("daily login not stored: " + data);
@@ -261,7 +266,6 @@ namespace aswangapocalypse
 				player.fbid = fbid;
 				SaveRecord(player, delegate(Storage saved) {
 					record = player;
-					uid = player.uid;
 					if (!isNew)
 					{
 						Raise(OnLinkAccountLast);
@@ -306,8 +310,8 @@ namespace aswangapocalypse
 			}
 			isEntryLoad = true;
 			// Not LANRITORApp42Plugin.CheckClientVersion, which asks for the same version: only an older client must update.
-			Find(AdminCollection, DATA_CONTENT, LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_CLIENT_VER, delegate(Storage storage) {
-				AdminDataContentVersion stored = Document<AdminDataContentVersion>(storage);
+			FindAdmin(LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_CLIENT_VER, delegate(Storage storage) {
+				AdminDataContentVersion stored = LANRITORApp42Plugin.Document<AdminDataContentVersion>(storage);
 				OnVersionChecked(stored == null || Version.Parse(versionBuild) >= Version.Parse(LANRITORApp42Plugin.GetPlatformVersion(stored)));
 			}, FailEntry);
 		}
@@ -321,8 +325,8 @@ namespace aswangapocalypse
 				Raise(OnFailGettingDataFromEntry);
 				return;
 			}
-			Find(AdminCollection, DATA_CONTENT, MAINTENANCE, delegate(Storage storage) {
-				MaintenanceData maintenance = Document<MaintenanceData>(storage) ?? new MaintenanceData();
+			FindAdmin(MAINTENANCE, delegate(Storage storage) {
+				MessageData maintenance = LANRITORApp42Plugin.Document<MessageData>(storage) ?? new MessageData();
 				ObscuredPrefs.SetBool("maintenance", maintenance.maintenance);
 				ObscuredPrefs.SetString("maintenanceMessage", maintenance.message ?? string.Empty);
 				if (maintenance.maintenance)
@@ -344,8 +348,8 @@ namespace aswangapocalypse
 
 		private void LoadAnnouncement()
 		{
-			Find(AdminCollection, DATA_CONTENT, ANNOUNCEMENT, delegate(Storage storage) {
-				AnnouncementData announcement = Document<AnnouncementData>(storage);
+			FindAdmin(ANNOUNCEMENT, delegate(Storage storage) {
+				MessageData announcement = LANRITORApp42Plugin.Document<MessageData>(storage);
 				if (announcement != null && !string.IsNullOrEmpty(announcement.message))
 				{
 					customMessage = announcement.message;
@@ -362,10 +366,10 @@ namespace aswangapocalypse
 
 		private void LoadData()
 		{
-			serverTime = Now().ToString();
+			serverTime = LANRITORHelper.GetUTCTimeStampNow().ToString();
 			sec = 0;
-			Find(AdminCollection, DATA_CONTENT, REWARDS, delegate(Storage storage) {
-				RewardsData rewards = Document<RewardsData>(storage) ?? new RewardsData();
+			FindAdmin(REWARDS, delegate(Storage storage) {
+				RewardsData rewards = LANRITORApp42Plugin.Document<RewardsData>(storage) ?? new RewardsData();
 				pot = rewards.pot ?? "0";
 				topTenReward = new double[TOP_TEN];
 				if (rewards.topTenReward != null)
@@ -388,8 +392,8 @@ namespace aswangapocalypse
 
 		private void LoadCycle()
 		{
-			Find(AdminCollection, DATA_CONTENT, LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_BITCOIN_REWARD_TRIGGER, delegate(Storage storage) {
-				CycleData stored = Document<CycleData>(storage);
+			FindAdmin(LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_BITCOIN_REWARD_TRIGGER, delegate(Storage storage) {
+				CycleData stored = LANRITORApp42Plugin.Document<CycleData>(storage);
 				if (stored != null && !string.IsNullOrEmpty(stored.nextTrigger) && long.Parse(stored.nextTrigger) > long.Parse(serverTime))
 				{
 					SetCycle(stored);
@@ -429,7 +433,7 @@ namespace aswangapocalypse
 
 		private void SaveCycle(CycleData next)
 		{
-			Save(AdminCollection, DATA_CONTENT, next.dataContent, next, delegate(Storage storage) {
+			Save(LANRITORApp42PluginConfig.adminCollection[AppIndex], LANRITORApp42Plugin.DATA_CONTENT, next.dataContent, next, delegate(Storage storage) {
 				SetCycle(next);
 			}, FailLoad);
 		}
@@ -437,7 +441,6 @@ namespace aswangapocalypse
 		private void SetCycle(CycleData current)
 		{
 			cycle = current;
-			nextTwoDaysTime = current.nextTrigger;
 			ObscuredPrefs.SetString("currCycle", current.nextTrigger);
 			LoadPlayer();
 		}
@@ -464,9 +467,7 @@ namespace aswangapocalypse
 					LoadLeaderboard();
 					return;
 				}
-				record = Document<PlayerRecord>(storage);
-				uid = record.uid;
-				isBanned = record.banned;
+				record = LANRITORApp42Plugin.Document<PlayerRecord>(storage);
 				ObscuredPrefs.SetString("username", record.name ?? string.Empty);
 				ObscuredPrefs.SetString("email", record.email ?? string.Empty);
 				ObscuredPrefs.SetString("BitCoinWallet", string.IsNullOrEmpty(record.BitCoinWallet) ? NO_WALLET : record.BitCoinWallet);
@@ -477,8 +478,6 @@ namespace aswangapocalypse
 		private void SetNoPlayer()
 		{
 			record = null;
-			uid = "-1";
-			isBanned = false;
 			hasPendingDailyLogin = false;
 			playerScoreId = string.Empty;
 			playerCurrentScore = 0;
@@ -498,7 +497,7 @@ namespace aswangapocalypse
 					PlayerLoaded();
 					return;
 				}
-				ScoreData score = Document<ScoreData>(storage);
+				ScoreData score = LANRITORApp42Plugin.Document<ScoreData>(storage);
 				playerScoreId = storage.GetJsonDocList()[0].GetDocId();
 				if (score.cycle == nextTwoDaysTime)
 				{
@@ -538,7 +537,7 @@ namespace aswangapocalypse
 		{
 			Raise(OnSuccessGettingPlayerData);
 			// the first load on a later UTC day than the last login; none for a banned player, whose record is not saved
-			hasPendingDailyLogin = !isBanned && record.lastLogin / DAY_SECONDS < Now() / DAY_SECONDS;
+			hasPendingDailyLogin = !isBanned && record.lastLogin / DAY_SECONDS < LANRITORHelper.GetUTCTimeStampNow() / DAY_SECONDS;
 			if (hasPendingDailyLogin)
 			{
 				Raise(OnGiveDailyLogin);
@@ -573,7 +572,7 @@ namespace aswangapocalypse
 				return;
 			}
 			Find(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", scores[index].uid, delegate(Storage storage) {
-				PlayerRecord player = Document<PlayerRecord>(storage);
+				PlayerRecord player = LANRITORApp42Plugin.Document<PlayerRecord>(storage);
 				LeaderBoardEntry row = new LeaderBoardEntry();
 				row.uid = scores[index].uid;
 				row.score = scores[index].score.ToString();
@@ -593,7 +592,6 @@ namespace aswangapocalypse
 		private void LeaderboardLoaded(LeaderBoardEntry[] rows)
 		{
 			leaderboards = rows;
-			cahcedLeaderboards = (LeaderBoardEntry[])rows.Clone();
 			isEmptyLeaderboards = rows.Length == 0;
 			isLeaderBoardLoaded = true;
 			isSuccessGettingLeaderboard = true;
@@ -620,7 +618,6 @@ namespace aswangapocalypse
 			player.BitCoinWallet = Wallet();
 			SaveRecord(player, delegate(Storage storage) {
 				record = player;
-				uid = player.uid;
 				if (isNew)
 				{
 					isCreatedPlayer = true;
@@ -633,10 +630,10 @@ namespace aswangapocalypse
 		private void SaveRecord(PlayerRecord player, Action<Storage> onSaved, H onFail)
 		{
 			Find(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", player.uid, delegate(Storage storage) {
-				PlayerRecord stored = Document<PlayerRecord>(storage);
+				PlayerRecord stored = LANRITORApp42Plugin.Document<PlayerRecord>(storage);
 				if (stored != null && stored.banned)
 				{
-					isBanned = player.banned = true;
+					player.banned = true;
 					onFail("the player is banned");
 					return;
 				}
@@ -665,7 +662,7 @@ namespace aswangapocalypse
 			player.email = email;
 			player.BitCoinWallet = wallet;
 			player.fbid = string.Empty;
-			player.lastLogin = Now();
+			player.lastLogin = LANRITORHelper.GetUTCTimeStampNow();
 			return player;
 		}
 
@@ -689,26 +686,16 @@ namespace aswangapocalypse
 			get { return LANRITORApp42PluginConfig.adminUserName[AppIndex]; }
 		}
 
-		private string AdminCollection
+		// The admin document of this dataContent, or null when there is none.
+		private void FindAdmin(string dataContent, Action<Storage> onResult, H onFail)
 		{
-			get { return LANRITORApp42PluginConfig.adminCollection[AppIndex]; }
+			Find(LANRITORApp42PluginConfig.adminCollection[AppIndex], LANRITORApp42Plugin.DATA_CONTENT, dataContent, onResult, onFail);
 		}
 
 		// The documents with key = value, or null when there are none.
 		private void Find(string collection, string key, string value, Action<Storage> onResult, H onFail)
 		{
-			LANRITORApp42Plugin.FindUserDataByKeyValue(AdminUserName, AppIndex, string.Empty, collection, key, value, delegate(object data) {
-				onResult((Storage)data);
-			}, delegate(object data) {
-				if (data is App42NotFoundException)
-				{
-					onResult(null);
-				}
-				else
-				{
-					onFail(data);
-				}
-			});
+			LANRITORApp42Plugin.FindUserDataOrNull(AdminUserName, AppIndex, string.Empty, collection, key, value, onResult, onFail);
 		}
 
 		private void Save(string collection, string key, string value, object document, Action<Storage> onSaved, H onFail)
@@ -716,11 +703,6 @@ namespace aswangapocalypse
 			LANRITORApp42Plugin.UpdateOrInsertUserDataByKeyValue(AdminUserName, AppIndex, string.Empty, collection, key, value, JsonWriter.Serialize(document), delegate(object data) {
 				onSaved((Storage)data);
 			}, onFail);
-		}
-
-		private static T Document<T>(Storage storage) where T : class
-		{
-			return storage == null ? null : JsonReader.Deserialize<T>(storage.GetJsonDocList()[0].GetJsonDoc());
 		}
 
 		// The score documents, highest score first.
@@ -737,12 +719,7 @@ namespace aswangapocalypse
 			return scores.OrderByDescending(score => score.score).ToList();
 		}
 
-		private static long Now()
-		{
-			return LANRITORHelper.GetUTCTimeStampNow();
-		}
-
-		private static void Raise(Action handlers)
+		internal static void Raise(Action handlers)
 		{
 			if (handlers != null)
 			{
@@ -772,20 +749,16 @@ namespace aswangapocalypse
 			public int score;
 		}
 
-		private class MaintenanceData
+		// the maintenance and the announcement documents
+		private class MessageData
 		{
 			public bool maintenance;
 			public string message;
 		}
 
-		private class AnnouncementData
-		{
-			public string message;
-		}
-
 		private class RewardsData
 		{
-			public string pot = "0";
+			public string pot;
 			public double[] topTenReward;
 		}
 

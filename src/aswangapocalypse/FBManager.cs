@@ -42,8 +42,6 @@ namespace aswangapocalypse
 				Destroy(gameObject);
 				return;
 			}
-			// The first instance starts a new run: the shared handlers start over, as at application start.
-			OnCancelFBLogin = OnMaintenanceFalse = OnInviteFriendsSuccess = OnInviteFriendsFailed = OnSuccessGettingAllProfilePicture = null;
 			Instance = this;
 			DontDestroyOnLoad(gameObject);
 		}
@@ -66,7 +64,7 @@ namespace aswangapocalypse
 				{
 					GetPlayerInfo(false);
 				}
-				Raise(OnMaintenanceFalse);
+				BitCoinManager.Raise(OnMaintenanceFalse);
 			});
 		}
 
@@ -97,7 +95,7 @@ namespace aswangapocalypse
 			FB.AppRequest(INVITE_MESSAGE, null, INVITE_TITLE, delegate(FBResult result) {
 				if (result.Error != null)
 				{
-					Raise(OnInviteFriendsFailed);
+					BitCoinManager.Raise(OnInviteFriendsFailed);
 					return;
 				}
 				FBRequestAnswer answer = JsonReader.Deserialize<FBRequestAnswer>(result.Text);
@@ -107,7 +105,7 @@ namespace aswangapocalypse
 					return;
 				}
 				ObscuredPrefs.SetInt("invitefriends", ObscuredPrefs.GetInt("invitefriends") + answer.to.Length);
-				Raise(OnInviteFriendsSuccess);
+				BitCoinManager.Raise(OnInviteFriendsSuccess);
 			});
 		}
 
@@ -127,7 +125,7 @@ namespace aswangapocalypse
 			FB.Login(LANRITORFacebookPluginConfig.STANDARD_PERMISSIONS_SCOPE, delegate(FBResult result) {
 				if (result.Error != null || !FB.IsLoggedIn)
 				{
-					Raise(OnCancelFBLogin);
+					BitCoinManager.Raise(OnCancelFBLogin);
 					return;
 				}
 				GetPlayerInfo(true);
@@ -142,7 +140,7 @@ namespace aswangapocalypse
 					Debug.Log("facebook profile not loaded: " + result.Error);
 					if (linkAccount)
 					{
-						Raise(OnCancelFBLogin);
+						BitCoinManager.Raise(OnCancelFBLogin);
 					}
 					return;
 				}
@@ -178,20 +176,12 @@ namespace aswangapocalypse
 					pictures[i] = www.texture;
 				}
 			}
-			Raise(OnSuccessGettingAllProfilePicture);
+			BitCoinManager.Raise(OnSuccessGettingAllProfilePicture);
 		}
 
 		private static string PictureUrl(string fbid)
 		{
 			return "https://graph.facebook.com/" + fbid + "/picture?width=" + profileWidth + "&height=" + profileHeight;
-		}
-
-		private static void Raise(Action handlers)
-		{
-			if (handlers != null)
-			{
-				handlers();
-			}
 		}
 
 		private class FBUser
@@ -203,7 +193,6 @@ namespace aswangapocalypse
 
 		private class FBRequestAnswer
 		{
-			public string request;
 			public string[] to;
 		}
 	}

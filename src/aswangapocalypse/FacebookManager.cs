@@ -23,8 +23,6 @@ namespace aswangapocalypse
 				Destroy(gameObject);
 				return;
 			}
-			// The first instance starts a new run: the shared handlers start over, as at application start.
-			OnSuccessAchievementPost = null;
 			Instance = this;
 			DontDestroyOnLoad(gameObject);
 		}

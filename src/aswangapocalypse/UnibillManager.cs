@@ -35,25 +35,27 @@ namespace aswangapocalypse
 			Unibiller.Initialise();
 		}
 
+		void OnDestroy()
+		{
+			Unibiller.onBillerReady -= OnBillerReady;
+			Unibiller.onPurchaseCompleteEvent -= OnPurchaseComplete;
+			Unibiller.onPurchaseFailed -= OnPurchaseFailed;
+		}
+
 		public void PurchaseCoin()
 		{
 			Unibiller.initiatePurchase(COINS_PRODUCT_ID);
 		}
 
-		// A manager that is no longer the Instance (a destroyed duplicate or an earlier run's) ignores the biller.
 		private void OnBillerReady(bool isReady)
 		{
-			if (Instance != this)
-			{
-				return;
-			}
 			BitCoinManager.Instance.inAppLoaded = isReady;
 			BitCoinManager.Instance.inAppAmount = COINS_AMOUNT;
 		}
 
 		private void OnPurchaseComplete(string productId)
 		{
-			if (Instance == this && productId == COINS_PRODUCT_ID && onSuccessPurchase != null)
+			if (productId == COINS_PRODUCT_ID && onSuccessPurchase != null)
 			{
 				onSuccessPurchase();
 			}

@@ -35,13 +35,11 @@ namespace aswangapocalypse
 
 		public static Vector3 RandomizePositionOutOfScreen(float offset)
 		{
-			float mul = 1;
 			// One sign flips both axes together, so positions fall only in the upper-right or
 			// lower-left region, never in the other two corners.
-			if(UnityEngine.Random.Range(0, 2)  == 0)
-				mul = -1;
-			return new Vector3(UnityEngine.Random.Range(Screen.width/2, Screen.width/2 + offset) * mul,
-				UnityEngine.Random.Range(Screen.height/2, Screen.height/2 + offset) * mul, 0);
+			float mul = Random.Range(0, 2) == 0 ? -1 : 1;
+			return new Vector3(Random.Range(Screen.width/2, Screen.width/2 + offset) * mul,
+				Random.Range(Screen.height/2, Screen.height/2 + offset) * mul, 0);
 		}
 
 		/// <summary>

@@ -15,7 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
 		public static bool GetBool(string key) { return PlayerPrefs.GetInt(key) == 1; }
 		public static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
-		public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
 		public static void DeleteAll() { PlayerPrefs.DeleteAll(); }
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>
+	public struct ObscuredInt
 	{
 		[SerializeField] int value;
 
@@ -14,18 +14,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 		public static implicit operator int(ObscuredInt value) { return value.value; }
-		public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.value + 1); }
 		public static ObscuredInt operator --(ObscuredInt input) { return new ObscuredInt(input.value - 1); }
 
-		public bool Equals(ObscuredInt other) { return value == other.value; }
-		public override bool Equals(object obj) { return obj is ObscuredInt && value == ((ObscuredInt)obj).value; }
-		public override int GetHashCode() { return value.GetHashCode(); }
 		public override string ToString() { return value.ToString(); }
 		public string ToString(string format) { return value.ToString(format); }
 	}
 
 	[Serializable]
-	public struct ObscuredBool : IEquatable<ObscuredBool>
+	public struct ObscuredBool
 	{
 		[SerializeField] bool value;
 
@@ -33,15 +29,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
 		public static implicit operator bool(ObscuredBool value) { return value.value; }
-
-		public bool Equals(ObscuredBool other) { return value == other.value; }
-		public override bool Equals(object obj) { return obj is ObscuredBool && value == ((ObscuredBool)obj).value; }
-		public override int GetHashCode() { return value.GetHashCode(); }
-		public override string ToString() { return value.ToString(); }
 	}
 
 	[Serializable]
-	public struct ObscuredFloat : IEquatable<ObscuredFloat>
+	public struct ObscuredFloat
 	{
 		[SerializeField] float value;
 
@@ -49,13 +40,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
 		public static implicit operator float(ObscuredFloat value) { return value.value; }
-		public static ObscuredFloat operator ++(ObscuredFloat input) { return new ObscuredFloat(input.value + 1f); }
-		public static ObscuredFloat operator --(ObscuredFloat input) { return new ObscuredFloat(input.value - 1f); }
-
-		public bool Equals(ObscuredFloat other) { return value.Equals(other.value); }
-		public override bool Equals(object obj) { return obj is ObscuredFloat && value.Equals(((ObscuredFloat)obj).value); }
-		public override int GetHashCode() { return value.GetHashCode(); }
-		public override string ToString() { return value.ToString(); }
-		public string ToString(string format) { return value.ToString(format); }
 	}
 }

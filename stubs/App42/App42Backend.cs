@@ -39,19 +39,13 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			return app;
 		}
 
-		private class ScoreEntry
-		{
-			public string gameName;
-			public Game.Score score;
-		}
-
 		private int lastId;
 		private Dictionary<string, List<Storage.JSONDocument>> collections = new Dictionary<string, List<Storage.JSONDocument>>();
 		private Dictionary<string, string> passwords = new Dictionary<string, string>();
 		private Dictionary<string, string> emails = new Dictionary<string, string>();
-		private Dictionary<string, string> sessions = new Dictionary<string, string>();
-		private Dictionary<string, string> games = new Dictionary<string, string>();
-		private List<ScoreEntry> scores = new List<ScoreEntry>();
+		private HashSet<string> sessions = new HashSet<string>();
+		private HashSet<string> games = new HashSet<string>();
+		private List<Game.Score> scores = new List<Game.Score>();
 		private Dictionary<string, Avatar> avatars = new Dictionary<string, Avatar>();
 
 		private string NextId()
@@ -64,10 +58,9 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 		public Storage InsertDocument(string dbName, string collectionName, string json)
 		{
-			Parse(json);
 			Storage.JSONDocument doc = new Storage.JSONDocument(NextId(), json);
 			Collection(dbName, collectionName).Add(doc);
-			return new Storage(dbName, collectionName, new List<Storage.JSONDocument> { doc });
+			return new Storage(new List<Storage.JSONDocument> { doc });
 		}
 
 		/// <summary>The documents whose top-level property `key`, read as a string, equals `value`.</summary>
@@ -78,13 +71,12 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			{
 				throw NoDocuments(dbName, collectionName, " with " + key + " = " + value);
 			}
-			return new Storage(dbName, collectionName, found);
+			return new Storage(found);
 		}
 
 		/// <summary>Replaces the JSON of every matching document, or inserts it when none matches.</summary>
 		public Storage SaveOrUpdateDocumentByKeyValue(string dbName, string collectionName, string key, string value, string json)
 		{
-			Parse(json);
 			List<Storage.JSONDocument> docs = Collection(dbName, collectionName);
 			List<Storage.JSONDocument> saved = new List<Storage.JSONDocument>();
 			for (int i = 0; i < docs.Count; i++)
@@ -99,20 +91,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			{
 				return InsertDocument(dbName, collectionName, json);
 			}
-			return new Storage(dbName, collectionName, saved);
-		}
-
-		public Storage UpdateDocumentByDocId(string dbName, string collectionName, string docId, string json)
-		{
-			Parse(json);
-			List<Storage.JSONDocument> docs = Collection(dbName, collectionName);
-			int index = docs.FindIndex(doc => doc.GetDocId() == docId);
-			if (index < 0)
-			{
-				throw NoDocuments(dbName, collectionName, " with id " + docId);
-			}
-			docs[index] = new Storage.JSONDocument(docId, json);
-			return new Storage(dbName, collectionName, new List<Storage.JSONDocument> { docs[index] });
+			return new Storage(saved);
 		}
 
 		public Storage FindAllDocuments(string dbName, string collectionName)
@@ -122,7 +101,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			{
 				throw NoDocuments(dbName, collectionName, "");
 			}
-			return new Storage(dbName, collectionName, new List<Storage.JSONDocument>(docs));
+			return new Storage(new List<Storage.JSONDocument>(docs));
 		}
 
 		private List<Storage.JSONDocument> Collection(string dbName, string collectionName)
@@ -139,7 +118,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 		private static App42NotFoundException NoDocuments(string dbName, string collectionName, string condition)
 		{
-			return new App42NotFoundException("No documents in " + dbName + "/" + collectionName + condition + ".", 404, 2601);
+			return new App42NotFoundException("No documents in " + dbName + "/" + collectionName + condition + ".", 2601);
 		}
 
 		private static bool Matches(Storage.JSONDocument doc, string key, string value)
@@ -170,7 +149,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 		{
 			if (passwords.ContainsKey(userName))
 			{
-				throw new App42BadParameterException("The user " + userName + " already exists.", 400, 2001);
+				throw new App42BadParameterException("The user " + userName + " already exists.", 2001);
 			}
 			passwords[userName] = password;
 			emails[userName] = email;
@@ -182,22 +161,22 @@ namespace com.shephertz.app42.paas.sdk.csharp
 		{
 			if (!passwords.ContainsKey(userName))
 			{
-				throw new App42NotFoundException("The user " + userName + " does not exist.", 404, 2000);
+				throw new App42NotFoundException("The user " + userName + " does not exist.", 2000);
 			}
 			if (passwords[userName] != password)
 			{
-				throw new App42BadParameterException("The password of user " + userName + " does not match.", 400, 2002);
+				throw new App42BadParameterException("The password of user " + userName + " does not match.", 2002);
 			}
 			string sessionId = Guid.NewGuid().ToString("N");
-			sessions[sessionId] = userName;
+			sessions.Add(sessionId);
 			return NewUser(userName, sessionId);
 		}
 
 		public void Logout(string sessionId)
 		{
-			if (sessionId == null || !sessions.Remove(sessionId))
+			if (!sessions.Remove(sessionId))
 			{
-				throw new App42SecurityException("The session " + sessionId + " is not valid.", 401, 1401);
+				throw new App42Exception("The session " + sessionId + " is not valid.", 401, 1401);
 			}
 		}
 
@@ -214,75 +193,70 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 		#region games and scores
 
-		public Game CreateGame(string gameName, string description)
+		public Game CreateGame(string gameName)
 		{
-			if (games.ContainsKey(gameName))
+			if (!games.Add(gameName))
 			{
-				throw new App42BadParameterException("The game " + gameName + " already exists.", 400, 3000);
+				throw new App42BadParameterException("The game " + gameName + " already exists.", 3000);
 			}
-			games[gameName] = description;
-			return new Game(gameName, description, new List<Game.Score>());
+			return new Game(new List<Game.Score>());
 		}
 
 		/// <summary>Adds a score of the user to an existing game.</summary>
 		public Game SaveUserScore(string gameName, string userName, double value)
 		{
-			string description = GameDescription(gameName);
-			ScoreEntry entry = new ScoreEntry();
-			entry.gameName = gameName;
-			entry.score = new Game.Score(NextId(), userName, value);
-			scores.Add(entry);
-			return new Game(gameName, description, new List<Game.Score> { entry.score });
+			CheckGame(gameName);
+			Game.Score score = new Game.Score(gameName, userName, value);
+			scores.Add(score);
+			return new Game(new List<Game.Score> { score });
 		}
 
 		/// <summary>Each user's best score in the game, highest first, at most `max` of them.</summary>
 		public Game GetTopNRankings(string gameName, int max)
 		{
-			string description = GameDescription(gameName);
+			CheckGame(gameName);
 			Dictionary<string, Game.Score> best = new Dictionary<string, Game.Score>();
-			foreach (ScoreEntry entry in scores)
+			foreach (Game.Score score in scores)
 			{
 				Game.Score known;
-				if (entry.gameName == gameName && (!best.TryGetValue(entry.score.GetUserName(), out known) || entry.score.GetValue() > known.GetValue()))
+				if (score.gameName == gameName && (!best.TryGetValue(score.userName, out known) || score.value > known.value))
 				{
-					best[entry.score.GetUserName()] = entry.score;
+					best[score.userName] = score;
 				}
 			}
 			if (best.Count == 0)
 			{
-				throw new App42NotFoundException("The game " + gameName + " has no scores.", 404, 3004);
+				throw new App42NotFoundException("The game " + gameName + " has no scores.", 3004);
 			}
-			return new Game(gameName, description, best.Values.OrderByDescending(score => score.GetValue()).Take(max).ToList());
+			return new Game(best.Values.OrderByDescending(score => score.value).Take(max).ToList());
 		}
 
 		/// <summary>The user's most recently saved score, in whichever game.</summary>
 		public Game GetLastGameScore(string userName)
 		{
-			ScoreEntry last = scores.LastOrDefault(entry => entry.score.GetUserName() == userName);
+			Game.Score last = scores.LastOrDefault(score => score.userName == userName);
 			if (last == null)
 			{
-				throw new App42NotFoundException("The user " + userName + " has no scores.", 404, 3004);
+				throw new App42NotFoundException("The user " + userName + " has no scores.", 3004);
 			}
-			return new Game(last.gameName, games[last.gameName], new List<Game.Score> { last.score });
+			return new Game(new List<Game.Score> { last });
 		}
 
-		private string GameDescription(string gameName)
+		private void CheckGame(string gameName)
 		{
-			string description;
-			if (!games.TryGetValue(gameName, out description))
+			if (!games.Contains(gameName))
 			{
-				throw new App42NotFoundException("The game " + gameName + " does not exist.", 404, 3002);
+				throw new App42NotFoundException("The game " + gameName + " does not exist.", 3002);
 			}
-			return description;
 		}
 
 		#endregion
 
 		#region avatars
 
-		internal Avatar CreateAvatar(string avatarName, string userName, string description)
+		internal Avatar CreateAvatar(string avatarName, string userName)
 		{
-			Avatar avatar = new Avatar(avatarName, userName, description, FILE_URL_BASE + "avatars/" + Uri.EscapeDataString(userName) + "/" + Uri.EscapeDataString(avatarName));
+			Avatar avatar = new Avatar(avatarName, userName, FILE_URL_BASE + "avatars/" + Uri.EscapeDataString(userName) + "/" + Uri.EscapeDataString(avatarName));
 			avatars[userName + "/" + avatarName] = avatar;
 			return avatar;
 		}
@@ -292,7 +266,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			Avatar avatar;
 			if (!avatars.TryGetValue(userName + "/" + avatarName, out avatar))
 			{
-				throw new App42NotFoundException("The avatar " + avatarName + " of user " + userName + " does not exist.", 404, 1700);
+				throw new App42NotFoundException("The avatar " + avatarName + " of user " + userName + " does not exist.", 1700);
 			}
 			return avatar;
 		}

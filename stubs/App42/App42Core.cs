@@ -33,11 +33,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			this.appErrorCode = appErrorCode;
 		}
 
-		public int GetHttpErrorCode()
-		{
-			return httpErrorCode;
-		}
-
 		public int GetAppErrorCode()
 		{
 			return appErrorCode;
@@ -51,21 +46,14 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 	public class App42BadParameterException : App42Exception
 	{
-		public App42BadParameterException(string message, int httpErrorCode, int appErrorCode) : base(message, httpErrorCode, appErrorCode)
+		public App42BadParameterException(string message, int appErrorCode) : base(message, 400, appErrorCode)
 		{
 		}
 	}
 
 	public class App42NotFoundException : App42Exception
 	{
-		public App42NotFoundException(string message, int httpErrorCode, int appErrorCode) : base(message, httpErrorCode, appErrorCode)
-		{
-		}
-	}
-
-	public class App42SecurityException : App42Exception
-	{
-		public App42SecurityException(string message, int httpErrorCode, int appErrorCode) : base(message, httpErrorCode, appErrorCode)
+		public App42NotFoundException(string message, int appErrorCode) : base(message, 404, appErrorCode)
 		{
 		}
 	}
@@ -80,11 +68,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			this.strResponse = strResponse;
 		}
 
-		public string GetStrResponse()
-		{
-			return strResponse;
-		}
-
 		public override string ToString()
 		{
 			return strResponse;
@@ -94,47 +77,40 @@ namespace com.shephertz.app42.paas.sdk.csharp
 	public class ServiceAPI
 	{
 		private string apiKey;
-		private string secretKey;
 
 		public ServiceAPI(string apiKey, string secretKey)
 		{
 			this.apiKey = apiKey;
-			this.secretKey = secretKey;
 		}
 
-		public UserService BuildUserService() { return new UserService(apiKey, secretKey); }
-		public StorageService BuildStorageService() { return new StorageService(apiKey, secretKey); }
-		public GameService BuildGameService() { return new GameService(apiKey, secretKey); }
-		public ScoreBoardService BuildScoreBoardService() { return new ScoreBoardService(apiKey, secretKey); }
-		public CustomCodeService BuildCustomCodeService() { return new CustomCodeService(apiKey, secretKey); }
-		public PushNotificationService BuildPushNotificationService() { return new PushNotificationService(apiKey, secretKey); }
-		public SocialService BuildSocialService() { return new SocialService(apiKey, secretKey); }
-		public AvatarService BuildAvatarService() { return new AvatarService(apiKey, secretKey); }
-		public UploadService BuildUploadService() { return new UploadService(apiKey, secretKey); }
+		public UserService BuildUserService() { return new UserService(apiKey); }
+		public StorageService BuildStorageService() { return new StorageService(apiKey); }
+		public GameService BuildGameService() { return new GameService(apiKey); }
+		public ScoreBoardService BuildScoreBoardService() { return new ScoreBoardService(apiKey); }
+		public CustomCodeService BuildCustomCodeService() { return new CustomCodeService(apiKey); }
+		public PushNotificationService BuildPushNotificationService() { return new PushNotificationService(apiKey); }
+		public SocialService BuildSocialService() { return new SocialService(apiKey); }
+		public AvatarService BuildAvatarService() { return new AvatarService(apiKey); }
+		public UploadService BuildUploadService() { return new UploadService(apiKey); }
 	}
 
-	/// <summary>What every service shares: its app's keys, the session and admin key, and the answer to a callback.</summary>
+	/// <summary>What every service shares: its app, the accepted session and admin key, and the answer to a callback.</summary>
 	public abstract class App42Service
 	{
-		protected string apiKey;
-		protected string secretKey;
-		protected string sessionId;
-		protected string adminKey;
+		private string apiKey;
 
-		protected App42Service(string apiKey, string secretKey)
+		protected App42Service(string apiKey)
 		{
 			this.apiKey = apiKey;
-			this.secretKey = secretKey;
 		}
 
+		// Accepted: the stand-in checks no session or admin key on its calls.
 		public void SetSessionId(string sessionId)
 		{
-			this.sessionId = sessionId;
 		}
 
 		public void SetAdminKey(string adminKey)
 		{
-			this.adminKey = adminKey;
 		}
 
 		protected App42Backend Backend
@@ -153,11 +129,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			catch (App42Exception e)
 			{
 				callBack.OnException(e);
-				return;
-			}
-			catch (JsonException e)
-			{
-				callBack.OnException(new App42BadParameterException("The JSON document is not valid: " + e.Message, 400, 1400));
 				return;
 			}
 			callBack.OnSuccess(response);

@@ -6,20 +6,20 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 {
 	public class GameService : App42Service
 	{
-		internal GameService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal GameService(string apiKey) : base(apiKey)
 		{
 		}
 
 		/// <summary>A taken name: App42BadParameterException (400, 3000).</summary>
 		public void CreateGame(string gameName, string description, App42CallBack callBack)
 		{
-			Answer(callBack, () => Backend.CreateGame(gameName, description));
+			Answer(callBack, () => Backend.CreateGame(gameName));
 		}
 	}
 
 	public class ScoreBoardService : App42Service
 	{
-		internal ScoreBoardService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal ScoreBoardService(string apiKey) : base(apiKey)
 		{
 		}
 
@@ -27,12 +27,6 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 		public void SaveUserScore(string gameName, string userName, double score, App42CallBack callBack)
 		{
 			Answer(callBack, () => Backend.SaveUserScore(gameName, userName, score));
-		}
-
-		/// <summary>Each user's best score, highest first, at most max; no scores: App42NotFoundException (404, 3004).</summary>
-		public void GetTopNRankings(string gameName, int max, App42CallBack callBack)
-		{
-			Answer(callBack, () => Backend.GetTopNRankings(gameName, max));
 		}
 
 		/// <summary>The user's latest score (Game with one score); none: App42NotFoundException (404, 3004).</summary>
@@ -44,37 +38,29 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 
 	public class Game
 	{
-		private string name;
-		private string description;
 		private IList<Score> scoreList;
 
-		internal Game(string name, string description, IList<Score> scoreList)
+		internal Game(IList<Score> scoreList)
 		{
-			this.name = name;
-			this.description = description;
 			this.scoreList = scoreList;
 		}
 
-		public string GetName() { return name; }
-		public string GetDescription() { return description; }
 		public IList<Score> GetScoreList() { return scoreList; }
 
 		public class Score
 		{
-			private string scoreId;
-			private string userName;
-			private double value;
+			internal readonly string gameName;
+			internal readonly string userName;
+			internal readonly double value;
 
-			internal Score(string scoreId, string userName, double value)
+			internal Score(string gameName, string userName, double value)
 			{
-				this.scoreId = scoreId;
+				this.gameName = gameName;
 				this.userName = userName;
 				this.value = value;
 			}
 
-			public string GetScoreId() { return scoreId; }
 			public string GetUserName() { return userName; }
-			public double GetValue() { return value; }
 		}
 	}
 }

@@ -13,12 +13,11 @@ namespace com.shephertz.app42.paas.sdk.csharp.pushNotification
 	{
 		public static readonly string WP7 = "WP7";
 		public static readonly string ANDROID = "ANDROID";
-		public static readonly string iOS = "iOS";
 	}
 
 	public class PushNotificationService : App42Service
 	{
-		internal PushNotificationService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal PushNotificationService(string apiKey) : base(apiKey)
 		{
 		}
 
@@ -43,7 +42,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.social
 {
 	public class SocialService : App42Service
 	{
-		internal SocialService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal SocialService(string apiKey) : base(apiKey)
 		{
 		}
 
@@ -78,14 +77,14 @@ namespace com.shephertz.app42.paas.sdk.csharp.avatar
 {
 	public class AvatarService : App42Service
 	{
-		internal AvatarService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal AvatarService(string apiKey) : base(apiKey)
 		{
 		}
 
 		/// <summary>Keeps (or replaces) the user's avatar of that name.</summary>
 		public void CreateAvatarFromFacebook(string avatarName, string userName, string accessToken, string description, App42CallBack callBack)
 		{
-			Answer(callBack, () => Backend.CreateAvatar(avatarName, userName, description));
+			Answer(callBack, () => Backend.CreateAvatar(avatarName, userName));
 		}
 
 		/// <summary>None: App42NotFoundException (404, 1700).</summary>
@@ -105,21 +104,14 @@ namespace com.shephertz.app42.paas.sdk.csharp.avatar
 	{
 		private string name;
 		private string userName;
-		private string description;
 		private string url;
 
-		internal Avatar(string name, string userName, string description, string url)
+		internal Avatar(string name, string userName, string url)
 		{
 			this.name = name;
 			this.userName = userName;
-			this.description = description;
 			this.url = url;
 		}
-
-		public string GetName() { return name; }
-		public string GetUserName() { return userName; }
-		public string GetDescription() { return description; }
-		public string GetURL() { return url; }
 
 		public override string ToString()
 		{
@@ -132,18 +124,13 @@ namespace com.shephertz.app42.paas.sdk.csharp.upload
 {
 	public class UploadService : App42Service
 	{
-		internal UploadService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal UploadService(string apiKey) : base(apiKey)
 		{
 		}
 
 		public void GetFileByName(string name, App42CallBack callBack)
 		{
-			Answer(callBack, () => new Upload(new Upload.File(name, null)));
-		}
-
-		public void GetFileByUser(string name, string userName, App42CallBack callBack)
-		{
-			Answer(callBack, () => new Upload(new Upload.File(name, userName)));
+			Answer(callBack, () => new Upload(new Upload.File(name)));
 		}
 	}
 
@@ -161,16 +148,11 @@ namespace com.shephertz.app42.paas.sdk.csharp.upload
 		public class File
 		{
 			private string name;
-			private string userName;
 
-			internal File(string name, string userName)
+			internal File(string name)
 			{
 				this.name = name;
-				this.userName = userName;
 			}
-
-			public string GetName() { return name; }
-			public string GetUserName() { return userName; }
 
 			/// <summary>App42Backend.FILE_URL_BASE + "files/" + the name.</summary>
 			public string GetUrl() { return App42Backend.FILE_URL_BASE + "files/" + Uri.EscapeDataString(name); }
@@ -182,7 +164,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.customcode
 {
 	public class CustomCodeService : App42Service
 	{
-		internal CustomCodeService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal CustomCodeService(string apiKey) : base(apiKey)
 		{
 		}
 

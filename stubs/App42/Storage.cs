@@ -6,7 +6,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 {
 	public class StorageService : App42Service
 	{
-		internal StorageService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal StorageService(string apiKey) : base(apiKey)
 		{
 		}
 
@@ -25,33 +25,17 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 		{
 			Answer(callBack, () => Backend.SaveOrUpdateDocumentByKeyValue(dbName, collectionName, key, value, json));
 		}
-
-		public void UpdateDocumentByDocId(string dbName, string collectionName, string docId, string json, App42CallBack callBack)
-		{
-			Answer(callBack, () => Backend.UpdateDocumentByDocId(dbName, collectionName, docId, json));
-		}
-
-		public void FindAllDocuments(string dbName, string collectionName, App42CallBack callBack)
-		{
-			Answer(callBack, () => Backend.FindAllDocuments(dbName, collectionName));
-		}
 	}
 
 	public class Storage
 	{
-		private string dbName;
-		private string collectionName;
 		private IList<JSONDocument> jsonDocList;
 
-		internal Storage(string dbName, string collectionName, IList<JSONDocument> jsonDocList)
+		internal Storage(IList<JSONDocument> jsonDocList)
 		{
-			this.dbName = dbName;
-			this.collectionName = collectionName;
 			this.jsonDocList = jsonDocList;
 		}
 
-		public string GetDbName() { return dbName; }
-		public string GetCollectionName() { return collectionName; }
 		public IList<JSONDocument> GetJsonDocList() { return jsonDocList; }
 
 		public class JSONDocument

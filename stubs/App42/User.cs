@@ -6,7 +6,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.user
 {
 	public class UserService : App42Service
 	{
-		internal UserService(string apiKey, string secretKey) : base(apiKey, secretKey)
+		internal UserService(string apiKey) : base(apiKey)
 		{
 		}
 
@@ -23,7 +23,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.user
 			Answer(callBack, () => Backend.Authenticate(userName, password));
 		}
 
-		/// <summary>Ends the session; an unknown session: App42SecurityException (401, 1401).</summary>
+		/// <summary>Ends the session; an unknown session: App42Exception (401, 1401).</summary>
 		public void Logout(string sessionId, App42CallBack callBack)
 		{
 			Answer(callBack, () =>

@@ -43,13 +43,4 @@ public static class Unibiller
 	{
 		paidProducts.Add(productId);
 	}
-
-	/// <summary>For tests only: forgets the marks and the handlers.</summary>
-	public static void StandInReset()
-	{
-		paidProducts.Clear();
-		onBillerReady = null;
-		onPurchaseCompleteEvent = null;
-		onPurchaseFailed = null;
-	}
 }

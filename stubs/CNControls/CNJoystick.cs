@@ -21,15 +21,7 @@ public class CNJoystick : MonoBehaviour
 		{
 			return 0f;
 		}
-		if (axisName == "Horizontal")
-		{
-			return horizontal;
-		}
-		if (axisName == "Vertical")
-		{
-			return vertical;
-		}
-		return 0f;
+		return axisName == "Horizontal" ? horizontal : vertical;
 	}
 
 	public void Enable()

@@ -1,8 +1,8 @@
 // Stand-in for the Facebook SDK for Unity (6.x, global namespace): FB with Init, Login, Logout, API, Feed and
 // AppRequest, and the delegates and FBResult they use. A plain sign-in stand-in, no network: Login signs in one local
-// user, the Graph answers come from that user and FB.StandInFriends. Callbacks run synchronously, except Login's: the
-// login dialog answers on the next frame, through the SDK's own game object, as the real one answers after its caller
-// has gone on.
+// user, the Graph answers with that user, the friend picker with FB.StandInFriends. Callbacks run synchronously,
+// except Login's: the login dialog answers on the next frame, through the SDK's own game object, as the real one
+// answers after its caller has gone on.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -31,13 +31,12 @@ public static class FB
 {
 	private const string StandInUserId = "100000000000001";
 	private const string StandInUserName = "Test User";
-	private const string StandInUserFirstName = "Test";
 	private const string StandInUserEmail = "test.user@example.com";
 
 	/// <summary>When a test sets it, the next Login is cancelled (and the flag cleared).</summary>
 	public static bool StandInCancelNextLogin;
 
-	/// <summary>The local user's friends as (id, name): "/me/friends" and the AppRequest friend picker answer with them.</summary>
+	/// <summary>The local user's friends as (id, name): the AppRequest friend picker answers with them.</summary>
 	public static List<(string id, string name)> StandInFriends = new List<(string id, string name)>();
 
 	private static bool isInitialized;
@@ -64,10 +63,7 @@ public static class FB
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
 	{
 		isInitialized = true;
-		if (onInitComplete != null)
-		{
-			onInitComplete();
-		}
+		onInitComplete();
 	}
 
 	public static void Login(string scope, FacebookDelegate callback)
@@ -115,27 +111,10 @@ public static class FB
 		accessToken = null;
 	}
 
-	/// <summary>Answers "/me" (the local user) and "/me/friends" (StandInFriends); anything else: Error "unsupported".</summary>
+	/// <summary>Answers with the local user (the game only asks for "/me").</summary>
 	public static void API(string query, HttpMethod method, FacebookDelegate callback)
 	{
-		string path = query.Split('?')[0].Trim('/');
-		if (path == "me")
-		{
-			Answer(callback, null, new JObject { { "id", StandInUserId }, { "name", StandInUserName }, { "first_name", StandInUserFirstName }, { "email", StandInUserEmail } });
-		}
-		else if (path == "me/friends")
-		{
-			JArray data = new JArray();
-			foreach ((string id, string name) friend in StandInFriends)
-			{
-				data.Add(new JObject { { "id", friend.id }, { "name", friend.name } });
-			}
-			Answer(callback, null, new JObject { { "data", data } });
-		}
-		else
-		{
-			Answer(callback, "unsupported", null);
-		}
+		Answer(callback, null, new JObject { { "id", StandInUserId }, { "name", StandInUserName }, { "email", StandInUserEmail } });
 	}
 
 	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", FacebookDelegate callback = null)
@@ -149,7 +128,7 @@ public static class FB
 		Answer(callback, null, new JObject { { "id", userId + "_" + lastNumber } });
 	}
 
-	/// <summary>Sends to `to`, or, when it is null, to every StandInFriends id (the friend picker's answer).</summary>
+	/// <summary>The friend picker (the game passes no `to`) answers with every StandInFriends id.</summary>
 	public static void AppRequest(string message, string[] to = null, string title = "", FacebookDelegate callback = null)
 	{
 		if (!IsLoggedIn)
@@ -158,19 +137,9 @@ public static class FB
 			return;
 		}
 		JArray ids = new JArray();
-		if (to != null)
+		foreach ((string id, string name) friend in StandInFriends)
 		{
-			foreach (string id in to)
-			{
-				ids.Add(id);
-			}
-		}
-		else
-		{
-			foreach ((string id, string name) friend in StandInFriends)
-			{
-				ids.Add(friend.id);
-			}
+			ids.Add(friend.id);
 		}
 		lastNumber++;
 		Answer(callback, null, new JObject { { "request", lastNumber.ToString() }, { "to", ids } });
@@ -178,10 +147,6 @@ public static class FB
 
 	private static void Answer(FacebookDelegate callback, string error, JObject text)
 	{
-		if (callback == null)
-		{
-			return;
-		}
 		FBResult result = new FBResult();
 		result.Error = error;
 		result.Text = text == null ? null : text.ToString(Formatting.None);

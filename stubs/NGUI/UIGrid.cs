@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public float cellHeight = 200f;
+	private const float CellHeight = 200f;
 	public UIWidget.Pivot pivot;
 
 	public List<Transform> GetChildList()
@@ -46,7 +46,7 @@ public class UIGrid : MonoBehaviour
 			{
 				continue;
 			}
-			t.localPosition = new Vector3(0f, -n * cellHeight, 0f);
+			t.localPosition = new Vector3(0f, -n * CellHeight, 0f);
 			n++;
 		}
 	}

@@ -6,7 +6,6 @@ public class UIWidget : MonoBehaviour
 	// Where a widget or a layout is anchored; the callers only name Top.
 	public enum Pivot
 	{
-		Center,
 		Top
 	}
 

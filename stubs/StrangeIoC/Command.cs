@@ -1,34 +1,24 @@
-// Replacement for StrangeIoC's commands (Command, CommandBinder, SignalCommandBinder): a key bound to command
-// types; each trigger creates new commands, injects them (the payload by its type) and runs Execute.
+// Replacement for StrangeIoC's commands (Command, CommandBinder, SignalCommandBinder): a key bound to a command
+// type; each trigger creates a new command, injects it (the payload by its type) and runs Execute.
 using System;
 using System.Collections.Generic;
 using strange.extensions.injector.impl;
 using strange.extensions.signal.impl;
 
-namespace strange.extensions.command.api
-{
-	public interface ICommand
-	{
-		void Execute();
-	}
-}
-
 namespace strange.extensions.command.impl
 {
-	using strange.extensions.command.api;
-
-	public class Command : ICommand
+	public class Command
 	{
 		public virtual void Execute() { }
 	}
 
 	public class CommandBinding
 	{
-		internal readonly List<Type> commands = new List<Type>();
+		internal Type command;
 
-		public CommandBinding To<T>() where T : ICommand
+		public CommandBinding To<T>() where T : Command
 		{
-			commands.Add(typeof(T));
+			command = typeof(T);
 			return this;
 		}
 	}
@@ -45,17 +35,13 @@ namespace strange.extensions.command.impl
 
 		public virtual CommandBinding Bind<T>()
 		{
-			CommandBinding binding;
-			if (!bindings.TryGetValue(typeof(T), out binding))
-			{
-				binding = new CommandBinding();
-				bindings[typeof(T)] = binding;
-			}
+			CommandBinding binding = new CommandBinding();
+			bindings[typeof(T)] = binding;
 			return binding;
 		}
 
-		// Runs, in binding order, a new instance of each command bound to key.
-		public void ReactTo(object key, Type payloadType, object payload)
+		// Runs a new instance of the command bound to key.
+		internal void ReactTo(object key, Type payloadType, object payload)
 		{
 			CommandBinding binding;
 			if (!bindings.TryGetValue(key, out binding))
@@ -63,17 +49,14 @@ namespace strange.extensions.command.impl
 			Dictionary<Type, object> values = null;
 			if (payloadType != null)
 				values = new Dictionary<Type, object> { { payloadType, payload } };
-			foreach (Type type in binding.commands.ToArray())
-			{
-				ICommand command = (ICommand)Activator.CreateInstance(type);
-				injectionBinder.Inject(command, values);
-				command.Execute();
-			}
+			Command command = (Command)Activator.CreateInstance(binding.command);
+			injectionBinder.Inject(command, values);
+			command.Execute();
 		}
 	}
 
 	// Keys are signal types: the signal is bound as an injectable singleton (unless already bound), and each of
-	// its dispatches runs the commands bound to it.
+	// its dispatches runs the command bound to it.
 	public class SignalCommandBinder : CommandBinder
 	{
 		public SignalCommandBinder(InjectionBinder injectionBinder) : base(injectionBinder) { }

@@ -1,7 +1,6 @@
 // Replacement for StrangeIoC's contexts (Context, CrossContext, MVCSContext, ContextView): a context is made
 // from its ContextView, maps its bindings, then launches. The first context holds the cross-context bindings
 // that later contexts share, until its ContextView is destroyed.
-using System;
 using UnityEngine;
 using strange.extensions.command.impl;
 using strange.extensions.injector.impl;
@@ -9,11 +8,6 @@ using strange.extensions.mediation.impl;
 
 namespace strange.extensions.context.api
 {
-	public interface IContext
-	{
-		void Launch();
-	}
-
 	public enum ContextKeys
 	{
 		CONTEXT_VIEW
@@ -26,19 +20,18 @@ namespace strange.extensions.context.impl
 
 	public class ContextView : MonoBehaviour
 	{
-		public IContext context { get; set; }
+		public Context context { get; set; }
 	}
 
-	public class Context : IContext
+	public class Context
 	{
-		public static IContext firstContext;
+		public static Context firstContext;
 
 		protected MonoBehaviour contextView;
 
 		public Context(MonoBehaviour view)
 		{
-			Context first = firstContext as Context;
-			if (first == null || !first.alive)
+			if (firstContext == null || !firstContext.alive)
 				firstContext = this;
 			contextView = view;
 			ContextView root = view as ContextView;

@@ -5,22 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace strange.extensions.injector.api
-{
-	public interface IInjectionBinding
-	{
-		IInjectionBinding To<T>();
-		IInjectionBinding ToSingleton();
-		IInjectionBinding ToValue(object value);
-		IInjectionBinding CrossContext();
-	}
-}
-
 namespace strange.extensions.injector.impl
 {
-	using strange.extensions.injector.api;
-
-	public class InjectionBinding : IInjectionBinding
+	public class InjectionBinding
 	{
 		readonly InjectionBinder binder;
 		readonly Type type;
@@ -37,27 +24,26 @@ namespace strange.extensions.injector.impl
 			concrete = type;
 		}
 
-		public IInjectionBinding To<T>()
+		public InjectionBinding To<T>()
 		{
 			concrete = typeof(T);
 			return this;
 		}
 
-		public IInjectionBinding ToSingleton()
+		public InjectionBinding ToSingleton()
 		{
 			singleton = true;
 			return this;
 		}
 
-		public IInjectionBinding ToValue(object value)
+		public InjectionBinding ToValue(object value)
 		{
 			this.value = value;
-			singleton = true;
 			return this;
 		}
 
 		// Also visible from every context that shares this binder's cross-context bindings.
-		public IInjectionBinding CrossContext()
+		public InjectionBinding CrossContext()
 		{
 			binder.crossContextBindings[(type, name)] = this;
 			return this;
@@ -75,25 +61,25 @@ namespace strange.extensions.injector.impl
 			crossContextBindings = first == null ? new Dictionary<(Type, object), InjectionBinding>() : first.crossContextBindings;
 		}
 
-		public IInjectionBinding Bind<T>()
+		public InjectionBinding Bind<T>()
 		{
 			return Bind(typeof(T), null);
 		}
 
-		public IInjectionBinding Bind(Type type, object name)
+		public InjectionBinding Bind(Type type, object name)
 		{
 			InjectionBinding binding = new InjectionBinding(this, type, name);
 			bindings[(type, name)] = binding;
 			return binding;
 		}
 
-		public IInjectionBinding GetBinding<T>()
+		public InjectionBinding GetBinding<T>()
 		{
 			return GetBinding(typeof(T), null);
 		}
 
 		// This binder's own binding, else a cross-context one; null when the type is unbound.
-		public IInjectionBinding GetBinding(Type type, object name)
+		public InjectionBinding GetBinding(Type type, object name)
 		{
 			InjectionBinding binding;
 			if (bindings.TryGetValue((type, name), out binding) || crossContextBindings.TryGetValue((type, name), out binding))
@@ -109,7 +95,7 @@ namespace strange.extensions.injector.impl
 		// A singleton's one instance, or a new injected instance of the bound type; unbound types are an error.
 		public object GetInstance(Type type, object name)
 		{
-			InjectionBinding binding = (InjectionBinding)GetBinding(type, name);
+			InjectionBinding binding = GetBinding(type, name);
 			if (binding == null)
 				throw new InvalidOperationException("Injection: nothing is bound to " + type + (name == null ? "" : " named " + name));
 			if (binding.value != null)

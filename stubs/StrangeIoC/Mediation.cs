@@ -1,28 +1,17 @@
 // Replacement for StrangeIoC's mediation (View, Mediator, MediationBinder): a View registers with the context
 // of the nearest ContextView above it once that context has its bindings (or, with no ContextView above it,
-// at Start with the first context); it is injected and gets its bound mediators, added to its GameObject,
+// at Start with the first context); it is injected and gets its bound mediator, added to its GameObject,
 // injected with the view, then OnRegister. Child Views, inactive ones too, register with it. When the view
-// is destroyed, its mediators get OnRemove.
+// is destroyed, its mediator gets OnRemove.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using strange.extensions.context.impl;
 using strange.extensions.injector.impl;
 
-namespace strange.extensions.mediation.api
-{
-	public interface IMediator
-	{
-		void OnRegister();
-		void OnRemove();
-	}
-}
-
 namespace strange.extensions.mediation.impl
 {
-	using strange.extensions.mediation.api;
-
-	public class Mediator : MonoBehaviour, IMediator
+	public class Mediator : MonoBehaviour
 	{
 		public virtual void OnRegister() { }
 
@@ -35,12 +24,7 @@ namespace strange.extensions.mediation.impl
 		static readonly List<View> waiting = new List<View>();
 
 		[NonSerialized] internal MediationBinder binder;
-		[NonSerialized] internal List<IMediator> mediators;
-
-		protected virtual void Awake()
-		{
-			Bubble(false);
-		}
+		[NonSerialized] internal Mediator mediator;
 
 		protected virtual void Start()
 		{
@@ -52,8 +36,8 @@ namespace strange.extensions.mediation.impl
 			Remove();
 		}
 
-		// A class that declares its own Awake, Start or OnDestroy hides the ones above; the engine's hooks run
-		// after those steps either way.
+		// A class that declares its own Start or OnDestroy hides the ones above; the engine's hooks run after
+		// the Awake, Start and OnDestroy steps either way.
 		internal override void EngineAfterAwake()
 		{
 			Bubble(false);
@@ -108,18 +92,18 @@ namespace strange.extensions.mediation.impl
 			if (binder == null)
 				return;
 			binder = null;
-			foreach (IMediator mediator in mediators)
+			if (mediator != null)
 				mediator.OnRemove();
 		}
 	}
 
 	public class MediationBinding
 	{
-		internal readonly List<Type> mediators = new List<Type>();
+		internal Type mediator;
 
 		public MediationBinding To<T>() where T : Mediator
 		{
-			mediators.Add(typeof(T));
+			mediator = typeof(T);
 			return this;
 		}
 	}
@@ -156,19 +140,14 @@ namespace strange.extensions.mediation.impl
 		void Mediate(View view)
 		{
 			view.binder = this;
-			view.mediators = new List<IMediator>();
+			view.mediator = null;
 			injectionBinder.Inject(view, null);
 			MediationBinding binding;
 			if (!bindings.TryGetValue(view.GetType(), out binding))
 				return;
-			Dictionary<Type, object> values = new Dictionary<Type, object> { { view.GetType(), view } };
-			foreach (Type type in binding.mediators)
-			{
-				Mediator mediator = (Mediator)view.gameObject.AddComponent(type);
-				view.mediators.Add(mediator);
-				injectionBinder.Inject(mediator, values);
-				mediator.OnRegister();
-			}
+			view.mediator = (Mediator)view.gameObject.AddComponent(binding.mediator);
+			injectionBinder.Inject(view.mediator, new Dictionary<Type, object> { { view.GetType(), view } });
+			view.mediator.OnRegister();
 		}
 	}
 }

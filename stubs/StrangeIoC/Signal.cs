@@ -1,5 +1,5 @@
-// Replacement for StrangeIoC's signals (Signal, Signal<T>): listeners called on Dispatch, once-listeners
-// dropped after their first call, and the hook by which a SignalCommandBinder runs the bound commands.
+// Replacement for StrangeIoC's signals (Signal, Signal<T>): listeners called on Dispatch, and the hook by which
+// a SignalCommandBinder runs the bound command.
 using System;
 using System.Collections.Generic;
 
@@ -11,72 +11,38 @@ namespace strange.extensions.signal.impl
 		internal Action<Type, object> commands;
 	}
 
-	public class Signal : BaseSignal
+	public abstract class BaseSignal<TCallback> : BaseSignal
 	{
-		readonly List<Action> listeners = new List<Action>();
-		readonly List<Action> onceListeners = new List<Action>();
+		protected readonly List<TCallback> listeners = new List<TCallback>();
 
-		public void AddListener(Action callback)
+		public void AddListener(TCallback callback)
 		{
 			if (!listeners.Contains(callback))
 				listeners.Add(callback);
 		}
 
-		public void AddOnce(Action callback)
-		{
-			if (!onceListeners.Contains(callback))
-				onceListeners.Add(callback);
-		}
-
-		public void RemoveListener(Action callback)
+		public void RemoveListener(TCallback callback)
 		{
 			listeners.Remove(callback);
-			onceListeners.Remove(callback);
 		}
+	}
 
+	public class Signal : BaseSignal<Action>
+	{
 		public void Dispatch()
 		{
-			Action[] once = onceListeners.ToArray();
-			onceListeners.Clear();
 			foreach (Action callback in listeners.ToArray())
-				callback();
-			foreach (Action callback in once)
 				callback();
 			if (commands != null)
 				commands(null, null);
 		}
 	}
 
-	public class Signal<T> : BaseSignal
+	public class Signal<T> : BaseSignal<Action<T>>
 	{
-		readonly List<Action<T>> listeners = new List<Action<T>>();
-		readonly List<Action<T>> onceListeners = new List<Action<T>>();
-
-		public void AddListener(Action<T> callback)
-		{
-			if (!listeners.Contains(callback))
-				listeners.Add(callback);
-		}
-
-		public void AddOnce(Action<T> callback)
-		{
-			if (!onceListeners.Contains(callback))
-				onceListeners.Add(callback);
-		}
-
-		public void RemoveListener(Action<T> callback)
-		{
-			listeners.Remove(callback);
-			onceListeners.Remove(callback);
-		}
-
 		public void Dispatch(T value)
 		{
-			Action<T>[] once = onceListeners.ToArray();
-			onceListeners.Clear();
 			foreach (Action<T> callback in listeners.ToArray())
-				callback(value);
-			foreach (Action<T> callback in once)
 				callback(value);
 			if (commands != null)
 				commands(typeof(T), value);

@@ -4,10 +4,9 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
+	// The callers only look for Finished, the one answer of this stand-in.
 	public enum ShowResult
 	{
-		Failed,
-		Skipped,
 		Finished
 	}
 
@@ -32,10 +31,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string zoneId, ShowOptions options)
 		{
-			if (options != null && options.resultCallback != null)
-			{
-				options.resultCallback(ShowResult.Finished);
-			}
+			options.resultCallback(ShowResult.Finished);
 		}
 	}
 }

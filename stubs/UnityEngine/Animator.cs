@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator (engine stand-in): no clips run; it records its parameters, the triggers
+// Stand-in for Unity's Animator (engine stand-in): no clips run; it records its bool parameters, the triggers
 // set and the states played. Animation events are raised by the host calling the named method.
 using System.Collections.Generic;
 
@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
 		readonly List<string> triggers = new List<string>();
 		readonly List<string> played = new List<string>();
 
@@ -15,11 +15,7 @@ namespace UnityEngine
 		public IList<string> Played { get { return played; } }
 
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
+		public bool GetBool(string name) { bool v; return parameters.TryGetValue(name, out v) && v; }
 		public void SetTrigger(string name) { triggers.Add(name); }
 		public void Play(string stateName) { played.Add(stateName); }
 	}

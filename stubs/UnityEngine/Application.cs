@@ -1,18 +1,12 @@
 // Stand-in for Unity's Application (engine stand-in): LoadLevel through the scene builders that the host
-// registered (Engine.RegisterScene); OpenURL and Quit are only recorded.
+// registered (Engine.RegisterScene); OpenURL is only logged, Quit only recorded.
 namespace UnityEngine
 {
 	public static class Application
 	{
-		public static int loadedLevel { get { return Engine.LoadedLevel; } }
-
 		public static void LoadLevel(int index) { Engine.LoadScene(index); }
 
-		public static void OpenURL(string url)
-		{
-			Engine.OpenedUrls.Add(url);
-			Debug.Log("OpenURL " + url);
-		}
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
 		public static void Quit() { Engine.QuitRequested = true; }
 	}

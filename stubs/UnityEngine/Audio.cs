@@ -9,13 +9,11 @@ namespace UnityEngine
 	{
 		[SerializeField] AudioClip m_Clip;
 		[SerializeField] float m_Volume = 1f;
-		[SerializeField] bool m_Loop;
 		bool playing;
 		readonly List<string> played = new List<string>();
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = value; } }
-		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 		public bool isPlaying { get { return playing; } }
 
 		// Names of the clips played, in order (for the host).

@@ -2,65 +2,44 @@
 // engine serialises (public and [SerializeField] fields of serialisable types); references into the
 // cloned hierarchy are remapped to the clones.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
 	static class Cloner
 	{
-		internal static Object Instantiate(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation)
+		// Every caller instantiates a GameObject. Without a pose the clone takes the original's world pose.
+		internal static Object Instantiate(Object original, bool setPose, Vector3 position, Quaternion rotation)
 		{
 			if ((object)original == null || original.destroyed)
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject;
-			if (source == null && original is Component)
-				source = ((Component)original).gameObject;
-			if (source == null)
-			{
-				Object copy = original.CloneAsset();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject source = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root = CloneTree(source, map, pairs);
 			foreach (KeyValuePair<Component, Component> p in pairs)
-				CopyFields(p.Key, p.Value, map, 0);
+				CopyFields(p.Key, p.Value, map);
 			root.name = source.name + "(Clone)";
-			if (parent != null)
-				parent.AttachChild(root.transform);
-			if (!setPose && parent == null && source.transform.parent != null)
+			if (!setPose)
 			{
-				setPose = true;
 				position = source.transform.position;
 				rotation = source.transform.rotation;
 			}
-			if (setPose)
-			{
-				root.transform.position = position;
-				root.transform.rotation = rotation;
-			}
-			if (parent == null || parent.gameObject.inScene)
-				Engine.EnterScene(root);
-			object result;
-			map.TryGetValue(original, out result);
-			return (Object)result;
+			root.transform.position = position;
+			root.transform.rotation = rotation;
+			Engine.EnterScene(root);
+			return root;
 		}
 
 		static GameObject CloneTree(GameObject source, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
 			GameObject clone = new GameObject(source.name, true);
 			clone.tag = source.tag;
-			clone.layer = source.layer;
-			clone.activeSelfValue = source.activeSelfValue;
+			clone.activeSelf = source.activeSelf;
 			map[source] = clone;
 			foreach (Component c in source.components)
 			{
-				if (c.destroyed)
-					continue;
 				Component copy;
 				if (c is Transform)
 					copy = clone.transform;
@@ -74,72 +53,43 @@ namespace UnityEngine
 				pairs.Add(new KeyValuePair<Component, Component>(c, copy));
 			}
 			foreach (Transform child in source.transform.children)
-				if (!child.gameObject.destroyed)
-					clone.transform.AttachChild(CloneTree(child.gameObject, map, pairs).transform);
+				clone.transform.AttachChild(CloneTree(child.gameObject, map, pairs).transform);
 			return clone;
 		}
 
-		static void CopyFields(object from, object to, Dictionary<object, object> map, int depth)
+		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
 		{
-			for (Type t = from.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType, true))
-						f.SetValue(to, CopyValue(f.GetValue(from), map, depth));
+						f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}
 
-		static bool Serializable(Type t, bool allowCollection)
+		// The kinds of field that the game's components have: primitives, enums, strings, engine objects,
+		// [Serializable] structs (Vector3, Color, ...) and one-dimensional arrays of these.
+		static bool Serializable(Type t, bool allowArray)
 		{
+			if (t.IsArray)
+				return allowArray && t.GetArrayRank() == 1 && Serializable(t.GetElementType(), false);
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
 				return true;
-			if (t.IsArray)
-				return allowCollection && t.GetArrayRank() == 1 && Serializable(t.GetElementType(), false);
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-				return allowCollection && Serializable(t.GetGenericArguments()[0], false);
-			if (typeof(Delegate).IsAssignableFrom(t) || t.IsGenericType || t.IsAbstract || t.IsInterface || t.IsPointer)
-				return false;
-			return t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
+			return t.IsValueType && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
 		}
 
-		static object CopyValue(object value, Dictionary<object, object> map, int depth)
+		static object CopyValue(object value, Dictionary<object, object> map)
 		{
-			if (value == null)
-				return null;
-			Type t = value.GetType();
 			if (value is Object)
 			{
 				object mapped;
 				return map.TryGetValue(value, out mapped) ? mapped : value;
 			}
-			if (t.IsValueType || t == typeof(string))
+			Array source = value as Array;
+			if (source == null)
 				return value;
-			if (t.IsArray)
-			{
-				Array source = (Array)value;
-				Array copy = Array.CreateInstance(t.GetElementType(), source.Length);
-				for (int i = 0; i < source.Length; i++)
-					copy.SetValue(CopyValue(source.GetValue(i), map, depth), i);
-				return copy;
-			}
-			if (value is IList && t.IsGenericType)
-			{
-				IList copy = (IList)Activator.CreateInstance(t);
-				foreach (object item in (IList)value)
-					copy.Add(CopyValue(item, map, depth));
-				return copy;
-			}
-			if (depth >= 10)
-				return null;
-			object instance;
-			try
-			{
-				instance = Activator.CreateInstance(t, true);
-			}
-			catch (MissingMethodException)
-			{
-				instance = RuntimeHelpers.GetUninitializedObject(t);
-			}
-			CopyFields(value, instance, map, depth + 1);
-			return instance;
+			Array copy = Array.CreateInstance(source.GetType().GetElementType(), source.Length);
+			for (int i = 0; i < source.Length; i++)
+				copy.SetValue(CopyValue(source.GetValue(i), map), i);
+			return copy;
 		}
 	}
 }

@@ -1,7 +1,5 @@
 // Stand-in for Unity's Component and Behaviour (engine stand-in): the owning GameObject, its Transform,
 // GetComponent forms, and the enabled flag with OnEnable/OnDisable.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -10,19 +8,13 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-		internal override string GetName() { return owner != null ? owner.name : base.GetName(); }
-		internal override void SetName(string value) { if (owner != null) owner.name = value; else base.SetName(value); }
+		public override string name { get { return owner.name; } set { owner.name = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -42,7 +34,5 @@ namespace UnityEngine
 					Engine.EnabledChanged(mb);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_Enabled && owner != null && owner.activeInHierarchy; } }
 	}
 }

@@ -7,13 +7,10 @@ namespace UnityEngine
 {
 	public static partial class Engine
 	{
-		static float fixedStep = 0.02f;
-		static string playerPrefsFile, wwwFolder;
-		static readonly List<Exception> exceptions = new List<Exception>();
-		static readonly List<string> openedUrls = new List<string>();
-
 		// Seconds per frame before Time.timeScale (Time.deltaTime = FixedStep * timeScale).
-		public static float FixedStep { get { return fixedStep; } set { fixedStep = value; } }
+		const float FixedStep = 0.02f;
+		static string playerPrefsFile;
+		static readonly List<Exception> exceptions = new List<Exception>();
 
 		// When set, PlayerPrefs are loaded from this file now and written to it on every change.
 		public static string PlayerPrefsFile
@@ -23,18 +20,17 @@ namespace UnityEngine
 		}
 
 		// When set, WWW reads <WwwFolder>/<host>/<path> instead of going to the network.
-		public static string WwwFolder { get { return wwwFolder; } set { wwwFolder = value; } }
+		public static string WwwFolder { get; set; }
 
 		// Exceptions thrown by message methods and coroutines (logged and swallowed, as the engine does).
 		public static IList<Exception> Exceptions { get { return exceptions; } }
 
-		// Application.OpenURL targets and Application.Quit.
-		public static IList<string> OpenedUrls { get { return openedUrls; } }
+		// Set by Application.Quit.
 		public static bool QuitRequested { get; internal set; }
 
-		public static int LoadedLevel { get { return loadedLevel; } }
+		public static int LoadedLevel { get; private set; }
 
-		// What the last OnGUI pass drew: "[Button] label", "label text", "[TextField] value".
+		// What the last OnGUI pass drew: "[Button] label", "label text", "[TextField] text".
 		public static IList<string> LastGuiPass { get { return GUI.lastPass; } }
 
 		// Destroys every object as a quit does (OnDisable, OnDestroy); clears time, input, GUI, PlayerPrefs, settings
@@ -48,12 +44,10 @@ namespace UnityEngine
 			Resources.Reset();
 			Physics2DWorld.Reset();
 			Random.Seed(1);
-			fixedStep = 0.02f;
 			playerPrefsFile = null;
-			wwwFolder = null;
+			WwwFolder = null;
 			PlayerPrefs.Reset();
 			exceptions.Clear();
-			openedUrls.Clear();
 			QuitRequested = false;
 		}
 
@@ -125,8 +119,5 @@ namespace UnityEngine
 
 		// The next OnGUI pass's Button with this label returns true (once).
 		public static void PressGuiButton(string label) { GUI.pressed.Add(label); }
-
-		// The next OnGUI pass's TextField number index (from 0, in drawing order) returns this value.
-		public static void SetGuiTextField(int index, string value) { GUI.typed[index] = value; }
 	}
 }

@@ -5,17 +5,11 @@ namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 	}
 
 	public static class Random
@@ -23,8 +17,6 @@ namespace UnityEngine
 		static System.Random source = new System.Random(1);
 
 		internal static void Seed(int seed) { source = new System.Random(seed); }
-
-		public static float value { get { return (float)source.NextDouble(); } }
 
 		// min inclusive, max exclusive (min when max <= min), as in Unity
 		public static int Range(int min, int max)

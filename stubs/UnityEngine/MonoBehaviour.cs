@@ -1,7 +1,6 @@
 // Stand-in for Unity's MonoBehaviour (engine stand-in): coroutines, and the hooks that the StrangeIoC
 // replacement (same assembly) uses to follow a behaviour's life. Message methods (Awake, Start, Update, ...)
 // are found by name by the Engine, not declared here.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -24,12 +23,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			IEnumerator routine = Engine.CallForRoutine(this, methodName, value);
+			IEnumerator routine = Engine.CallForRoutine(this, methodName);
 			if (routine == null)
 				return null;
 			return Engine.StartCoroutine(this, routine, methodName);
@@ -37,22 +31,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName)
 		{
-			Engine.StopCoroutines(this, methodName, null);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Engine.StopCoroutines(this, null, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this, null, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
+			Engine.StopCoroutines(this, methodName);
 		}
 	}
 }

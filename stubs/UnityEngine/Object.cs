@@ -1,63 +1,37 @@
 // Stand-in for Unity's Object (engine stand-in): name, fake-null comparison of destroyed objects,
-// Instantiate, Destroy and DontDestroyOnLoad.
-using System;
-
+// Instantiate, Destroy and DontDestroyOnLoad (of GameObjects).
 namespace UnityEngine
 {
 	public class Object
 	{
-		string objectName = "";
 		internal bool destroyed;
 
-		public string name
-		{
-			get { return GetName(); }
-			set { SetName(value); }
-		}
-
-		internal virtual string GetName() { return objectName; }
-		internal virtual void SetName(string value) { objectName = value; }
-
-		internal Object CloneAsset()
-		{
-			Object copy = (Object)MemberwiseClone();
-			copy.destroyed = false;
-			return copy;
-		}
+		public virtual string name { get; set; } = "";
 
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
+			return Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Cloner.Instantiate(original, null, true, position, rotation);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
+			return Cloner.Instantiate(original, true, position, rotation);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
+			return (T)Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 		}
 
+		// Every caller destroys, and keeps, whole GameObjects.
 		public static void Destroy(Object obj)
 		{
-			Engine.DestroyLater(obj, 0f);
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
-			Engine.DestroyLater(obj, t);
+			Engine.DestroyLater((GameObject)obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			Engine.KeepOnLoad(target);
+			Engine.KeepOnLoad((GameObject)target);
 		}
 
 		public override string ToString()
@@ -86,6 +60,5 @@ namespace UnityEngine
 
 		public static bool operator ==(Object a, Object b) { return Compare(a, b); }
 		public static bool operator !=(Object a, Object b) { return !Compare(a, b); }
-		public static implicit operator bool(Object exists) { return !Compare(exists, null); }
 	}
 }

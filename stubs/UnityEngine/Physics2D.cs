@@ -38,10 +38,8 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		[SerializeField] Vector2 m_Velocity;
-		[SerializeField] bool m_IsKinematic;
 
 		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 	}
 
 	public class Collider : Component
@@ -95,10 +93,10 @@ namespace UnityEngine
 
 		static void Tell(Collider2D self, Collider2D other)
 		{
-			if (!self || !self.gameObject.activeInHierarchy)
+			if (!self.gameObject.activeInHierarchy)
 				return;
 			foreach (MonoBehaviour mb in self.gameObject.GetComponents<MonoBehaviour>())
-				if (mb.awoken && Engine.FindMessage(mb.GetType(), "OnTriggerEnter2D") != null)
+				if (mb.awoken)
 					Engine.Send(mb, "OnTriggerEnter2D", other);
 		}
 
@@ -117,8 +115,6 @@ namespace UnityEngine
 			}
 			CircleCollider2D circle = a as CircleCollider2D ?? b as CircleCollider2D;
 			BoxCollider2D box = a as BoxCollider2D ?? b as BoxCollider2D;
-			if (circle == null || box == null)
-				return false;
 			Vector2 h = Half(box), c = circle.WorldCenter(), center = box.WorldCenter();
 			float nx = Mathf.Clamp(c.x, center.x - h.x, center.x + h.x);
 			float ny = Mathf.Clamp(c.y, center.y - h.y, center.y + h.y);

@@ -22,32 +22,27 @@ namespace UnityEngine
 			return store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue)
+		public static int GetInt(string key)
 		{
 			int v;
-			return store.ints.TryGetValue(key, out v) ? v : defaultValue;
+			return store.ints.TryGetValue(key, out v) ? v : 0;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
+		public static float GetFloat(string key)
 		{
 			float v;
-			return store.floats.TryGetValue(key, out v) ? v : defaultValue;
+			return store.floats.TryGetValue(key, out v) ? v : 0f;
 		}
 
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue)
+		public static string GetString(string key)
 		{
 			string v;
-			return store.strings.TryGetValue(key, out v) ? v : defaultValue;
+			return store.strings.TryGetValue(key, out v) ? v : "";
 		}
 
 		public static void SetInt(string key, int value) { Remove(key); store.ints[key] = value; Save(); }
 		public static void SetFloat(string key, float value) { Remove(key); store.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { Remove(key); store.strings[key] = value; Save(); }
-
-		public static void DeleteKey(string key) { Remove(key); Save(); }
 
 		public static void DeleteAll()
 		{
@@ -55,7 +50,7 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void Save()
+		static void Save()
 		{
 			string file = Engine.PlayerPrefsFile;
 			if (file != null)

@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			Object asset;
-			if (registry.TryGetValue(path, out asset) && asset)
+			if (registry.TryGetValue(path, out asset) && asset != null)
 				return asset;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
 			if (!File.Exists(file))
@@ -43,13 +43,8 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		readonly string content;
+		internal TextAsset(string text) { this.text = text; }
 
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { content = text; }
-
-		public string text { get { return content; } }
-
-		public override string ToString() { return content; }
+		public string text { get; }
 	}
 }

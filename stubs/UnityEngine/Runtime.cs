@@ -12,14 +12,14 @@ namespace UnityEngine
 		static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+		static readonly List<GameObject> pendingDestroys = new List<GameObject>();
 		static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> messageCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		static bool inFrame, building;
 		static int pendingLevel = -1;
-		internal static int frameCount;
-		internal static double time, timeSinceLevelLoad;
-		internal static int loadedLevel;
+		static int frameCount;
+		static double time;
+		internal static double timeSinceLevelLoad;
 		const double Tolerance = 1e-5;
 
 		internal static List<GameObject> SceneObjects()
@@ -119,7 +119,7 @@ namespace UnityEngine
 			foreach (GameObject g in list)
 				foreach (MonoBehaviour mb in Behaviours(g))
 				{
-					StopCoroutines(mb, null, null);
+					StopCoroutines(mb, null);
 					Disable(mb);
 				}
 		}
@@ -162,19 +162,15 @@ namespace UnityEngine
 				Deactivated(go);
 		}
 
-		internal static void KeepOnLoad(Object target)
+		internal static void KeepOnLoad(GameObject go)
 		{
-			GameObject go = target as GameObject;
-			if (go == null && target is Component)
-				go = ((Component)target).gameObject;
-			if (go != null)
-				go.transform.root.gameObject.persistent = true;
+			go.transform.root.gameObject.persistent = true;
 		}
 
 		// ---- message methods ----
 
 		// The method of that name on the most derived class that declares it (any visibility).
-		internal static MethodInfo FindMessage(Type type, string name)
+		static MethodInfo FindMessage(Type type, string name)
 		{
 			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
 			MethodInfo found;
@@ -194,11 +190,8 @@ namespace UnityEngine
 		internal static void Send(MonoBehaviour mb, string name, params object[] args)
 		{
 			MethodInfo m = FindMessage(mb.GetType(), name);
-			if (m == null)
-				return;
-			object result = Call(mb, m, args);
-			if (result is IEnumerator)
-				StartCoroutine(mb, (IEnumerator)result, null);
+			if (m != null)
+				Call(mb, m, args);
 		}
 
 		static object Call(object target, MethodInfo m, object[] args)
@@ -223,20 +216,18 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static IEnumerator CallForRoutine(MonoBehaviour mb, string methodName, object value)
+		internal static IEnumerator CallForRoutine(MonoBehaviour mb, string methodName)
 		{
 			for (Type t = mb.GetType(); t != null; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (m.Name == methodName && typeof(IEnumerator).IsAssignableFrom(m.ReturnType) && m.GetParameters().Length <= 1)
-						return Call(mb, m, m.GetParameters().Length == 1 ? new object[] { value } : new object[0]) as IEnumerator;
+						return Call(mb, m, new object[0]) as IEnumerator;
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
 		{
-			if (routine == null)
-				return null;
 			if (mb.destroyed || !mb.owner.inScene || !mb.owner.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
@@ -298,50 +289,33 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, string methodName, IEnumerator routine)
+		// Stops the coroutines of mb started by that method name, or all of them when methodName is null.
+		internal static void StopCoroutines(MonoBehaviour mb, string methodName)
 		{
 			foreach (Coroutine co in coroutines)
-				if (co.owner == (object)mb && (methodName == null && routine == null || methodName != null && co.methodName == methodName || routine != null && co.routine == routine))
+				if (co.owner == (object)mb && (methodName == null || co.methodName == methodName))
 					co.done = true;
 		}
 
 		// ---- destroying ----
 
-		internal static void DestroyLater(Object obj, float delay)
+		internal static void DestroyLater(GameObject go)
 		{
-			if ((object)obj == null || obj.destroyed)
-				return;
-			pendingDestroys.Add(new KeyValuePair<Object, double>(obj, time + delay));
+			if ((object)go != null && !go.destroyed)
+				pendingDestroys.Add(go);
 		}
 
+		// Destroys what was asked for, and what their OnDisable and OnDestroy ask for.
 		static void ProcessDestroys()
 		{
-			while (true)
+			while (pendingDestroys.Count > 0)
 			{
-				List<Object> due = new List<Object>();
-				foreach (KeyValuePair<Object, double> p in pendingDestroys)
-					if (p.Value <= time + Tolerance)
-						due.Add(p.Key);
-				if (due.Count == 0)
-					return;
-				pendingDestroys.RemoveAll(p => p.Value <= time + Tolerance);
-				foreach (Object o in due)
-					DestroyNow(o);
+				List<GameObject> due = new List<GameObject>(pendingDestroys);
+				pendingDestroys.Clear();
+				foreach (GameObject go in due)
+					if (!go.destroyed)
+						DestroyObject(go);
 			}
-		}
-
-		internal static void DestroyNow(Object obj)
-		{
-			if (obj.destroyed)
-				return;
-			if (obj is GameObject)
-				DestroyObject((GameObject)obj);
-			else if (obj is Transform)
-				Debug.LogError("Destroying the transform component is not allowed.");
-			else if (obj is Component)
-				DestroyComponent((Component)obj);
-			else
-				obj.destroyed = true;
 		}
 
 		static void DestroyObject(GameObject go)
@@ -370,22 +344,10 @@ namespace UnityEngine
 
 		static void Ending(MonoBehaviour mb)
 		{
-			StopCoroutines(mb, null, null);
+			StopCoroutines(mb, null);
 			if (mb.awoken)
 				Send(mb, "OnDestroy");
 			mb.EngineAfterDestroy();
-		}
-
-		static void DestroyComponent(Component c)
-		{
-			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && c.owner.inScene)
-			{
-				Disable(mb);
-				Ending(mb);
-			}
-			c.owner.components.Remove(c);
-			c.destroyed = true;
 		}
 
 		// ---- scenes ----
@@ -406,7 +368,7 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go.persistent && !go.destroyed)
 					DestroyObject(go);
 			timeSinceLevelLoad = 0;
-			loadedLevel = index;
+			LoadedLevel = index;
 			building = true;
 			try
 			{
@@ -449,7 +411,7 @@ namespace UnityEngine
 		{
 			behaviours.RemoveAll(b => b.destroyed);
 			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (mb.started && Runs(mb) && FindMessage(mb.GetType(), message) != null)
+				if (mb.started && Runs(mb))
 					Send(mb, message);
 		}
 
@@ -458,7 +420,7 @@ namespace UnityEngine
 			inFrame = true;
 			frameCount++;
 			Input.BeginFrame();
-			float dt = fixedStep * Time.timeScale;
+			float dt = FixedStep * Time.timeScale;
 			Time.deltaTime = dt;
 			time += dt;
 			timeSinceLevelLoad += dt;
@@ -493,15 +455,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static List<MonoBehaviour> RunningBehaviours()
-		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (MonoBehaviour mb in behaviours)
-				if (Runs(mb))
-					list.Add(mb);
-			return list;
-		}
-
 		static void ClearRuntime()
 		{
 			// As when the application quits: every object gets OnDisable and OnDestroy, so what it
@@ -525,7 +478,7 @@ namespace UnityEngine
 			pendingLevel = -1;
 			frameCount = 0;
 			time = timeSinceLevelLoad = 0;
-			loadedLevel = 0;
+			LoadedLevel = 0;
 		}
 	}
 }

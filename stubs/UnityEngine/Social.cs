@@ -4,23 +4,12 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-		string id { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
-	public interface IAchievement
-	{
-		string id { get; set; }
-		double percentCompleted { get; set; }
-	}
+	public interface IAchievement { }
 }
 
 namespace UnityEngine
@@ -29,22 +18,10 @@ namespace UnityEngine
 	{
 		sealed class LocalUser : ILocalUser
 		{
-			bool signedIn;
-
-			public string userName { get { return "Local User"; } }
-			public string id { get { return "0"; } }
-			public bool authenticated { get { return signedIn; } }
-
-			public void Authenticate(Action<bool> callback)
-			{
-				signedIn = true;
-				callback(true);
-			}
+			public void Authenticate(Action<bool> callback) { callback(true); }
 		}
 
-		static readonly ILocalUser user = new LocalUser();
-
-		public static ILocalUser localUser { get { return user; } }
+		public static ILocalUser localUser { get; } = new LocalUser();
 
 		public static void LoadAchievements(Action<IAchievement[]> callback)
 		{

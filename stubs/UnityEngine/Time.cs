@@ -6,23 +6,13 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float scale = 1f;
-
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime { get { return Engine.FixedStep; } }
-		public static float time { get { return (float)Engine.time; } }
 		public static float timeSinceLevelLoad { get { return (float)Engine.timeSinceLevelLoad; } }
-		public static int frameCount { get { return Engine.frameCount; } }
-
-		public static float timeScale
-		{
-			get { return scale; }
-			set { scale = value; }
-		}
+		public static float timeScale { get; set; } = 1f;
 
 		internal static void Reset()
 		{
-			scale = 1f;
+			timeScale = 1f;
 			deltaTime = 0f;
 		}
 	}
@@ -81,13 +71,10 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
-		Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		Escape,
+		A,
+		D,
+		S,
+		W
 	}
 }

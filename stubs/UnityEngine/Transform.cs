@@ -1,12 +1,10 @@
 // Stand-in for Unity's Transform (engine stand-in): the hierarchy with local and world position,
 // rotation and scale; Find by child name, GetChild, childCount.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[SerializeField] Vector3 m_LocalPosition = Vector3.zero;
 		[SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
@@ -38,8 +36,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 local)
 		{
@@ -55,10 +51,28 @@ namespace UnityEngine
 
 		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
+		// Setting the parent keeps the world position, rotation and scale.
 		public Transform parent
 		{
 			get { return parentValue; }
-			set { SetParent(value, true); }
+			set
+			{
+				if (value == parentValue)
+					return;
+				Vector3 pos = position, scale = lossyScale;
+				Quaternion rot = rotation;
+				bool wasActive = gameObject.activeInHierarchy;
+				if (parentValue != null)
+					parentValue.children.Remove(this);
+				parentValue = value;
+				if (value != null)
+					value.children.Add(this);
+				position = pos;
+				rotation = rot;
+				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
+				m_LocalScale = new Vector3(Divide(scale.x, ps.x), Divide(scale.y, ps.y), Divide(scale.z, ps.z));
+				Engine.Reparented(this, wasActive);
+			}
 		}
 
 		public Transform root
@@ -70,33 +84,6 @@ namespace UnityEngine
 					t = t.parentValue;
 				return t;
 			}
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
-		}
-
-		public void SetParent(Transform newParent, bool worldPositionStays)
-		{
-			if (newParent == parentValue)
-				return;
-			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
-			bool wasActive = gameObject.activeInHierarchy;
-			if (parentValue != null)
-				parentValue.children.Remove(this);
-			parentValue = newParent;
-			if (newParent != null)
-				newParent.children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
-				m_LocalScale = new Vector3(Divide(scale.x, ps.x), Divide(scale.y, ps.y), Divide(scale.z, ps.z));
-			}
-			Engine.Reparented(this, wasActive);
 		}
 
 		// Parenting without messages or keeping world values (used while cloning).
@@ -112,34 +99,10 @@ namespace UnityEngine
 
 		public Transform Find(string name)
 		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform found = null;
-				foreach (Transform c in t.children)
-					if (c.gameObject.name == part)
-					{
-						found = c;
-						break;
-					}
-				if (found == null)
-					return null;
-				t = found;
-			}
-			return t;
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentValue)
-				if (t == other)
-					return true;
-			return false;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new List<Transform>(children).GetEnumerator();
+			foreach (Transform c in children)
+				if (c.gameObject.name == name)
+					return c;
+			return null;
 		}
 	}
 }

@@ -11,20 +11,16 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 
-		readonly string address;
 		string body = "", failure;
 
 		public WWW(string url)
 		{
-			address = url;
 			if (Engine.WwwFolder != null)
 				ReadFile(url);
 			else
 				Get(url);
 		}
 
-		public string url { get { return address; } }
-		public bool isDone { get { return true; } }
 		public string text { get { return body; } }
 		public string error { get { return failure; } }
 		public Texture2D texture { get { return failure == null ? new Texture2D(1, 1) : null; } }
