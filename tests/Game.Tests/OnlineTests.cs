@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using aswangapocalypse;
 using CodeStage.AntiCheat.ObscuredTypes;
 using com.shephertz.app42.paas.sdk.csharp;
@@ -15,21 +14,8 @@ namespace Game.Tests
 	/// stand-in holds what the server would (seeded before the splash's entry load), then the menu's and the
 	/// game's buttons.
 	/// </summary>
-	public class OnlineTests : IDisposable
+	public class OnlineTests : ConsoleLog
 	{
-		readonly StringWriter log = new StringWriter();
-		readonly TextWriter console = Console.Out;
-
-		public OnlineTests()
-		{
-			Console.SetOut(log);
-		}
-
-		public void Dispose()
-		{
-			Console.SetOut(console);
-		}
-
 		// ---- the backend stand-in: database "ALIENS" of the game's app ----
 
 		static App42Backend Backend { get { return App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[3]); } }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.storage;
@@ -14,21 +13,8 @@ namespace Game.Tests
 	/// The two test screens of src/soltalor, driven by their OnGUI buttons; results read from the
 	/// screen, the log (Debug.Log goes to the console) and the App42 stand-in's data.
 	/// </summary>
-	public class TesterTests : IDisposable
+	public class TesterTests : ConsoleLog
 	{
-		readonly StringWriter log = new StringWriter();
-		readonly TextWriter console = Console.Out;
-
-		public TesterTests()
-		{
-			Console.SetOut(log);
-		}
-
-		public void Dispose()
-		{
-			Console.SetOut(console);
-		}
-
 		// The screen's own reset clears what an earlier test's screen left in the statics (its
 		// sign-in flag, the service APIs); then the log starts empty.
 		void Start(string mode, string www = null)
