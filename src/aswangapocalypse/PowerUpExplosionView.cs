@@ -40,6 +40,7 @@ namespace aswangapocalypse {
 
 		void Start ()
 		{
+			base.Start ();
 			Debug.Log ("INSTANTIATE EXPLOSION POWER UP");
 			GetComponentInChildren<PowerUpLifeSpanAnimator> ().lifeSpan = lifeSpan;
 		}

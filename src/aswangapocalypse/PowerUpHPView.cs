@@ -25,6 +25,7 @@ namespace aswangapocalypse {
 
 		void Start ()
 		{
+			base.Start ();
 			Debug.Log ("INSTANTIATE HP POWER UP");
 			GetComponentInChildren<PowerUpLifeSpanAnimator> ().lifeSpan = lifeSpan;
 		}

@@ -31,6 +31,7 @@ namespace aswangapocalypse
 		}
 
 		void Start () {
+			base.Start();
 			fog.SetActive(false);
 			Debug.Log("INSTANTIATE SLOW POWER UP");
 			this.GetComponentInChildren<PowerUpLifeSpanAnimator>().lifeSpan = lifeSpan;

@@ -1,8 +1,10 @@
-// Replacement for StrangeIoC's mediation (View, Mediator, MediationBinder): a View registers with the context
-// of the nearest ContextView above it once that context has its bindings (or, with no ContextView above it,
-// at Start with the first context); it is injected and gets its bound mediator, added to its GameObject,
-// injected with the view, then OnRegister. Child Views, inactive ones too, register with it. When the view
-// is destroyed, its mediator gets OnRemove.
+// Replacement for StrangeIoC's mediation (View, Mediator, MediationBinder): as in the library, a View registers
+// from View's own Awake and Start (a subclass that declares its own Awake or Start without calling the base one
+// does not, unless a View above it registers it, or it is under a ContextView when that context starts). It
+// registers with the context of the nearest ContextView above it once that context has its bindings (or, at
+// Start with no ContextView above it, with the first context); it is injected and gets its bound mediator, added
+// to its GameObject, injected with the view, then OnRegister. Child Views, inactive ones too, register with it.
+// When the view is destroyed, its mediator gets OnRemove.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,6 +28,12 @@ namespace strange.extensions.mediation.impl
 		[NonSerialized] internal MediationBinder binder;
 		[NonSerialized] internal Mediator mediator;
 
+		// At Awake a view that the code has just instantiated is not parented yet: it registers at Start.
+		protected virtual void Awake()
+		{
+			Bubble(false);
+		}
+
 		protected virtual void Start()
 		{
 			Bubble(true);
@@ -36,18 +44,8 @@ namespace strange.extensions.mediation.impl
 			Remove();
 		}
 
-		// A class that declares its own Start or OnDestroy hides the ones above; the engine's hooks run after
-		// the Awake, Start and OnDestroy steps either way.
-		internal override void EngineAfterAwake()
-		{
-			Bubble(false);
-		}
-
-		internal override void EngineAfterStart()
-		{
-			Bubble(true);
-		}
-
+		// A class that declares its own OnDestroy hides the one above; the engine's hook runs after the OnDestroy
+		// step either way.
 		internal override void EngineAfterDestroy()
 		{
 			Remove();

@@ -1,5 +1,5 @@
-// Stand-in for Unity's MonoBehaviour (engine stand-in): coroutines, and the hooks that the StrangeIoC
-// replacement (same assembly) uses to follow a behaviour's life. Message methods (Awake, Start, Update, ...)
+// Stand-in for Unity's MonoBehaviour (engine stand-in): coroutines, and the hook that the StrangeIoC
+// replacement (same assembly) uses to see a behaviour destroyed. Message methods (Awake, Start, Update, ...)
 // are found by name by the Engine, not declared here.
 using System.Collections;
 
@@ -9,10 +9,6 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, enableCalled;
 
-		// Called right after the Awake step of this behaviour (whether or not its class declares Awake).
-		internal virtual void EngineAfterAwake() { }
-		// Called right after the Start step of this behaviour (whether or not its class declares Start).
-		internal virtual void EngineAfterStart() { }
 		// Called right after the OnDestroy step when the behaviour is really destroyed.
 		internal virtual void EngineAfterDestroy() { }
 

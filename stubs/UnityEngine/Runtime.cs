@@ -83,7 +83,6 @@ namespace UnityEngine
 			{
 				mb.awoken = true;
 				Send(mb, "Awake");
-				mb.EngineAfterAwake();
 			}
 			if (mb.enabled && !mb.enableCalled && !mb.destroyed && mb.owner.activeInHierarchy)
 			{
@@ -402,7 +401,6 @@ namespace UnityEngine
 						any = true;
 						mb.started = true;
 						Send(mb, "Start");
-						mb.EngineAfterStart();
 					}
 			}
 		}

@@ -329,6 +329,9 @@ namespace Game.Tests
 			Do("frames 2");
 			Assert.True(first.isDead && second.isDead);
 			Assert.False(coming.isDead);
+			IAchievementManager achievements = A<PlayerMediator>().achievementManager;
+			Assert.Contains("GET_BOMB_UP", A<AudioPlayerView>().audioSource.SelectMany(a => a.Played));
+			Assert.Equal(1, achievements.GetAchievementDataByIndex((int)AchievementType.DEMOLITION_TIME).currentCount);
 			Do("frames 60");
 			Assert.Equal("3", Hud.score.text);
 			Assert.Empty(All<PowerUpExplosionView>());
@@ -337,6 +340,8 @@ namespace Game.Tests
 			Reach(A<PowerUpSlowView>().gameObject);
 			Assert.Equal(0.5f, Utilities.speedFactor);
 			Assert.True(A<PowerUpSlowView>().fog.activeSelf);
+			Assert.Contains("SLOW", A<LoopSFXView>().GetComponent<AudioSource>().Played);
+			Assert.Equal(1, achievements.GetAchievementDataByIndex((int)AchievementType.MORNING_RUSH).currentCount);
 			Do("frames 500");
 			Assert.Equal(1f, Utilities.speedFactor);
 			Assert.Empty(All<PowerUpSlowView>());
