@@ -1,6 +1,7 @@
-// Stand-in for Unity's 2D physics (engine stand-in): box and circle colliders, Rigidbody2D velocity moving
-// its transform each fixed step, and OnTriggerEnter2D once per new overlap of two colliders when one is a
-// trigger. No other physics. Also the 3D Collider/BoxCollider, kept only as enabled flags.
+// Stand-in for Unity's 2D physics (engine stand-in): box colliders (turned with their object) and circle
+// colliders, Rigidbody2D velocity moving its transform each fixed step, and OnTriggerEnter2D once per new overlap
+// of two colliders when one is a trigger. No other physics. Also the 3D Collider/BoxCollider, kept only as
+// enabled flags.
 using System;
 using System.Collections.Generic;
 
@@ -109,16 +110,34 @@ namespace UnityEngine
 			}
 			if (a is BoxCollider2D && b is BoxCollider2D)
 			{
-				Vector2 ha = Half((BoxCollider2D)a), hb = Half((BoxCollider2D)b);
-				Vector2 d = a.WorldCenter() - b.WorldCenter();
-				return Math.Abs(d.x) < ha.x + hb.x && Math.Abs(d.y) < ha.y + hb.y;
+				// Boxes turned with their objects: they overlap unless one of their four axes separates them.
+				BoxCollider2D p = (BoxCollider2D)a, q = (BoxCollider2D)b;
+				Vector3 d = a.WorldCenter() - b.WorldCenter();
+				foreach (Vector3 axis in new[] { Axis(p, Vector3.right), Axis(p, Vector3.up), Axis(q, Vector3.right), Axis(q, Vector3.up) })
+					if (Math.Abs(Vector3.Dot(d, axis)) >= Extent(p, axis) + Extent(q, axis))
+						return false;
+				return true;
 			}
 			CircleCollider2D circle = a as CircleCollider2D ?? b as CircleCollider2D;
 			BoxCollider2D box = a as BoxCollider2D ?? b as BoxCollider2D;
-			Vector2 h = Half(box), c = circle.WorldCenter(), center = box.WorldCenter();
-			float nx = Mathf.Clamp(c.x, center.x - h.x, center.x + h.x);
-			float ny = Mathf.Clamp(c.y, center.y - h.y, center.y + h.y);
-			return (new Vector2(nx, ny) - c).magnitude < Radius(circle);
+			// The box's point closest to the circle's center, found along the box's own axes.
+			Vector2 h = Half(box);
+			Vector3 c = circle.WorldCenter() - box.WorldCenter(), x = Axis(box, Vector3.right), y = Axis(box, Vector3.up);
+			Vector3 nearest = x * Mathf.Clamp(Vector3.Dot(c, x), -h.x, h.x) + y * Mathf.Clamp(Vector3.Dot(c, y), -h.y, h.y);
+			return (nearest - c).magnitude < Radius(circle);
+		}
+
+		// A box's own axis (right or up) turned by its object's rotation.
+		static Vector3 Axis(BoxCollider2D b, Vector3 local)
+		{
+			return b.transform.rotation * local;
+		}
+
+		// Half the box's width along a world axis.
+		static float Extent(BoxCollider2D b, Vector3 axis)
+		{
+			Vector2 h = Half(b);
+			return h.x * Math.Abs(Vector3.Dot(Axis(b, Vector3.right), axis)) + h.y * Math.Abs(Vector3.Dot(Axis(b, Vector3.up), axis));
 		}
 
 		static float Radius(CircleCollider2D c)

@@ -609,6 +609,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASidewaysLaserHurtsThePlayerAndKillsAMonsterInItsWay()
+		{
+			Play(Quiet);
+			MonsterView eugene = Spawn(3), crossing = Spawn(0);
+			// Eugene at (-425, 30) aims at the player at (0, 0); Fred stands in the beam
+			crossing.transform.localPosition = new Vector3(-200, 15, 0);
+			Fire(eugene);
+			Do("frames 10");
+			Assert.True(crossing.isDead);
+			Assert.Equal(4, (int)Player.player.life);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void SpikesPassCactiAndAWholeStageBombReachesOffScreen()
 		{
 			Play(() => { Quiet(); ObscuredPrefs.SetInt("currentEquipped", 23); });
