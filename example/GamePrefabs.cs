@@ -157,7 +157,8 @@ namespace Example
 		}
 
 		// The laser is spawned at scale 1 under the monsters (so in pixels): a beam 1400 long from the muzzle
-		// along its up, and the warning sprite that blinks before the shot.
+		// along its up, and the warning sprite that blinks before the shot. The beam's collider is off until
+		// the shoot clip, which the animator's "shootLaser" starts, turns it on.
 		static GameObject Laser()
 		{
 			GameObject laser = Engine.NewPrefab("Laser");
@@ -171,6 +172,8 @@ namespace Example
 			BoxCollider2D box = Trigger<BoxCollider2D>(beam, 1f);
 			box.size = new Vector2(16, 1400);
 			box.offset = new Vector2(0, 700);
+			box.enabled = false;
+			view.animator.StandInClipEnables("shootLaser", box);
 			return laser;
 		}
 

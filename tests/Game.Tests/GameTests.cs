@@ -609,12 +609,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ASidewaysLaserHurtsThePlayerAndKillsAMonsterInItsWay()
+		public void ASidewaysLaserHurtsThePlayerAndKillsAMonsterInItsWayOnceItFires()
 		{
 			Play(Quiet);
 			MonsterView eugene = Spawn(3), crossing = Spawn(0);
 			// Eugene at (-425, 30) aims at the player at (0, 0); Fred stands in the beam
 			crossing.transform.localPosition = new Vector3(-200, 15, 0);
+			Do("frames 10");
+			Assert.False(crossing.isDead);
+			Assert.Equal(5, (int)Player.player.life);
 			Fire(eugene);
 			Do("frames 10");
 			Assert.True(crossing.isDead);
