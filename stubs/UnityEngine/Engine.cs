@@ -19,7 +19,7 @@ namespace UnityEngine
 			set { playerPrefsFile = value; PlayerPrefs.Load(value); }
 		}
 
-		// When set, WWW reads <WwwFolder>/<host>/<path> instead of going to the network.
+		// The folder that answers WWW requests (<WwwFolder>/<host>/<path>): there is no real network request.
 		public static string WwwFolder { get; set; }
 
 		// Exceptions thrown by message methods and coroutines (logged and swallowed, as the engine does).
