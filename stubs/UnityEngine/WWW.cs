@@ -1,8 +1,10 @@
 // Stand-in for Unity's WWW and Caching (engine stand-in): no network request. A URL is answered from the local
-// folder Engine.WwwFolder: the file <WwwFolder>/<host>/<path> (missing: error "404 Not Found").
+// folder Engine.WwwFolder: the file <WwwFolder>/<host>/<path> (missing: error "404 Not Found"), or, for the
+// exchange-rate service, its replacement (stubs/ExchangeRate), handed the URL and the rate kept in that file.
 // texture is a new (undecoded) Texture2D when there was no error, else null.
 using System;
 using System.IO;
+using ExchangeRate;
 
 namespace UnityEngine
 {
@@ -19,6 +21,8 @@ namespace UnityEngine
 			string file = Path.Combine(Engine.WwwFolder, uri.Host, Uri.UnescapeDataString(path));
 			if (!File.Exists(file))
 				failure = "404 Not Found";
+			else if (uri.Host == BlockchainInfo.Host && path == BlockchainInfo.Path)
+				body = BlockchainInfo.ToBtc(uri, File.ReadAllText(file), out failure) ?? "";
 			else
 				body = File.ReadAllText(file);
 		}

@@ -251,12 +251,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BankDataAndTheRateFromTheWwwFolderAreShown()
+		public void TheBanksAmountIsShownInBitcoinsAtTheRateInTheWwwFolder()
 		{
 			StartBitcoin();
 			Do("press initialize app backend (runonce)", "press get bank data", "frames 2");
 			Assert.Contains("loaded bank data: name: lanritor, amount: 0", log.ToString());
-			Assert.Contains("bitcoins available: " + 0.00001634f + " bitcoins", Screen());
+			Assert.Contains("bitcoins available: 0 bitcoins", Screen());
+
+			App(2).SaveOrUpdateDocumentByKeyValue("WALLET", "BANK", "name", "lanritor", "{'name':'lanritor','amount':'100'}");
+			Do("press get bank data", "frames 5");
+			Assert.Contains("bitcoins available: " + 0.001634f + " bitcoins", Screen());
 		}
 
 		[Fact]
