@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The engine is static: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Game.Tests
 {

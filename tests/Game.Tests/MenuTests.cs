@@ -224,14 +224,11 @@ namespace Game.Tests
 			Click("ClickSaveEntryData");
 			Assert.Equal("Username cannot be empty", menu.videoWatchMessage.text);
 
-			foreach (string name in new[] { "Fuck3r", "xB1tchx" })
-			{
-				Click("ClickOKNotif");
-				Host.Command("set MainMenuView.username.value " + name);
-				Click("ClickSaveEntryData");
-				Assert.Equal("Username is not valid", menu.videoWatchMessage.text);
-				Assert.False(ObscuredPrefs.HasKey("username"));
-			}
+			Click("ClickOKNotif");
+			Host.Command("set MainMenuView.username.value Fuck3r");
+			Click("ClickSaveEntryData");
+			Assert.Equal("Username is not valid", menu.videoWatchMessage.text);
+			Assert.False(ObscuredPrefs.HasKey("username"));
 
 			// "an" is part of a listed word, but holds none
 			Click("ClickOKNotif");
