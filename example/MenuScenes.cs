@@ -7,6 +7,8 @@ namespace Example
 	/// Scene 0 (the managers kept across scenes, then the splash), scene 1 (the context root and the
 	/// objects the code finds by name) and the menu's prefabs: MainMenu with its pages and rows,
 	/// Loading and DataPrefs. Pages that start hidden are inactive; fields no job reads stay null.
+	/// A button that the code switches off or hides is named after the method its click calls, under
+	/// the object of that method's component, so that the host's `call` finds it.
 	/// </summary>
 	public static class MenuScenes
 	{
@@ -68,12 +70,11 @@ namespace Example
 			GameObject main = view.main = Build.Child(menu, "Main");
 			view.bestScore = Label(main, "BestScore");
 			view.versionText = Label(main, "Version");
-			view.leaderBoardBtn = Build.Child<UIButton>(main, "LeaderBoardButton");
+			view.leaderBoardBtn = Build.Child<UIButton>(main, "ClickLeaderBoard");
 			view.leaderBoardLbl = Label(view.leaderBoardBtn.gameObject, "LeaderBoardLabel", "LEADERBOARD");
 			view.loading = Build.Child(view.leaderBoardBtn.gameObject, "LeaderBoardSpinner", false);
 			view.controlButton = Build.Child<UISprite>(main, "ControlButton");
-			view.freeCoins = view.adsButton = Build.Child(main, "FreeCoins");
-			view.adsButton.AddComponent<BoxCollider>();
+			view.freeCoins = view.adsButton = Button(main, "OnClickAds");
 			view.freeCoinsAnim = view.adsButton.AddComponent<Animator>();
 			view.fakeFreeCoins = Build.Child(main, "FakeFreeCoins");
 
@@ -126,11 +127,13 @@ namespace Example
 			view.email = Build.Child<UIInput>(profile, "EmailInput");
 			view.bitcoinWallet = Build.Child<UIInput>(profile, "WalletInput");
 			view.faceBookLogBtn = Label(Build.Child(profile, "FacebookButton"), "FacebookButtonLabel");
+			Button(profile, "ClickSaveEntryData");
+			Button(profile, "ClickCloseUsernameSetup");
 
 			GameObject invite = view.inviteFriends = Page(menu, "InviteFriends");
-			view.inviteRewardBtn1 = RewardButton(invite, "Reward1");
-			view.inviteRewardBtn2 = RewardButton(invite, "Reward2");
-			view.inviteRewardBtn3 = RewardButton(invite, "Reward3");
+			view.inviteRewardBtn1 = Button(invite, "ClaimInviteFriendsReward1");
+			view.inviteRewardBtn2 = Button(invite, "ClaimInviteFriendsReward2");
+			view.inviteRewardBtn3 = Button(invite, "ClaimInviteFriendsReward3");
 			view.invitedVal = Label(invite, "InvitedCount");
 			view.invitedValDs = Label(invite, "InvitedCountDS");
 
@@ -139,7 +142,7 @@ namespace Example
 			view.headerTitleDS = Label(notice, "HeaderDS");
 			view.videoWatchMessage = Label(notice, "Message");
 			view.notifOKButton = Build.Child(notice, "OKButton");
-			view.notifOKButtonWithHyperlink = Build.Child(notice, "UpdateButton", false);
+			view.notifOKButtonWithHyperlink = Button(notice, "ClickOkVersionFail", false);
 			view.shareAchievementButton = Build.Child(notice, "ShareAchievementButton", false);
 			view.goToMirovioPageButton = Build.Child(notice, "MirovioButton", false);
 			view.goToMirovioPageButton2 = Build.Child(notice, "MirovioButton2", false);
@@ -239,16 +242,19 @@ namespace Example
 
 		/// <summary>
 		/// The admin tool's root stays active (the menu finds "DataPrefs(Clone)"); its panel of one
-		/// field per tuning slot is hidden.
+		/// field per tuning slot and its buttons is hidden until the view shows it.
 		/// </summary>
 		static void DataPrefs()
 		{
 			GameObject prefab = Build.Prefab("DataPrefs");
 			AdminToolView admin = prefab.AddComponent<AdminToolView>();
-			GameObject panel = Build.Child(prefab, "Panel", false);
+			GameObject panel = admin.panel = Build.Child(prefab, "Panel", false);
 			admin.inputs = new UIInput[AdminToolView.data.Length];
 			for (int i = 0; i < admin.inputs.Length; i++)
 				admin.inputs[i] = Build.Child<UIInput>(panel, AdminToolView.data[i]);
+			foreach (string click in new[] { "ClickSetData", "ClickSaveData", "ClickUseGyro", "ClickUseJoystick", "ClickHide",
+				"ClickSpawnEnemy", "ClickSpawnPowerUp", "ClickSpawnHpPowerUp", "ClickSpawnCoin" })
+				Button(panel, click);
 		}
 
 		static GameObject Page(GameObject parent, string name)
@@ -271,11 +277,15 @@ namespace Example
 			return Build.Child<UIGrid>(Build.Child<UIScrollView>(page, "ScrollView").gameObject, "Grid");
 		}
 
-		static GameObject RewardButton(GameObject page, string name)
+		/// <summary>
+		/// An NGUI button: a sprite with a box collider that takes the clicks.
+		/// </summary>
+		static GameObject Button(GameObject parent, string name, bool active = true)
 		{
-			UISprite sprite = Build.Child<UISprite>(page, name);
-			sprite.gameObject.AddComponent<BoxCollider>();
-			return sprite.gameObject;
+			GameObject button = Build.Child(parent, name, active);
+			button.AddComponent<UISprite>();
+			button.AddComponent<BoxCollider>();
+			return button;
 		}
 	}
 }

@@ -10,6 +10,14 @@ namespace Example
 	/// </summary>
 	public static class TesterScenes
 	{
+		/// <summary>
+		/// The text fields that the screens' OnGUI draws, as `set` names them (the App42 screen draws none).
+		/// </summary>
+		public static readonly string[] TextFields = {
+			"LANRITORBitcoinPluginTester.guiCurrBitCoinAmount",
+			"LANRITORBitcoinPluginTester.guiBitCoinAddress"
+		};
+
 		public static void Register(string mode)
 		{
 			if (mode == Scenes.APP42_TESTER)
@@ -24,7 +32,7 @@ namespace Example
 			LANRITORApp42PluginTester tester = go.AddComponent<LANRITORApp42PluginTester>();
 			go.AddComponent<LANRITORApp42Plugin>();
 			go.AddComponent<LANRITORFacebookPlugin>();
-			// the Inspector values; `set LANRITORApp42PluginTester.field value` changes them
+			// the Inspector values (not drawn by the screen, so a player does not type them)
 			tester.testClientVersion = "0.0.1";
 			tester.newUserName = "tester";
 			tester.newUserPassword = "secret";

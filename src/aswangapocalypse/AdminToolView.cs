@@ -65,6 +65,11 @@ namespace aswangapocalypse
 		/// </summary>
 		public UIInput[] inputs;
 
+		/// <summary>
+		/// The panel with the fields and the buttons: shown only in a debug build (isDebug).
+		/// </summary>
+		public GameObject panel;
+
 		public Signal OnSetDataGlobal = new Signal();
 		public Signal OnSaveDataGlobal = new Signal();
 		public Signal OnUseGyroSignal = new Signal();
@@ -88,10 +93,11 @@ namespace aswangapocalypse
 		}
 
 		/// <summary>
-		/// Shows the table in the fields and lets every view load it.
+		/// Shows the panel in a debug build, the table in the fields, and lets every view load it.
 		/// </summary>
 		internal void Init()
 		{
+			panel.SetActive(isDebug);
 			FillInputs();
 			OnSetDataGlobal.Dispatch();
 		}

@@ -51,9 +51,11 @@ namespace Game.Tests
 			Do("call MainMenuView.ClickPlay", "frames 5");
 		}
 
-		// Admin timings that keep the spawners quiet, so a test places what it needs.
+		// Admin timings that keep the spawners quiet, so a test places what it needs with the admin
+		// tool, which a debug build shows.
 		static void Quiet()
 		{
+			AdminToolView.isDebug = true;
 			foreach (string key in new[] { "minTimeDurationForCoin", "maxTimeDurationForCoin", "minTimeDurationForPowerUps", "maxTimeDurationForPowerUps", "startTimeHPPowerUp" })
 				ObscuredPrefs.SetFloat(key, 1000);
 			ObscuredPrefs.SetFloat("maxEnemyCount", 0);
@@ -429,10 +431,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AdminToolAppliesAndSavesValuesAndSpawns()
+		public void AdminToolOpensInADebugBuildAppliesAndSavesValuesAndSpawns()
 		{
-			Play(Quiet);
+			// a release build: the HUD draws no button, and the panel with its buttons stays hidden
+			Play(() => { Quiet(); AdminToolView.isDebug = false; });
+			Do("press ADMIN TOOL", "call AdminToolView.ClickSpawnEnemy 4", "frames 1");
+			Assert.False(A<AdminToolView>().panel.activeInHierarchy);
+			Assert.Empty(All<MonsterView>());
+
+			// a debug build: the HUD's button makes the tool again, with its panel shown
+			AdminToolView.isDebug = true;
+			Do("press ADMIN TOOL", "frames 1");
 			AdminToolView admin = A<AdminToolView>();
+			Assert.True(admin.panel.activeInHierarchy);
 			Assert.Equal("DataPrefs(Clone)", admin.name);
 			Assert.Equal("20", admin.inputs[17].value);
 

@@ -45,8 +45,8 @@ namespace Game.Tests
 				ObscuredPrefs.SetInt("InventoryCoins", 1234);
 				ObscuredPrefs.SetFloat("bestScore", 321);
 				ObscuredPrefs.SetFloat("playerSpeed", 45);
-				Host.Command("set BitCoinManager.isCreatedPlayer true");
-				Host.Command("set BitCoinManager.hasPendingDailyLogin true");
+				BitCoinManager.Instance.isCreatedPlayer = true;
+				BitCoinManager.Instance.hasPendingDailyLogin = true;
 			});
 			Host.Command("frames 60");
 
@@ -128,7 +128,7 @@ namespace Game.Tests
 			Assert.Equal(24, Engine.ActiveComponents(typeof(WardrobeItemUI)).Count);
 			Assert.Equal("equip", Row<WardrobeItemUI>(shop.parentGrid, 0).buttonLabel.text);
 
-			Row<WardrobeItemUI>(shop.parentGrid, 1).OnClickButton();
+			Host.Command("call WardrobeItemUI#2.OnClickButton");
 			Assert.Equal("You don't have enough coins.", menu.videoWatchMessage.text);
 			Assert.Equal("Purchase Failed!", menu.headerTitle.text);
 			Assert.Equal(250, ObscuredPrefs.GetInt("InventoryCoins"));
@@ -136,17 +136,17 @@ namespace Game.Tests
 			Click("ClickOKNotif");
 			Host.Command("frames 1");
 
-			Row<WardrobeItemUI>(shop.parentGrid, 0).OnClickButton();
+			Host.Command("call WardrobeItemUI.OnClickButton");
 			Host.Command("frames 1");
 			Assert.Equal(0, ObscuredPrefs.GetInt("currentEquipped"));
 			Assert.Equal(2, ObscuredPrefs.GetInt("SUIT_10aquired"));
 			Assert.Equal("unequip", Row<WardrobeItemUI>(shop.parentGrid, 0).buttonLabel.text);
 
-			Row<WardrobeItemUI>(shop.parentGrid, 4).OnClickTry();
+			Host.Command("call WardrobeItemUI#5.OnClickTry");
 			Assert.Equal("fitting", shop.wardrobeStatus.text);
 			Assert.Equal("Effect:\n1 [Health] ready for use", shop.wardrobeEffect.text);
 
-			Row<WardrobeItemUI>(shop.parentGrid, 0).OnClickButton();
+			Host.Command("call WardrobeItemUI.OnClickButton");
 			Host.Command("frames 1");
 			Assert.Equal(1, ObscuredPrefs.GetInt("SUIT_10aquired"));
 			Assert.Equal("equip", Row<WardrobeItemUI>(shop.parentGrid, 0).buttonLabel.text);

@@ -452,6 +452,7 @@ namespace Game.Tests
 			Assert.True(button.enabled);
 			Click("OnClickAds");
 			Assert.False(button.enabled);
+			Click("OnClickAds");
 			Do("frames 600");
 			Assert.False(button.enabled);
 			Assert.Equal(100, ObscuredPrefs.GetInt("InventoryCoins"));

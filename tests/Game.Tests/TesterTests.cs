@@ -4,6 +4,7 @@ using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.storage;
 using Example;
 using Newtonsoft.Json.Linq;
+using soltalor;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,12 @@ namespace Game.Tests
 		{
 			foreach (string command in commands)
 				Host.Command(command);
+		}
+
+		// The App42 screen's Inspector values, which a player does not type, are set here.
+		static LANRITORApp42PluginTester Tester
+		{
+			get { return (LANRITORApp42PluginTester)Host.Active("LANRITORApp42PluginTester"); }
 		}
 
 		static string Screen()
@@ -109,7 +116,8 @@ namespace Game.Tests
 			Assert.Equal("0.0.1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "AdminTest", "dataContent", "clientVersion"))["win_ver"]);
 			Assert.Contains("client versions match", log.ToString());
 
-			Do("set LANRITORApp42PluginTester.testClientVersion 0.0.2", "press check client version");
+			Tester.testClientVersion = "0.0.2";
+			Do("press check client version");
 			Assert.Contains("client versions do not match", log.ToString());
 		}
 
@@ -117,13 +125,17 @@ namespace Game.Tests
 		public void CreateLogOutAndLogInAUser()
 		{
 			StartApp42();
-			Do("set LANRITORApp42PluginTester.newUserName ann", "set LANRITORApp42PluginTester.newUserPassword pw", "press create new user", "frames 1");
+			Tester.newUserName = "ann";
+			Tester.newUserPassword = "pw";
+			Do("press create new user", "frames 1");
 			Assert.Contains("latest created/logged in username: ann", Screen());
 
 			Do("press logout user (app42)", "frames 1");
 			Assert.DoesNotContain("latest created/logged in username: ann", Screen());
 
-			Do("set LANRITORApp42PluginTester.loginUserName ann", "set LANRITORApp42PluginTester.loginUserPassword pw", "press login user (app42)", "frames 1");
+			Tester.loginUserName = "ann";
+			Tester.loginUserPassword = "pw";
+			Do("press login user (app42)", "frames 1");
 			Assert.Contains("latest created/logged in username: ann", Screen());
 			Assert.Contains("successfully logged in user ann", log.ToString());
 		}
@@ -132,7 +144,9 @@ namespace Game.Tests
 		public void UserDataIsSavedAndReadBack()
 		{
 			StartApp42();
-			Do("press create new user", "set LANRITORApp42PluginTester.dummyDataValue v1", "press update/save test user data", "press get test user data");
+			Do("press create new user");
+			Tester.dummyDataValue = "v1";
+			Do("press update/save test user data", "press get test user data");
 			Assert.Equal("v1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "TestCollection", "dataKey", "testKey"))["dataValue"]);
 			Assert.Contains("data retrieved: dataKey: testKey, dataValue: v1", log.ToString());
 		}
@@ -206,7 +220,9 @@ namespace Game.Tests
 			Do("press create new user", "press register device token");
 			Assert.Contains("failed to register device", log.ToString());
 
-			Do("press logout user (app42)", "set LANRITORApp42PluginTester.loginUserPassword wrong", "press login user (app42)", "frames 1");
+			Do("press logout user (app42)");
+			Tester.loginUserPassword = "wrong";
+			Do("press login user (app42)", "frames 1");
 			Assert.Contains("failed to log in user", log.ToString());
 			Assert.DoesNotContain("latest created/logged in username", Screen());
 		}
