@@ -117,7 +117,7 @@ namespace UnityEngine
 		// Input.GetMouseButtonDown(button) is true during the next frame only.
 		public static void PressMouseButton(int button) { Input.buttonsNext.Add(button); }
 
-		// The next OnGUI pass's Button with this label returns true (once).
-		public static void PressGuiButton(string label) { GUI.pressed.Add(label); }
+		// The next OnGUI pass's Nth Button with this label (counting from 1) returns true (once).
+		public static void PressGuiButton(string label, int n) { GUI.pressed.Add(label + "#" + n); }
 	}
 }

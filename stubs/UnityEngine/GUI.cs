@@ -1,6 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI and GUILayout (engine stand-in): nothing is drawn; each call is
-// written to the pass list that Engine.LastGuiPass shows, Button returns true when the host pressed its label,
-// and TextField returns its text unchanged (the host types into the field behind it).
+// written to the pass list that Engine.LastGuiPass shows, Button returns true when the host pressed that label's
+// Nth button of the pass, and TextField returns its text unchanged (the host types into the field behind it).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,10 +16,11 @@ namespace UnityEngine
 			return DrawButton(text);
 		}
 
+		// A button pressed as "label#N" is the Nth drawn with that label in the pass.
 		internal static bool DrawButton(string text)
 		{
 			pass.Add("[Button] " + text);
-			return pressed.Remove(text);
+			return pressed.Remove(text + "#" + pass.FindAll(delegate(string line) { return line == "[Button] " + text; }).Count);
 		}
 
 		internal static void Draw(string line)

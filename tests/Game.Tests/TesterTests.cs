@@ -101,10 +101,11 @@ namespace Game.Tests
 		[Fact]
 		public void InitializeApp42StartsEachColumnsApp()
 		{
-			StartApp42();
+			Start(Scenes.APP42_TESTER);
+			Do("press initialize app42#2", "frames 3");
+			Assert.Contains("successfully created app42 serviceApiDictionaryKey: guestUser:0", log.ToString());
 			Do("press initialize app42", "frames 3");
 			Assert.Contains("successfully created app42 serviceApiDictionaryKey: guestUser:1", log.ToString());
-			Assert.Contains("successfully created app42 serviceApiDictionaryKey: guestUser:0", log.ToString());
 			Assert.Equal(2, Engine.LastGuiPass.Count(line => line == "[Button] initialize app backend (runonce)"));
 		}
 
