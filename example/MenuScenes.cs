@@ -151,6 +151,9 @@ namespace Example
 			view.maintenanceButton = Build.Child(notice, "MaintenanceButton", false);
 
 			view.backButtonPage = Page(menu, "QuitDialog");
+			Label(view.backButtonPage, "QuitMessage", "Are you sure you want to quit?");
+			Button(view.backButtonPage, "ClickYesQuit");
+			Button(view.backButtonPage, "ClickNoQuit");
 			view.bannedPlayer = Page(menu, "BannedPlayer");
 			Label(view.bannedPlayer, "BannedMessage", "This player is banned.");
 		}

@@ -6,7 +6,7 @@ namespace Example
 {
 	/// <summary>
 	/// The start: sets up the engine stand-in as Unity would (scenes, prefabs, settings), then runs
-	/// the commands typed on standard input, one a line, until "quit". Arguments: the mode
+	/// the commands typed on standard input, one a line, until "quit" or Application.Quit. Arguments: the mode
 	/// ("game", "app42-tester" or "bitcoin-tester") and "--offline".
 	/// </summary>
 	public static class Program

@@ -25,7 +25,7 @@ namespace UnityEngine
 		// Exceptions thrown by message methods and coroutines (logged and swallowed, as the engine does).
 		public static IList<Exception> Exceptions { get { return exceptions; } }
 
-		// Set by Application.Quit.
+		// Set by Application.Quit: the frames stop, and the host ends.
 		public static bool QuitRequested { get; internal set; }
 
 		public static int LoadedLevel { get; private set; }
@@ -79,7 +79,7 @@ namespace UnityEngine
 
 		public static void Step(int frames = 1)
 		{
-			for (int i = 0; i < frames; i++)
+			for (int i = 0; i < frames && !QuitRequested; i++)
 				Frame();
 		}
 

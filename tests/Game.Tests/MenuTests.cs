@@ -278,8 +278,7 @@ namespace Game.Tests
 			Assert.Equal(Vector3.one, menu.freeCoins.transform.localScale);
 			Host.Command("key Escape");
 			Host.Command("frames 1");
-			Click("ClickYesQuit");
-			Assert.True(Engine.QuitRequested);
+			Assert.False(Host.Command("call MainMenuView.ClickYesQuit"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
