@@ -1,8 +1,8 @@
 // Stand-in for the Facebook SDK for Unity (6.x, global namespace): FB with Init, Login, Logout, API, Feed and
 // AppRequest, and the delegates and FBResult they use. A plain sign-in stand-in, no network: Login signs in one local
-// user, the Graph answers with that user, the friend picker with FB.StandInFriends. Callbacks run synchronously,
-// except Login's: the login dialog answers on the next frame, through the SDK's own game object, as the real one
-// answers after its caller has gone on.
+// user, the Graph answers with that user, the friend picker with the friends the host chose (FB.StandInFriends).
+// Callbacks run synchronously, except Login's: the login dialog answers on the next frame, through the SDK's own
+// game object, as the real one answers after its caller has gone on.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -36,8 +36,11 @@ public static class FB
 	/// <summary>When a test sets it, the next Login is cancelled (and the flag cleared).</summary>
 	public static bool StandInCancelNextLogin;
 
-	/// <summary>The local user's friends as (id, name): the AppRequest friend picker answers with them.</summary>
-	public static List<(string id, string name)> StandInFriends = new List<(string id, string name)>();
+	/// <summary>
+	/// The names of the friends that the player picks at the next AppRequest (the host's `friends` command); the
+	/// picker answers with ids made from them.
+	/// </summary>
+	public static List<string> StandInFriends = new List<string>();
 
 	private static bool isInitialized;
 	private static string userId;
@@ -128,7 +131,7 @@ public static class FB
 		Answer(callback, null, new JObject { { "id", userId + "_" + lastNumber } });
 	}
 
-	/// <summary>The friend picker (the game passes no `to`) answers with every StandInFriends id.</summary>
+	/// <summary>The friend picker (the game passes no `to`) answers with the StandInFriends picked, then none.</summary>
 	public static void AppRequest(string message, string[] to = null, string title = "", FacebookDelegate callback = null)
 	{
 		if (!IsLoggedIn)
@@ -137,10 +140,11 @@ public static class FB
 			return;
 		}
 		JArray ids = new JArray();
-		foreach ((string id, string name) friend in StandInFriends)
+		foreach (string name in StandInFriends)
 		{
-			ids.Add(friend.id);
+			ids.Add("friend_" + name);
 		}
+		StandInFriends.Clear();
 		lastNumber++;
 		Answer(callback, null, new JObject { { "request", lastNumber.ToString() }, { "to", ids } });
 	}

@@ -265,8 +265,7 @@ namespace Game.Tests
 			Assert.Equal("Thanks for sharing! You've been awarded 20 bonus coins!", menu.videoWatchMessage.text);
 			Assert.Equal(800 - 750 + 20, ObscuredPrefs.GetInt("InventoryCoins"));
 
-			FB.StandInFriends.Add(("f1", "Ana"));
-			FB.StandInFriends.Add(("f2", "Ben"));
+			Do("friends Ana Ben");
 			Click("ClickInviteFriends");
 			Click("InviteFriends");
 			Assert.Equal("Thanks for inviting friends. count: 2", menu.videoWatchMessage.text);
