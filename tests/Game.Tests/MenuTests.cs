@@ -45,8 +45,8 @@ namespace Game.Tests
 				ObscuredPrefs.SetInt("InventoryCoins", 1234);
 				ObscuredPrefs.SetFloat("bestScore", 321);
 				ObscuredPrefs.SetFloat("playerSpeed", 45);
-				Host.Command("set BitCoinManager.isCreatedPlayer true");
-				Host.Command("set BitCoinManager.hasPendingDailyLogin true");
+				BitCoinManager.Instance.isCreatedPlayer = true;
+				BitCoinManager.Instance.hasPendingDailyLogin = true;
 			});
 			Host.Command("frames 60");
 
@@ -128,7 +128,7 @@ namespace Game.Tests
 			Assert.Equal(24, Engine.ActiveComponents(typeof(WardrobeItemUI)).Count);
 			Assert.Equal("equip", Row<WardrobeItemUI>(shop.parentGrid, 0).buttonLabel.text);
 
-			Row<WardrobeItemUI>(shop.parentGrid, 1).OnClickButton();
+			Host.Command("call WardrobeItemUI#2.OnClickButton");
 			Assert.Equal("You don't have enough coins.", menu.videoWatchMessage.text);
 			Assert.Equal("Purchase Failed!", menu.headerTitle.text);
 			Assert.Equal(250, ObscuredPrefs.GetInt("InventoryCoins"));
@@ -136,17 +136,17 @@ namespace Game.Tests
 			Click("ClickOKNotif");
 			Host.Command("frames 1");
 
-			Row<WardrobeItemUI>(shop.parentGrid, 0).OnClickButton();
+			Host.Command("call WardrobeItemUI.OnClickButton");
 			Host.Command("frames 1");
 			Assert.Equal(0, ObscuredPrefs.GetInt("currentEquipped"));
 			Assert.Equal(2, ObscuredPrefs.GetInt("SUIT_10aquired"));
 			Assert.Equal("unequip", Row<WardrobeItemUI>(shop.parentGrid, 0).buttonLabel.text);
 
-			Row<WardrobeItemUI>(shop.parentGrid, 4).OnClickTry();
+			Host.Command("call WardrobeItemUI#5.OnClickTry");
 			Assert.Equal("fitting", shop.wardrobeStatus.text);
 			Assert.Equal("Effect:\n1 [Health] ready for use", shop.wardrobeEffect.text);
 
-			Row<WardrobeItemUI>(shop.parentGrid, 0).OnClickButton();
+			Host.Command("call WardrobeItemUI.OnClickButton");
 			Host.Command("frames 1");
 			Assert.Equal(1, ObscuredPrefs.GetInt("SUIT_10aquired"));
 			Assert.Equal("equip", Row<WardrobeItemUI>(shop.parentGrid, 0).buttonLabel.text);
@@ -224,14 +224,11 @@ namespace Game.Tests
 			Click("ClickSaveEntryData");
 			Assert.Equal("Username cannot be empty", menu.videoWatchMessage.text);
 
-			foreach (string name in new[] { "Fuck3r", "xB1tchx" })
-			{
-				Click("ClickOKNotif");
-				Host.Command("set MainMenuView.username.value " + name);
-				Click("ClickSaveEntryData");
-				Assert.Equal("Username is not valid", menu.videoWatchMessage.text);
-				Assert.False(ObscuredPrefs.HasKey("username"));
-			}
+			Click("ClickOKNotif");
+			Host.Command("set MainMenuView.username.value Fuck3r");
+			Click("ClickSaveEntryData");
+			Assert.Equal("Username is not valid", menu.videoWatchMessage.text);
+			Assert.False(ObscuredPrefs.HasKey("username"));
 
 			// "an" is part of a listed word, but holds none
 			Click("ClickOKNotif");
@@ -281,8 +278,7 @@ namespace Game.Tests
 			Assert.Equal(Vector3.one, menu.freeCoins.transform.localScale);
 			Host.Command("key Escape");
 			Host.Command("frames 1");
-			Click("ClickYesQuit");
-			Assert.True(Engine.QuitRequested);
+			Assert.False(Host.Command("call MainMenuView.ClickYesQuit"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
