@@ -26,16 +26,18 @@ namespace aswangapocalypse {
 		}
 
 		public void SaveBitCoinWallet(){
-			// The panel hides itself after storing the wallet, so the confirmation or failure box
-			// appears over the leaderboard instead; it hides only after the save, since hiding
-			// drops its handlers of the result.
+			// The panel hides itself right after storing the wallet, so the confirmation or
+			// failure box appears over the leaderboard instead.
 			gameSettings.SetBitCoinWallet(myBitCoinWallet.value);
+			gameObject.SetActive (false);
 			// A score is only re-sent when a player score id exists; otherwise no save result
-			// arrives for this panel to report.
+			// arrives for this panel to report. Hiding dropped the handlers of that result, which
+			// comes later: they are added again, and the one that runs drops them.
 			if(BitCoinManager.Instance.playerScoreId != string.Empty){
+				BitCoinManager.OnFinishSavingBitCointWallet += DisplaySavedConfirmation;
+				BitCoinManager.OnFailSaveScore += DisplaySavedFail;
 				BitCoinManager.Instance.SaveScore(0, true);
 			}
-			gameObject.SetActive (false);
 		}
 
 		/// <summary>
@@ -62,10 +64,12 @@ namespace aswangapocalypse {
 		}
 
 		private void DisplaySavedConfirmation(){
+			OnDisable ();
 			myparent.ShowMessageBox ("Bit Coin Wallet Saved.", "Message", myparent.leaderBoard);
 		}
 
 		private void DisplaySavedFail(){
+			OnDisable ();
 			myparent.ShowMessageBox ("Bit Coin Wallet Not Saved. Please try again later.", "Message", myparent.leaderBoard);
 		}
 	}

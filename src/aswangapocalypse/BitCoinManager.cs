@@ -184,11 +184,6 @@ namespace aswangapocalypse
 		/// </summary>
 		public void SaveScore(int score, bool fromSetup)
 		{
-			if (isBanned)
-			{
-				Raise(OnFailSaveScore);
-				return;
-			}
 			if (!fromSetup)
 			{
 				Raise(OnStartSaveScore);
@@ -626,12 +621,13 @@ namespace aswangapocalypse
 			}, onFail);
 		}
 
-		// The whole record is written, so a ban the backend set since the load is kept: such a record is not saved (onFail).
+		// The whole record is written, so a ban known at the load or set by the backend since is kept: such a record is not
+		// saved (onFail, after the backend's answer as every result, so a caller's own steps never come after it).
 		private void SaveRecord(PlayerRecord player, Action<Storage> onSaved, H onFail)
 		{
 			Find(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", player.uid, delegate(Storage storage) {
 				PlayerRecord stored = LANRITORApp42Plugin.Document<PlayerRecord>(storage);
-				if (stored != null && stored.banned)
+				if (player.banned || stored != null && stored.banned)
 				{
 					player.banned = true;
 					onFail("the player is banned");

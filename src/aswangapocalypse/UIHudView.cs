@@ -165,14 +165,13 @@ namespace aswangapocalypse
 		}
 
 		/// <summary>
-		/// The saving block is shown again here, and its 30 second fail-safe timer restarts; then the
-		/// save is tried once more, so its result (the block hidden or the fail window) comes last.
+		/// The saving block is shown again here, and its 30 second fail-safe timer restarts.
 		/// </summary>
 		public void RetrySave()
 		{
+			BitCoinManager.Instance.SaveScore(scoreval, false);
 			failSaveWindow.gameObject.SetActive(false);
 			EnableSavingBlock();
-			BitCoinManager.Instance.SaveScore(scoreval, false);
 		}
 
 		public void DontRetrySave()

@@ -1,8 +1,10 @@
 // Stand-in for the App42 SDK's core types (com.shephertz.app42.paas.sdk.csharp): the callback interface, the
 // exceptions with their HTTP and app error codes, the plain response, ServiceAPI and the services' common base.
 // Any api and secret key is accepted; each api key is one app with its own data in App42Backend.
-// Callbacks run synchronously, before the call returns.
+// As the real service answers later, a call is done and its callback runs on the engine's next frame, not inside the
+// call.
 using System;
+using UnityEngine;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using com.shephertz.app42.paas.sdk.csharp.avatar;
@@ -118,20 +120,22 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			get { return App42Backend.ForApp(apiKey); }
 		}
 
-		/// <summary>Runs the call and hands its result to OnSuccess, or its App42 error to OnException.</summary>
+		/// <summary>On the next frame: runs the call and hands its result to OnSuccess, or its App42 error to OnException.</summary>
 		protected static void Answer(App42CallBack callBack, Func<object> call)
 		{
-			object response;
-			try
-			{
-				response = call();
-			}
-			catch (App42Exception e)
-			{
-				callBack.OnException(e);
-				return;
-			}
-			callBack.OnSuccess(response);
+			Engine.AnswerNextFrame(delegate {
+				object response;
+				try
+				{
+					response = call();
+				}
+				catch (App42Exception e)
+				{
+					callBack.OnException(e);
+					return;
+				}
+				callBack.OnSuccess(response);
+			});
 		}
 
 		/// <summary>The plain answer of an accepted call: {"success":true, ...details}.</summary>

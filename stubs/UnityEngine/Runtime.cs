@@ -1,5 +1,6 @@
 // Engine stand-in: the scene, the life cycle of behaviours (Awake, OnEnable, Start, OnDisable, OnDestroy),
-// message methods found by name, coroutines, Destroy and scene loading. The public driver is in Engine.cs.
+// message methods found by name, coroutines, outside services' answers, Destroy and scene loading. The public driver
+// is in Engine.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,6 +14,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<GameObject> pendingDestroys = new List<GameObject>();
+		static readonly List<Action> answers = new List<Action>();
 		static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> messageCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		static bool inFrame, building;
@@ -350,6 +352,32 @@ namespace UnityEngine
 			mb.EngineAfterDestroy();
 		}
 
+		// ---- answers of outside services ----
+
+		// An outside service's answer (App42's callbacks): it runs on the next frame, not inside the call.
+		internal static void AnswerNextFrame(Action answer)
+		{
+			answers.Add(answer);
+		}
+
+		// Runs the answers that arrived before this frame; one asked for while they run waits for the next.
+		static void RunAnswers()
+		{
+			List<Action> due = new List<Action>(answers);
+			answers.Clear();
+			foreach (Action answer in due)
+			{
+				try
+				{
+					answer();
+				}
+				catch (Exception e)
+				{
+					Report(e);
+				}
+			}
+		}
+
 		// ---- scenes ----
 
 		internal static void LoadLevel(int index)
@@ -430,6 +458,7 @@ namespace UnityEngine
 				CallAll("FixedUpdate");
 				Physics2DWorld.Step(dt);
 			}
+			RunAnswers();
 			RunStarts();
 			CallAll("Update");
 			ResumeCoroutines();
@@ -473,6 +502,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			coroutines.Clear();
 			pendingDestroys.Clear();
+			answers.Clear();
 			scenes.Clear();
 			inFrame = building = false;
 			pendingLevel = -1;

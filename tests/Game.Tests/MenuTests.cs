@@ -22,7 +22,7 @@ namespace Game.Tests
 			Host.Start(Host.GAME, prefsFile, www ?? Host.OfflineFolder);
 			if (seed != null)
 				seed();
-			Host.Command("frames 2");
+			Host.Command("frames 10");
 			Host.Command("call AnimatorEndLoadLevel.LoadNextScene");
 			Host.Command("frames 2");
 			return (MainMenuView)Host.Active("MainMenuView");
@@ -198,6 +198,7 @@ namespace Game.Tests
 			Host.Command("set MainMenuView.email.value juan@example.com");
 			Host.Command("set MainMenuView.bitcoinWallet.value 1JuanWallet");
 			Click("ClickSaveEntryData");
+			Host.Command("frames 5");
 			Assert.Equal("Player data saved.", menu.videoWatchMessage.text);
 			Assert.Equal("Juan", ObscuredPrefs.GetString("username"));
 			Assert.Equal("juan@example.com", ObscuredPrefs.GetString("email"));
@@ -209,6 +210,7 @@ namespace Game.Tests
 			Assert.Equal("0.0125", wallet.pricePool.text);
 			Host.Command("set BitCoinDisplayView.myBitCoinWallet.value 1NewWallet");
 			Host.Command("call BitCoinDisplayView.SaveBitCoinWallet");
+			Host.Command("frames 5");
 			Assert.Equal("1NewWallet", ObscuredPrefs.GetString("BitCoinWallet"));
 			Assert.False(menu.bitcoinSetUp.activeSelf);
 			Assert.Equal("Bit Coin Wallet Saved.", menu.videoWatchMessage.text);

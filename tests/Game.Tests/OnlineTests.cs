@@ -68,7 +68,7 @@ namespace Game.Tests
 
 		static MainMenuView Splash()
 		{
-			Do("frames 3", "call AnimatorEndLoadLevel.LoadNextScene", "frames 3");
+			Do("frames 3", "call AnimatorEndLoadLevel.LoadNextScene", "frames 20");
 			return (MainMenuView)Host.Active("MainMenuView");
 		}
 
@@ -94,7 +94,7 @@ namespace Game.Tests
 		static UIHudView GameOver(int score, UIHudView hud = null)
 		{
 			hud = hud ?? Play();
-			Do("call UIHudView.ViewLerpScore " + score, "call UIHudView.OnGameOver 0", "call UIHudView.OnClickNo", "frames 1");
+			Do("call UIHudView.ViewLerpScore " + score, "call UIHudView.OnGameOver 0", "call UIHudView.OnClickNo", "frames 5");
 			return hud;
 		}
 
@@ -140,7 +140,7 @@ namespace Game.Tests
 			Menu(Cycle);
 			hud = GameOver(80);
 			Assert.True(hud.usernameSetupPage.activeSelf);
-			Do("set UIHudView.username.value Maria", "set UIHudView.bitcoinWallet.value 1MariaWallet", "call UIHudView.SaveData");
+			Do("set UIHudView.username.value Maria", "set UIHudView.bitcoinWallet.value 1MariaWallet", "call UIHudView.SaveData", "frames 5");
 			Assert.False(hud.usernameSetupPage.activeSelf);
 			me = Doc(Players, "name", "Maria");
 			Assert.Equal("1MariaWallet", (string)me["BitCoinWallet"]);
@@ -150,7 +150,7 @@ namespace Game.Tests
 			MainMenuView menu = (MainMenuView)Host.Active("MainMenuView");
 			Click("ClickBitCoinSetUp");
 			Click("ClickOKNotif");
-			Do("set BitCoinDisplayView.myBitCoinWallet.value 1NewWallet", "call BitCoinDisplayView.SaveBitCoinWallet");
+			Do("set BitCoinDisplayView.myBitCoinWallet.value 1NewWallet", "call BitCoinDisplayView.SaveBitCoinWallet", "frames 5");
 			Assert.Equal("Bit Coin Wallet Saved.", menu.videoWatchMessage.text);
 			Assert.Equal("1NewWallet", (string)Doc(Players, "name", "Maria")["BitCoinWallet"]);
 			Assert.Equal(80, (int)Doc(Scores, "uid", (string)me["uid"])["score"]);
@@ -207,6 +207,7 @@ namespace Game.Tests
 			Click("ClickOKNotif");
 			Do("set MainMenuView.username.value Juan", "set MainMenuView.email.value juan@example.com");
 			Click("ClickSaveEntryData");
+			Do("frames 5");
 			Assert.Equal("Player data saved.", menu.videoWatchMessage.text);
 			string uid = (string)Doc(Players, "name", "Juan")["uid"];
 			Assert.Equal(uid, BitCoinManager.uid);
@@ -221,6 +222,7 @@ namespace Game.Tests
 			Assert.Equal("juan@example.com", menu.email.value);
 			Do("set MainMenuView.email.value juan@mail.example");
 			Click("ClickSaveEntryData");
+			Do("frames 5");
 			Assert.Equal("Player data saved.", menu.videoWatchMessage.text);
 			Assert.Equal("juan@mail.example", (string)Doc(Players, "uid", uid)["email"]);
 
@@ -249,7 +251,7 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("LoadingScreen"));
 			Click("OnClickLogout");
 			Assert.NotNull(GameObject.Find("LoadingScreen"));
-			Do("frames 1");
+			Do("frames 20");
 			Assert.True(FB.IsLoggedIn);
 			Assert.Null(GameObject.Find("LoadingScreen"));
 			Assert.Equal("Linked to Facebook! You've been awarded 100c!", menu.videoWatchMessage.text);
@@ -377,7 +379,7 @@ namespace Game.Tests
 			Assert.True((bool)Doc(Players, "uid", "me")["banned"]);
 
 			// a retry tries once more: the failure shows again, and no retry follows by itself
-			Do("call UIHudView.RetrySave");
+			Do("call UIHudView.RetrySave", "frames 5");
 			Assert.True(hud.failSaveWindow.activeSelf && !hud.savingBlock.activeSelf);
 			Do("call UIHudView.DontRetrySave", "frames 1500");
 			Assert.False(hud.failSaveWindow.activeSelf || hud.savingBlock.activeSelf);
@@ -398,7 +400,7 @@ namespace Game.Tests
 				Assert.False(ObscuredPrefs.HasKey("username"));
 			}
 			// "an" is part of listed words, but holds none
-			Do("set UIHudView.username.value An", "call UIHudView.SaveData");
+			Do("set UIHudView.username.value An", "call UIHudView.SaveData", "frames 5");
 			Assert.False(hud.usernameSetupPage.activeSelf);
 			Assert.Equal("An", ObscuredPrefs.GetString("username"));
 			Assert.Equal(80, (int)Doc(Scores, "uid", (string)Doc(Players, "name", "An")["uid"])["score"]);

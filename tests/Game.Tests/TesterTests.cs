@@ -34,7 +34,7 @@ namespace Game.Tests
 		void StartFacebook()
 		{
 			StartApp42();
-			Do("press FB - init fb", "press FB - login", "frames 1");
+			Do("press FB - init fb", "press FB - login", "frames 3");
 		}
 
 		static void Do(params string[] commands)
@@ -105,11 +105,11 @@ namespace Game.Tests
 		public void BackendInitStoresTheVersionThatTheClientIsCheckedAgainst()
 		{
 			StartApp42();
-			Do("press initialize app backend (runonce)", "press check client version");
+			Do("press initialize app backend (runonce)", "press check client version", "frames 1");
 			Assert.Equal("0.0.1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "AdminTest", "dataContent", "clientVersion"))["win_ver"]);
 			Assert.Contains("client versions match", log.ToString());
 
-			Do("set LANRITORApp42PluginTester.testClientVersion 0.0.2", "press check client version");
+			Do("set LANRITORApp42PluginTester.testClientVersion 0.0.2", "press check client version", "frames 1");
 			Assert.Contains("client versions do not match", log.ToString());
 		}
 
@@ -117,7 +117,7 @@ namespace Game.Tests
 		public void CreateLogOutAndLogInAUser()
 		{
 			StartApp42();
-			Do("set LANRITORApp42PluginTester.newUserName ann", "set LANRITORApp42PluginTester.newUserPassword pw", "press create new user", "frames 1");
+			Do("set LANRITORApp42PluginTester.newUserName ann", "set LANRITORApp42PluginTester.newUserPassword pw", "press create new user", "frames 2");
 			Assert.Contains("latest created/logged in username: ann", Screen());
 
 			Do("press logout user (app42)", "frames 1");
@@ -132,7 +132,7 @@ namespace Game.Tests
 		public void UserDataIsSavedAndReadBack()
 		{
 			StartApp42();
-			Do("press create new user", "set LANRITORApp42PluginTester.dummyDataValue v1", "press update/save test user data", "press get test user data");
+			Do("press create new user", "frames 2", "set LANRITORApp42PluginTester.dummyDataValue v1", "press update/save test user data", "press get test user data", "frames 1");
 			Assert.Equal("v1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "TestCollection", "dataKey", "testKey"))["dataValue"]);
 			Assert.Contains("data retrieved: dataKey: testKey, dataValue: v1", log.ToString());
 		}
@@ -141,7 +141,7 @@ namespace Game.Tests
 		public void FileUrlIsThatOfTheVersionedName()
 		{
 			StartApp42();
-			Do("press test get file");
+			Do("press test get file", "frames 1");
 			Assert.Contains("url: " + App42Backend.FILE_URL_BASE + "files/levels.json_2", log.ToString());
 		}
 
@@ -149,8 +149,8 @@ namespace Game.Tests
 		public void PushRegisterSendAndUnregister()
 		{
 			StartApp42();
-			Do("call LANRITORApp42Plugin.OnPushDeviceToken token-2", "press create new user",
-				"press register device token", "press send notification to user", "press unregister all user devices");
+			Do("call LANRITORApp42Plugin.OnPushDeviceToken token-2", "press create new user", "frames 2",
+				"press register device token", "press send notification to user", "press unregister all user devices", "frames 1");
 			Assert.Contains("\"deviceToken\":\"token-2\"", log.ToString());
 			Assert.Contains("push notification data: {\"success\":true,\"userName\":\"tester\",\"message\":\"sending test notification\"}", log.ToString());
 			Assert.Contains("successfully unregistered all devices", log.ToString());
@@ -164,7 +164,7 @@ namespace Game.Tests
 			Assert.Contains("finished login and app42 linking", log.ToString());
 			Assert.Contains("fbid: " + FB.UserId, Screen());
 
-			Do("press FB - store/link fb user to app42");
+			Do("press FB - store/link fb user to app42", "frames 1");
 			Assert.Contains("successfully linked user: guestUser to fbid: " + FB.UserId, log.ToString());
 		}
 
@@ -172,7 +172,7 @@ namespace Game.Tests
 		public void FacebookSharesLinkPictureStatusAndWallPost()
 		{
 			StartFacebook();
-			Do("press FB - share link on fb", "press FB - share link on fb with pic", "press FB - update status", "press FB - post to wall");
+			Do("press FB - share link on fb", "press FB - share link on fb with pic", "press FB - update status", "press FB - post to wall", "frames 1");
 			foreach (string done in new[] { "shared fb link", "shared fb link with pic", "updated fb status", "posted to fb wall" })
 				Assert.Contains("successfully " + done, log.ToString());
 			Assert.Empty(Engine.Exceptions);
@@ -182,10 +182,10 @@ namespace Game.Tests
 		public void AvatarIsCreatedReadAndDeleted()
 		{
 			StartFacebook();
-			Do("press FB - update avatar", "press FB - get avatar");
+			Do("press FB - update avatar", "press FB - get avatar", "frames 1");
 			Assert.Contains("successfully got avatar: Avatar name: testAvatar, userName: guestUser", log.ToString());
 
-			Do("press FB - delete avatar", "press FB - get avatar");
+			Do("press FB - delete avatar", "press FB - get avatar", "frames 1");
 			Assert.Contains("successfully deleted avatar: Avatar name: testAvatar", log.ToString());
 			Assert.Contains("failed to get avatar: App42NotFoundException", log.ToString());
 		}
@@ -199,11 +199,11 @@ namespace Game.Tests
 			Assert.False(LANRITORApp42Plugin.IsAppInitialized("guestUser", 1));
 
 			Start(Scenes.APP42_TESTER);
-			Do("press initialize app42", "frames 3", "press check client version");
+			Do("press initialize app42", "frames 3", "press check client version", "frames 1");
 			Assert.Contains("failed to check client versions", log.ToString());
 
 			LANRITORApp42Plugin.pushDeviceToken = string.Empty;
-			Do("press create new user", "press register device token");
+			Do("press create new user", "frames 2", "press register device token", "frames 1");
 			Assert.Contains("failed to register device", log.ToString());
 
 			Do("press logout user (app42)", "set LANRITORApp42PluginTester.loginUserPassword wrong", "press login user (app42)", "frames 1");
@@ -231,7 +231,7 @@ namespace Game.Tests
 		public void TestBackendIsSeededWithUsersAndScores()
 		{
 			StartBitcoin();
-			Do("press initialize test backend (runonce - test only)", "frames 3");
+			Do("press initialize test backend (runonce - test only)", "frames 60");
 			Assert.Contains("finished getting/setting user scores", log.ToString());
 			Assert.Equal(15, App(3).FindAllDocuments("ALIENS", "BitCoinUser").GetJsonDocList().Count);
 			Assert.Equal("bitcoinaddress_7", (string)OnlyDoc(App(3).FindDocumentByKeyValue("ALIENS", "BitCoinUser", "name", "testuser_7"))["bitcoinAddress"]);
@@ -244,7 +244,7 @@ namespace Game.Tests
 		public void AppBackendInitStoresTheBank()
 		{
 			StartBitcoin();
-			Do("press initialize app backend (runonce)");
+			Do("press initialize app backend (runonce)", "frames 10");
 			Assert.Contains("successfully initialized app backend", log.ToString());
 			JObject bank = OnlyDoc(App(2).FindDocumentByKeyValue("WALLET", "BANK", "name", "lanritor"));
 			Assert.Equal("0", (string)bank["amount"]);
@@ -254,7 +254,7 @@ namespace Game.Tests
 		public void BankDataAndTheRateFromTheWwwFolderAreShown()
 		{
 			StartBitcoin();
-			Do("press initialize app backend (runonce)", "press get bank data", "frames 2");
+			Do("press initialize app backend (runonce)", "frames 10", "press get bank data", "frames 5");
 			Assert.Contains("loaded bank data: name: lanritor, amount: 0", log.ToString());
 			Assert.Contains("bitcoins available: " + 0.00001634f + " bitcoins", Screen());
 		}
@@ -263,7 +263,7 @@ namespace Game.Tests
 		public void ExchangeStoresAWalletRequest()
 		{
 			StartBitcoin();
-			Do("set LANRITORBitcoinPluginTester.guiCurrBitCoinAmount 2", "set LANRITORBitcoinPluginTester.guiBitCoinAddress addr-1", "press exchange bits for in-app currency");
+			Do("set LANRITORBitcoinPluginTester.guiCurrBitCoinAmount 2", "set LANRITORBitcoinPluginTester.guiBitCoinAddress addr-1", "press exchange bits for in-app currency", "frames 1");
 			Assert.Contains("successfully saved bitcoin transaction", log.ToString());
 			JObject wallet = OnlyDoc(App(2).FindAllDocuments("WALLET", "UserWallets"));
 			Assert.Equal("addr-1", (string)wallet["address"]);
@@ -274,7 +274,7 @@ namespace Game.Tests
 		public void AwardTopRankersRunsTheCustomCode()
 		{
 			StartBitcoin();
-			Do("press test custom code - awardtoprankers", "frames 3", "press test custom code - awardtoprankers");
+			Do("press test custom code - awardtoprankers", "frames 3", "press test custom code - awardtoprankers", "frames 3");
 			Assert.Equal(2, log.ToString().Split("successfully ran custom code awardtoprankers").Length - 1);
 			Assert.Equal(1, log.ToString().Split("successfully created serviceapi for target app").Length - 1);
 		}
