@@ -2,8 +2,10 @@
 // exceptions with their HTTP and app error codes, the plain response, ServiceAPI and the services' common base.
 // Any api and secret key is accepted; each api key is one app with its own data in App42Backend.
 // As the real service answers later, a call is done and its callback runs on the engine's next frame, not inside the
-// call.
+// call. While the machine is offline (the example's --offline, where WWW finds no network), every call fails with an
+// App42Exception, as the SDK's calls fail with no connection.
 using System;
+using System.IO;
 using UnityEngine;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -120,13 +122,18 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			get { return App42Backend.ForApp(apiKey); }
 		}
 
-		/// <summary>On the next frame: runs the call and hands its result to OnSuccess, or its App42 error to OnException.</summary>
+		/// <summary>On the next frame: runs the call and hands its result to OnSuccess, or its App42 error (offline: no
+		/// connection) to OnException.</summary>
 		protected static void Answer(App42CallBack callBack, Func<object> call)
 		{
 			Engine.AnswerNextFrame(delegate {
 				object response;
 				try
 				{
+					if (Offline)
+					{
+						throw new App42Exception("The App42 server cannot be reached: no network connection.", 0, 0);
+					}
 					response = call();
 				}
 				catch (App42Exception e)
@@ -136,6 +143,12 @@ namespace com.shephertz.app42.paas.sdk.csharp
 				}
 				callBack.OnSuccess(response);
 			});
+		}
+
+		// Offline: WWW's folder lacks the page of the game's online check (http://www.this-page-intentionally-left-blank.org/).
+		private static bool Offline
+		{
+			get { return Engine.WwwFolder == null || !File.Exists(Path.Combine(Engine.WwwFolder, "www.this-page-intentionally-left-blank.org", "index.html")); }
 		}
 
 		/// <summary>The plain answer of an accepted call: {"success":true, ...details}.</summary>

@@ -213,7 +213,8 @@ namespace Game.Tests
 			Host.Command("frames 5");
 			Assert.Equal("1NewWallet", ObscuredPrefs.GetString("BitCoinWallet"));
 			Assert.False(menu.bitcoinSetUp.activeSelf);
-			Assert.Equal("Bit Coin Wallet Saved.", menu.videoWatchMessage.text);
+			// offline no record was created, so no save result comes (online: OnlineTests)
+			Assert.False(menu.videoWatchNotification.activeSelf);
 			Assert.Empty(Engine.Exceptions);
 		}
 
