@@ -1,6 +1,6 @@
 // Stand-in only (no such class in the App42 SDK): the in-memory App42 backend for the whole process, one app per
 // api key. The services hand their calls to it; the example and the tests use it to reset the data between runs
-// and to set up or read documents, users and scores directly (failures are thrown as the App42 exceptions).
+// and to set up or read documents directly (failures are thrown as the App42 exceptions).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,16 +92,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 				return InsertDocument(dbName, collectionName, json);
 			}
 			return new Storage(saved);
-		}
-
-		public Storage FindAllDocuments(string dbName, string collectionName)
-		{
-			List<Storage.JSONDocument> docs = Collection(dbName, collectionName);
-			if (docs.Count == 0)
-			{
-				throw NoDocuments(dbName, collectionName, "");
-			}
-			return new Storage(new List<Storage.JSONDocument>(docs));
 		}
 
 		private List<Storage.JSONDocument> Collection(string dbName, string collectionName)
@@ -209,26 +199,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			Game.Score score = new Game.Score(gameName, userName, value);
 			scores.Add(score);
 			return new Game(new List<Game.Score> { score });
-		}
-
-		/// <summary>Each user's best score in the game, highest first, at most `max` of them.</summary>
-		public Game GetTopNRankings(string gameName, int max)
-		{
-			CheckGame(gameName);
-			Dictionary<string, Game.Score> best = new Dictionary<string, Game.Score>();
-			foreach (Game.Score score in scores)
-			{
-				Game.Score known;
-				if (score.gameName == gameName && (!best.TryGetValue(score.userName, out known) || score.value > known.value))
-				{
-					best[score.userName] = score;
-				}
-			}
-			if (best.Count == 0)
-			{
-				throw new App42NotFoundException("The game " + gameName + " has no scores.", 3004);
-			}
-			return new Game(best.Values.OrderByDescending(score => score.value).Take(max).ToList());
 		}
 
 		/// <summary>The user's most recently saved score, in whichever game.</summary>

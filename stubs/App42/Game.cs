@@ -45,8 +45,6 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 			this.scoreList = scoreList;
 		}
 
-		public IList<Score> GetScoreList() { return scoreList; }
-
 		public class Score
 		{
 			internal readonly string gameName;
@@ -59,8 +57,6 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 				this.userName = userName;
 				this.value = value;
 			}
-
-			public string GetUserName() { return userName; }
 		}
 	}
 }
