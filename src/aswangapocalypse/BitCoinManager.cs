@@ -622,7 +622,7 @@ namespace aswangapocalypse
 		}
 
 		// The whole record is written, so a ban known at the load or set by the backend since is kept: such a record is not
-		// saved (onFail, after the backend's answer as every result, so a caller's own steps never come after it).
+		// saved (onFail). A known ban, too, fails with the backend's answer, as every result comes after the caller's steps.
 		private void SaveRecord(PlayerRecord player, Action<Storage> onSaved, H onFail)
 		{
 			Find(LANRITORApp42PluginConfig.LPPlayerCollection, "uid", player.uid, delegate(Storage storage) {
