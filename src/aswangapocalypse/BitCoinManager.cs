@@ -326,9 +326,17 @@ namespace aswangapocalypse
 				return;
 			}
 			FindAdmin(MAINTENANCE, delegate(Storage storage) {
-				MessageData maintenance = LANRITORApp42Plugin.Document<MessageData>(storage) ?? new MessageData();
+				MessageData maintenance = LANRITORApp42Plugin.Document<MessageData>(storage);
+				if (maintenance == null)
+				{
+					maintenance = new MessageData();
+				}
+				if (maintenance.message == null)
+				{
+					maintenance.message = string.Empty;
+				}
 				ObscuredPrefs.SetBool("maintenance", maintenance.maintenance);
-				ObscuredPrefs.SetString("maintenanceMessage", maintenance.message ?? string.Empty);
+				ObscuredPrefs.SetString("maintenanceMessage", maintenance.message);
 				if (maintenance.maintenance)
 				{
 					Raise(OnMaintenanceTrue);
@@ -369,10 +377,14 @@ namespace aswangapocalypse
 			serverTime = LANRITORHelper.GetUTCTimeStampNow().ToString();
 			sec = 0;
 			FindAdmin(REWARDS, delegate(Storage storage) {
-				RewardsData rewards = LANRITORApp42Plugin.Document<RewardsData>(storage) ?? new RewardsData();
-				pot = rewards.pot ?? "0";
+				RewardsData rewards = LANRITORApp42Plugin.Document<RewardsData>(storage);
+				pot = "0";
 				topTenReward = new double[TOP_TEN];
-				if (rewards.topTenReward != null)
+				if (rewards != null && rewards.pot != null)
+				{
+					pot = rewards.pot;
+				}
+				if (rewards != null && rewards.topTenReward != null)
 				{
 					Array.Copy(rewards.topTenReward, topTenReward, Math.Min(TOP_TEN, rewards.topTenReward.Length));
 				}
@@ -468,8 +480,16 @@ namespace aswangapocalypse
 					return;
 				}
 				record = LANRITORApp42Plugin.Document<PlayerRecord>(storage);
-				ObscuredPrefs.SetString("username", record.name ?? string.Empty);
-				ObscuredPrefs.SetString("email", record.email ?? string.Empty);
+				if (record.name == null)
+				{
+					record.name = string.Empty;
+				}
+				if (record.email == null)
+				{
+					record.email = string.Empty;
+				}
+				ObscuredPrefs.SetString("username", record.name);
+				ObscuredPrefs.SetString("email", record.email);
 				ObscuredPrefs.SetString("BitCoinWallet", string.IsNullOrEmpty(record.BitCoinWallet) ? NO_WALLET : record.BitCoinWallet);
 				LoadScoreDocument();
 			}, FailLoad);
@@ -716,7 +736,9 @@ namespace aswangapocalypse
 					scores.Add(JsonReader.Deserialize<ScoreData>(document.GetJsonDoc()));
 				}
 			}
-			return scores.OrderByDescending(score => score.score).ToList();
+			return scores.OrderByDescending(delegate(ScoreData score) {
+				return score.score;
+			}).ToList();
 		}
 
 		internal static void Raise(Action handlers)

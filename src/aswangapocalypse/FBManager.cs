@@ -145,7 +145,11 @@ namespace aswangapocalypse
 					return;
 				}
 				FBUser me = JsonReader.Deserialize<FBUser>(result.Text);
-				fbname = me.name ?? string.Empty;
+				fbname = string.Empty;
+				if (me.name != null)
+				{
+					fbname = me.name;
+				}
 				StartCoroutine(DownloadProfilePicture(me.id));
 				if (linkAccount)
 				{

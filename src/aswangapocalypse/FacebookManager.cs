@@ -60,7 +60,12 @@ namespace aswangapocalypse
 
 		private static void LogPost(FBResult result)
 		{
-			Debug.Log(IsPosted(result) ? "facebook post: " + result.Text : "facebook post not made: " + (result.Error ?? result.Text));
+			string answer = result.Error;
+			if (answer == null)
+			{
+				answer = result.Text;
+			}
+			Debug.Log(IsPosted(result) ? "facebook post: " + result.Text : "facebook post not made: " + answer);
 		}
 
 		// A post has an id; an error or a cancelled dialog has none.
