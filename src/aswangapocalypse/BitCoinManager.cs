@@ -312,8 +312,25 @@ namespace aswangapocalypse
 			// Not LANRITORApp42Plugin.CheckClientVersion, which asks for the same version: only an older client must update.
 			FindAdmin(LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_CLIENT_VER, delegate(Storage storage) {
 				AdminDataContentVersion stored = LANRITORApp42Plugin.Document<AdminDataContentVersion>(storage);
-				OnVersionChecked(stored == null || Version.Parse(versionBuild) >= Version.Parse(LANRITORApp42Plugin.GetPlatformVersion(stored)));
+				OnVersionChecked(stored == null || !IsOlder(versionBuild, LANRITORApp42Plugin.GetPlatformVersion(stored)));
 			}, FailEntry);
+		}
+
+		// The versions compared number by number, a missing part counting as 0 ("1" is "1.0.0").
+		private static bool IsOlder(string version, string than)
+		{
+			string[] mine = version.Split('.');
+			string[] theirs = than.Split('.');
+			for (int i = 0; i < mine.Length || i < theirs.Length; i++)
+			{
+				int a = i < mine.Length ? int.Parse(mine[i]) : 0;
+				int b = i < theirs.Length ? int.Parse(theirs[i]) : 0;
+				if (a != b)
+				{
+					return a < b;
+				}
+			}
+			return false;
 		}
 
 		private void OnVersionChecked(bool isUpToDate)

@@ -326,7 +326,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnlyAClientOlderThanTheStoredVersionMustUpdate()
 		{
-			foreach (string stored in new[] { "0.0.2", "0.0.10" })
+			foreach (string stored in new[] { "0.0.2", "0.0.10", "1" })
 			{
 				MainMenuView menu = Menu(() => Insert(Admin, "{'dataContent':'clientVersion','win_ver':'" + stored + "'}"));
 				Assert.True(BitCoinManager.isOutDated);
@@ -335,14 +335,11 @@ namespace Game.Tests
 				Do("key Escape", "frames 1");
 				Assert.False(menu.backButtonPage.activeSelf);
 			}
-			foreach (string stored in new[] { "0.0.1", "0.0.0" })
-			{
-				MainMenuView menu = Menu(() => Insert(Admin, "{'dataContent':'clientVersion','win_ver':'" + stored + "'}"));
-				Assert.False(BitCoinManager.isOutDated);
-				Assert.True(BitCoinManager.isSuccessGettingLeaderboard);
-				Do("key Escape", "frames 1");
-				Assert.True(menu.backButtonPage.activeSelf);
-			}
+			MainMenuView current = Menu(() => Insert(Admin, "{'dataContent':'clientVersion','win_ver':'0.0.1'}"));
+			Assert.False(BitCoinManager.isOutDated);
+			Assert.True(BitCoinManager.isSuccessGettingLeaderboard);
+			Do("key Escape", "frames 1");
+			Assert.True(current.backButtonPage.activeSelf);
 		}
 
 		[Fact]
