@@ -19,7 +19,8 @@
 //     the ended cycle's top ten (score > 0) as winners.
 // - Player records, collection LPPlayerCollection ("LPPlayerTest"), key "uid":
 //   {"uid":"..","name":"..","email":"..","BitCoinWallet":"..","fbid":"..","banned":false,"lastLogin":<Unix seconds>}.
-//   Found at load by "fbid" = FB.UserId when Facebook is logged in, else by "name" = the "username" pref.
+//   Found at load by "fbid" = FB.UserId when Facebook is logged in, else by "uid" = the "uid" pref, which keeps the
+//   uid of the record the game made or loaded last.
 //   "banned": true bans the player (no save of the record or its score, no daily login); a "lastLogin" on an earlier
 //   UTC day gives the daily login.
 // - Score documents, collection ScoreCollection ("UserDBOhCrop"), one per player, key "uid":
@@ -265,7 +266,7 @@ namespace aswangapocalypse
 				PlayerRecord player = isNew ? NewRecord(name, email, Wallet()) : record;
 				player.fbid = fbid;
 				SaveRecord(player, delegate(Storage saved) {
-					record = player;
+					KeepRecord(player);
 					if (!isNew)
 					{
 						Raise(OnLinkAccountLast);
@@ -476,8 +477,8 @@ namespace aswangapocalypse
 
 		private void LoadPlayer()
 		{
-			string key = "name";
-			string value = ObscuredPrefs.GetString("username");
+			string key = "uid";
+			string value = ObscuredPrefs.GetString("uid");
 			if (FB.IsLoggedIn)
 			{
 				key = "fbid";
@@ -496,7 +497,7 @@ namespace aswangapocalypse
 					LoadLeaderboard();
 					return;
 				}
-				record = LANRITORApp42Plugin.Document<PlayerRecord>(storage);
+				KeepRecord(LANRITORApp42Plugin.Document<PlayerRecord>(storage));
 				if (record.name == null)
 				{
 					record.name = string.Empty;
@@ -654,7 +655,7 @@ namespace aswangapocalypse
 			player.email = ObscuredPrefs.GetString("email");
 			player.BitCoinWallet = Wallet();
 			SaveRecord(player, delegate(Storage storage) {
-				record = player;
+				KeepRecord(player);
 				if (isNew)
 				{
 					isCreatedPlayer = true;
@@ -689,6 +690,13 @@ namespace aswangapocalypse
 				playerCurrentScore = document.score;
 				onSaved();
 			}, onFail);
+		}
+
+		// The player's record, whose uid the prefs keep to find it at the next load.
+		private void KeepRecord(PlayerRecord player)
+		{
+			record = player;
+			ObscuredPrefs.SetString("uid", player.uid);
 		}
 
 		private PlayerRecord NewRecord(string name, string email, string wallet)

@@ -173,7 +173,7 @@ namespace Game.Tests
 				Player("b", "Ben", 200);
 				Player("me", "Juan", 100);
 				Player("z", "Zed", 0);
-				ObscuredPrefs.SetString("username", "Juan");
+				ObscuredPrefs.SetString("uid", "me");
 			});
 			Assert.True(menu.leaderBoardBtn.isEnabled);
 			Assert.False(menu.loading.activeSelf);
@@ -202,17 +202,21 @@ namespace Game.Tests
 		[Fact]
 		public void PlayerRecordIsCreatedOnTheFirstSaveUpdatedFromTheProfileAndRewardsTheAccountAndDailyLogin()
 		{
-			MainMenuView menu = Menu(Cycle);
+			// another player of the same name: the record is found by the uid kept in the prefs, not by the name
+			MainMenuView menu = Menu(() => { Cycle(); Player("other", "Juan", 300); });
 			Click("ClickUserNameSetup");
 			Click("ClickOKNotif");
 			Do("set MainMenuView.username.value Juan", "set MainMenuView.email.value juan@example.com");
 			Click("ClickSaveEntryData");
+			Do("frames 5");
 			Assert.Equal("Player data saved.", menu.videoWatchMessage.text);
-			string uid = (string)Doc(Players, "name", "Juan")["uid"];
-			Assert.Equal(uid, BitCoinManager.uid);
+			string uid = BitCoinManager.uid;
+			Assert.NotEqual("other", uid);
 			Assert.Equal(0, (int)Doc(Scores, "uid", uid)["score"]);
 
 			menu = Revisit();
+			Assert.Equal(uid, BitCoinManager.uid);
+			Assert.Equal(0, BitCoinManager.Instance.playerCurrentScore);
 			Assert.Equal("Account Created! You've been awarded 100 bonus coins!", menu.videoWatchMessage.text);
 			Assert.Equal(100, ObscuredPrefs.GetInt("InventoryCoins"));
 			Click("ClickOKNotif");
@@ -227,7 +231,7 @@ namespace Game.Tests
 			menu = Menu(() => {
 				Cycle();
 				Insert(Players, "{'uid':'me','name':'Juan','lastLogin':" + (Now - 86400) + "}");
-				ObscuredPrefs.SetString("username", "Juan");
+				ObscuredPrefs.SetString("uid", "me");
 			});
 			Assert.Equal("Welcome back! Here's 100 coins on the house!", menu.videoWatchMessage.text);
 			Assert.Equal(100, ObscuredPrefs.GetInt("InventoryCoins"));
@@ -241,7 +245,7 @@ namespace Game.Tests
 		[Fact]
 		public void FacebookConnectsLogsOutSharesAndInvites()
 		{
-			MainMenuView menu = Menu(() => { Cycle(); Player("me", "Juan", 0); ObscuredPrefs.SetString("username", "Juan"); ObscuredPrefs.SetInt("InventoryCoins", 700); });
+			MainMenuView menu = Menu(() => { Cycle(); Player("me", "Juan", 0); ObscuredPrefs.SetString("uid", "me"); ObscuredPrefs.SetInt("InventoryCoins", 700); });
 			FB.StandInCancelNextLogin = true;
 			Click("OnClickLogout");
 			Do("frames 1");
@@ -309,7 +313,7 @@ namespace Game.Tests
 				Cycle();
 				Insert(Players, "{'uid':'me','name':'Juan','banned':true,'lastLogin':0}");
 				Insert(Scores, "{'uid':'me','cycle':'" + CycleEnd + "','score':50}");
-				ObscuredPrefs.SetString("username", "Juan");
+				ObscuredPrefs.SetString("uid", "me");
 			});
 			Assert.True(menu.bannedPlayer.activeSelf);
 			Assert.False(menu.videoWatchNotification.activeSelf);
@@ -364,7 +368,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABanTheServerSetsAfterTheLoadFailsTheSaveAndIsKept()
 		{
-			Menu(() => { Cycle(); Player("me", "Juan", 50); ObscuredPrefs.SetString("username", "Juan"); });
+			Menu(() => { Cycle(); Player("me", "Juan", 50); ObscuredPrefs.SetString("uid", "me"); });
 			UIHudView hud = Play();
 			Backend.SaveOrUpdateDocumentByKeyValue("ALIENS", Players, "uid", "me", "{\"uid\":\"me\",\"name\":\"Juan\",\"banned\":true}");
 			GameOver(120, hud);
