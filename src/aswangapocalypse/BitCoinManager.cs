@@ -110,6 +110,8 @@ namespace aswangapocalypse
 			get { return record != null && record.banned; }
 		}
 		public bool hasPendingDailyLogin;
+		/// <summary>The ended cycle's winner is told (rank, price) by the menu at Init when no one listened to the notice.</summary>
+		public bool hasPendingTopTenNotice;
 		public bool isIngameRegisterFB;
 		public bool isFirstGetFB;
 		public string rank = string.Empty;
@@ -543,7 +545,8 @@ namespace aswangapocalypse
 					PlayerLoaded();
 					return;
 				}
-				// A score of an ended cycle no longer counts; the ended cycle's winners are told once, here.
+				// A score of an ended cycle no longer counts; the ended cycle's winners are told once, here or, when the
+				// menu does not listen yet, at its Init.
 				isDeletedFromCycle = true;
 				NotifyIfWinner(score.cycle);
 				score.cycle = nextTwoDaysTime;
@@ -566,6 +569,7 @@ namespace aswangapocalypse
 				{
 					rank = winner.rank;
 					price = winner.price;
+					hasPendingTopTenNotice = true;
 					Raise(OnNotifyUserHisPartOfTopTen);
 				}
 			}
@@ -591,7 +595,8 @@ namespace aswangapocalypse
 				myRewardForTop100 = 0;
 				for (int i = 0; i < scores.Count; i++)
 				{
-					if (scores[i].uid == uid)
+					// as the rows and the winners, a player with 0 points has no rank
+					if (scores[i].uid == uid && scores[i].score > 0)
 					{
 						myRank = (i + 1).ToString();
 						myRewardForTop100 = i < TOP_TEN ? topTenReward[i] : 0;

@@ -185,6 +185,10 @@ public class MainMenuView : View {
 			OnGiveDailyLoginReward();
 		}
 
+		if(BitCoinManager.Instance.hasPendingTopTenNotice) {
+			OnNotifyUserTopten();
+		}
+
 
 		// A saved best score means the game has been played before. The label and player coins are
 		// then reloaded from gameSettings.inventoryCoins, replacing the seed above.
@@ -391,6 +395,7 @@ public class MainMenuView : View {
 		ShowMessageBox ("Congratulations! You were rank "+BitCoinManager.Instance.rank+" on the last Leaderboard cylce! "+BitCoinManager.Instance.price+" bits will be rewarded within 5 working days if you have a valid Bitcoin address."
 		                , "Congratulations!",null);
 		payoutButton.SetActive (true);
+		BitCoinManager.Instance.hasPendingTopTenNotice = false;
 	}
 	public void RestartApp(){
 		Application.LoadLevel (0);

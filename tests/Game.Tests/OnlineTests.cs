@@ -42,11 +42,11 @@ namespace Game.Tests
 			Insert(Admin, "{'dataContent':'bitcoinRewardTrigger','nextTrigger':'" + CycleEnd + "'}");
 		}
 
-		// A player record and its score in the current cycle.
-		static void Player(string uid, string name, int score)
+		// A player record and its score in the current cycle (or the one given).
+		static void Player(string uid, string name, int score, string cycle = null)
 		{
 			Insert(Players, "{'uid':'" + uid + "','name':'" + name + "','email':'','BitCoinWallet':'','fbid':'','lastLogin':" + Now + "}");
-			Insert(Scores, "{'uid':'" + uid + "','cycle':'" + CycleEnd + "','score':" + score + "}");
+			Insert(Scores, "{'uid':'" + uid + "','cycle':'" + (cycle ?? CycleEnd) + "','score':" + score + "}");
 		}
 
 		// ---- driving the game ----
@@ -196,6 +196,35 @@ namespace Game.Tests
 			Assert.Equal("100 pts", board.playerScore.text);
 			Assert.Equal("200 bits", board.playerReward.text);
 			Assert.StartsWith("Time Remaining: 00d:23h:59m:", board.timeRemaining.text);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void ACycleEndTellsItsWinnerOnceInTheMenuAndTheNextCycleStartsUnranked()
+		{
+			string ended = (Now - 60).ToString();
+			MainMenuView menu = Menu(() => {
+				Insert(Admin, "{'dataContent':'rewards','pot':'0.0125','topTenReward':[500,300]}");
+				Insert(Admin, "{'dataContent':'bitcoinRewardTrigger','nextTrigger':'" + ended + "'}");
+				Player("a", "Ana", 300, ended);
+				Player("me", "Juan", 100, ended);
+				ObscuredPrefs.SetString("uid", "me");
+			});
+			Assert.Equal("Congratulations! You were rank 2 on the last Leaderboard cylce! 300 bits will be rewarded within 5 working days if you have a valid Bitcoin address.", menu.videoWatchMessage.text);
+			Assert.True(menu.payoutButton.activeSelf);
+			Assert.Equal(0, (int)Doc(Scores, "uid", "me")["score"]);
+
+			// a 0-point player has no rank and no reward
+			Click("ClickOKNotif");
+			Click("ClickLeaderBoard");
+			Click("ClickOKNotif");
+			Do("frames 5");
+			LeaderBoardView board = (LeaderBoardView)Host.Active("LeaderBoardView");
+			Assert.Equal("", board.playerRank.text);
+			Assert.Equal("none", board.playerReward.text);
+
+			menu = Revisit();
+			Assert.False(menu.videoWatchNotification.activeSelf);
 			Assert.Empty(Engine.Exceptions);
 		}
 
