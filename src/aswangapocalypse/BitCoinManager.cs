@@ -602,6 +602,11 @@ namespace aswangapocalypse
 						myRewardForTop100 = i < TOP_TEN ? topTenReward[i] : 0;
 					}
 				}
+				// the wallet panel's prize pool and current price: the cycle's pot, and the reward at the player's rank
+				// in whole bits, as the leaderboard shows it
+				GameSettings settings = new GameSettings();
+				settings.SetPricePool(pot);
+				settings.SetCurrentPrice(Math.Floor(myRewardForTop100).ToString());
 				LoadRows(scores, new LeaderBoardEntry[Math.Min(TOP_TEN, scores.Count)], 0);
 			}, FailLoad);
 		}

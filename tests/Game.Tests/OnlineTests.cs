@@ -196,6 +196,13 @@ namespace Game.Tests
 			Assert.Equal("100 pts", board.playerScore.text);
 			Assert.Equal("200 bits", board.playerReward.text);
 			Assert.StartsWith("Time Remaining: 00d:23h:59m:", board.timeRemaining.text);
+
+			// the wallet panel: the pot and the player's reward
+			Click("ClickBitCoinSetUp");
+			Click("ClickOKNotif");
+			BitCoinDisplayView wallet = (BitCoinDisplayView)Host.Active("BitCoinDisplayView");
+			Assert.Equal("0.0125", wallet.pricePool.text);
+			Assert.Equal("200", wallet.currentPrice.text);
 			Assert.Empty(Engine.Exceptions);
 		}
 
