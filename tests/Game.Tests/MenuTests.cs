@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using aswangapocalypse;
+using com.shephertz.app42.paas.sdk.csharp;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Example;
 using UnityEngine;
@@ -24,7 +25,8 @@ namespace Game.Tests
 				seed();
 			Host.Command("frames 2");
 			Host.Command("call AnimatorEndLoadLevel.LoadNextScene");
-			Host.Command("frames 2");
+			// online, the splash waits for the backend's answers, which may come on following frames
+			Host.Command("frames 40");
 			return (MainMenuView)Host.Active("MainMenuView");
 		}
 
@@ -45,17 +47,19 @@ namespace Game.Tests
 				ObscuredPrefs.SetInt("InventoryCoins", 1234);
 				ObscuredPrefs.SetFloat("bestScore", 321);
 				ObscuredPrefs.SetFloat("playerSpeed", 45);
-				Host.Command("set BitCoinManager.isCreatedPlayer true");
-				Host.Command("set BitCoinManager.hasPendingDailyLogin true");
-			});
+				// the server's record of this player (its uid kept in the prefs), last seen yesterday: a daily login
+				ObscuredPrefs.SetString("uid", "me");
+				App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[3]).SaveOrUpdateDocumentByKeyValue("ALIENS", LANRITORApp42PluginConfig.LPPlayerCollection,
+					"uid", "me", "{\"uid\":\"me\",\"name\":\"Juan\",\"lastLogin\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 86400) + "}");
+			}, null, Host.OnlineFolder);
 			Host.Command("frames 60");
 
-			Assert.Equal("1,434", menu.currentCoin.text);
-			Assert.Equal(1434, ObscuredPrefs.GetInt("InventoryCoins"));
+			Assert.Equal("1,334", menu.currentCoin.text);
+			Assert.Equal(1334, ObscuredPrefs.GetInt("InventoryCoins"));
 			Assert.Equal("321", menu.bestScore.text);
 			Assert.Equal("V0.0.1", menu.versionText.text);
 			Assert.Equal("Welcome back! Here's 100 coins on the house!", menu.videoWatchMessage.text);
-			Assert.False(BitCoinManager.Instance.isCreatedPlayer || BitCoinManager.Instance.hasPendingDailyLogin);
+			Assert.False(BitCoinManager.Instance.hasPendingDailyLogin);
 			AdminToolView admin = (AdminToolView)Host.Active("AdminToolView");
 			Assert.Equal("45", admin.inputs[16].value);
 			Assert.Equal("321", admin.inputs[21].value);
