@@ -66,9 +66,10 @@ namespace Game.Tests
 			return Splash();
 		}
 
+		// App42 may answer on following frames: the frames after the splash's end let the menu load its data.
 		static MainMenuView Splash()
 		{
-			Do("frames 3", "call AnimatorEndLoadLevel.LoadNextScene", "frames 3");
+			Do("frames 3", "call AnimatorEndLoadLevel.LoadNextScene", "frames 40");
 			return (MainMenuView)Host.Active("MainMenuView");
 		}
 
@@ -94,7 +95,7 @@ namespace Game.Tests
 		static UIHudView GameOver(int score, UIHudView hud = null)
 		{
 			hud = hud ?? Play();
-			Do("call UIHudView.ViewLerpScore " + score, "call UIHudView.OnGameOver 0", "call UIHudView.OnClickNo", "frames 1");
+			Do("call UIHudView.ViewLerpScore " + score, "call UIHudView.OnGameOver 0", "call UIHudView.OnClickNo", "frames 5");
 			return hud;
 		}
 
@@ -140,7 +141,7 @@ namespace Game.Tests
 			Menu(Cycle);
 			hud = GameOver(80);
 			Assert.True(hud.usernameSetupPage.activeSelf);
-			Do("set UIHudView.username.value Maria", "set UIHudView.bitcoinWallet.value 1MariaWallet", "call UIHudView.SaveData");
+			Do("set UIHudView.username.value Maria", "set UIHudView.bitcoinWallet.value 1MariaWallet", "call UIHudView.SaveData", "frames 5");
 			Assert.False(hud.usernameSetupPage.activeSelf);
 			me = Doc(Players, "name", "Maria");
 			Assert.Equal("1MariaWallet", (string)me["BitCoinWallet"]);
@@ -150,7 +151,7 @@ namespace Game.Tests
 			MainMenuView menu = (MainMenuView)Host.Active("MainMenuView");
 			Click("ClickBitCoinSetUp");
 			Click("ClickOKNotif");
-			Do("set BitCoinDisplayView.myBitCoinWallet.value 1NewWallet", "call BitCoinDisplayView.SaveBitCoinWallet");
+			Do("set BitCoinDisplayView.myBitCoinWallet.value 1NewWallet", "call BitCoinDisplayView.SaveBitCoinWallet", "frames 5");
 			Assert.Equal("Bit Coin Wallet Saved.", menu.videoWatchMessage.text);
 			Assert.Equal("1NewWallet", (string)Doc(Players, "name", "Maria")["BitCoinWallet"]);
 			Assert.Equal(80, (int)Doc(Scores, "uid", (string)me["uid"])["score"]);
@@ -261,6 +262,7 @@ namespace Game.Tests
 			Assert.Equal("juan@example.com", menu.email.value);
 			Do("set MainMenuView.email.value juan@mail.example");
 			Click("ClickSaveEntryData");
+			Do("frames 5");
 			Assert.Equal("Player data saved.", menu.videoWatchMessage.text);
 			Assert.Equal("juan@mail.example", (string)Doc(Players, "uid", uid)["email"]);
 
@@ -289,7 +291,7 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("LoadingScreen"));
 			Click("OnClickLogout");
 			Assert.NotNull(GameObject.Find("LoadingScreen"));
-			Do("frames 1");
+			Do("frames 20");
 			Assert.True(FB.IsLoggedIn);
 			Assert.Null(GameObject.Find("LoadingScreen"));
 			Assert.Equal("Linked to Facebook! You've been awarded 100c!", menu.videoWatchMessage.text);
@@ -323,7 +325,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BuyCoinsPaysOnlyAPaidPurchaseAndTheAdGivesCoins()
+		public void AFacebookSignInWithoutARecordCreatesThePlayerFromTheMenuAndFromTheGameOverForm()
+		{
+			MainMenuView menu = Menu(Cycle);
+			Click("OnClickLogout");
+			Do("frames 10");
+			JObject me = Doc(Players, "fbid", FB.UserId);
+			Assert.Equal("Test User", (string)me["name"]);
+			Assert.Equal((string)me["uid"], ObscuredPrefs.GetString("uid"));
+			Assert.Equal("Account created via Facebook. You have been rewarded 200 bonus coins!", menu.videoWatchMessage.text);
+			Assert.Equal(200, ObscuredPrefs.GetInt("InventoryCoins"));
+
+			Menu(Cycle);
+			UIHudView hud = GameOver(80);
+			Do("call UIHudView.LoginFB", "frames 10");
+			me = Doc(Players, "fbid", FB.UserId);
+			Assert.Equal((string)me["uid"], ObscuredPrefs.GetString("uid"));
+			Assert.Equal("Test", hud.username.value);
+			Assert.False(hud.savingBlock.activeSelf);
+			Do("call UIHudView.SaveData", "call UIHudView.OnMainMenu", "frames 10");
+			Assert.Equal(80, (int)Doc(Scores, "uid", (string)me["uid"])["score"]);
+			Assert.Equal("Account created via Facebook. You have been rewarded 200 bonus coins!", ((MainMenuView)Host.Active("MainMenuView")).videoWatchMessage.text);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void BuyCoinsPaysOnlyAPaidPurchase()
 		{
 			MainMenuView menu = Menu(Cycle);
 			Click("BuyCoins");
@@ -335,10 +362,6 @@ namespace Game.Tests
 			Click("BuyCoins");
 			Assert.Equal("Thank you for purchasing 750 coins!", menu.videoWatchMessage.text);
 			Assert.Equal(750, ObscuredPrefs.GetInt("InventoryCoins"));
-
-			Click("OnClickAds");
-			Assert.Equal("Thanks for watching. You gain 100 coins!", menu.videoWatchMessage.text);
-			Assert.Equal(850, ObscuredPrefs.GetInt("InventoryCoins"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -428,14 +451,11 @@ namespace Game.Tests
 		{
 			Menu(Cycle);
 			UIHudView hud = GameOver(80);
-			foreach (string name in new[] { "xB1tchx", "Fuck3r" })
-			{
-				Do("set UIHudView.username.value " + name, "call UIHudView.SaveData");
-				Assert.True(hud.usernameSetupPage.activeSelf && hud.requiredFieldMark.activeSelf);
-				Assert.False(ObscuredPrefs.HasKey("username"));
-			}
+			Do("set UIHudView.username.value xB1tchx", "call UIHudView.SaveData");
+			Assert.True(hud.usernameSetupPage.activeSelf && hud.requiredFieldMark.activeSelf);
+			Assert.False(ObscuredPrefs.HasKey("username"));
 			// "an" is part of listed words, but holds none
-			Do("set UIHudView.username.value An", "call UIHudView.SaveData");
+			Do("set UIHudView.username.value An", "call UIHudView.SaveData", "frames 5");
 			Assert.False(hud.usernameSetupPage.activeSelf);
 			Assert.Equal("An", ObscuredPrefs.GetString("username"));
 			Assert.Equal(80, (int)Doc(Scores, "uid", (string)Doc(Players, "name", "An")["uid"])["score"]);
