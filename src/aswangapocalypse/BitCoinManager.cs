@@ -19,7 +19,8 @@
 //     the ended cycle's top ten (score > 0) as winners.
 // - Player records, collection LPPlayerCollection ("LPPlayerTest"), key "uid":
 //   {"uid":"..","name":"..","email":"..","BitCoinWallet":"..","fbid":"..","banned":false,"lastLogin":<Unix seconds>}.
-//   Found at load by "fbid" = FB.UserId when Facebook is logged in, else by "name" = the "username" pref.
+//   Found at load by "fbid" = FB.UserId when Facebook is logged in, else by "uid" = the "uid" pref, which keeps the
+//   uid of the record the game made or loaded last.
 //   "banned": true bans the player (no save of the record or its score, no daily login); a "lastLogin" on an earlier
 //   UTC day gives the daily login.
 // - Score documents, collection ScoreCollection ("UserDBOhCrop"), one per player, key "uid":
@@ -109,6 +110,8 @@ namespace aswangapocalypse
 			get { return record != null && record.banned; }
 		}
 		public bool hasPendingDailyLogin;
+		/// <summary>The ended cycle's winner is told (rank, price) by the menu at Init when no one listened to the notice.</summary>
+		public bool hasPendingTopTenNotice;
 		public bool isIngameRegisterFB;
 		public bool isFirstGetFB;
 		public string rank = string.Empty;
@@ -260,7 +263,7 @@ namespace aswangapocalypse
 				PlayerRecord player = isNew ? NewRecord(name, email, Wallet()) : record;
 				player.fbid = fbid;
 				SaveRecord(player, delegate(Storage saved) {
-					record = player;
+					KeepRecord(player);
 					if (!isNew)
 					{
 						Raise(OnLinkAccountLast);
@@ -307,8 +310,25 @@ namespace aswangapocalypse
 			// Not LANRITORApp42Plugin.CheckClientVersion, which asks for the same version: only an older client must update.
 			FindAdmin(LANRITORApp42Plugin.COLLECTION_ADMIN_DATA_CLIENT_VER, delegate(Storage storage) {
 				AdminDataContentVersion stored = LANRITORApp42Plugin.Document<AdminDataContentVersion>(storage);
-				OnVersionChecked(stored == null || Version.Parse(versionBuild) >= Version.Parse(LANRITORApp42Plugin.GetPlatformVersion(stored)));
+				OnVersionChecked(stored == null || !IsOlder(versionBuild, LANRITORApp42Plugin.GetPlatformVersion(stored)));
 			}, FailEntry);
+		}
+
+		// The versions compared number by number, a missing part counting as 0 ("1" is "1.0.0").
+		private static bool IsOlder(string version, string than)
+		{
+			string[] mine = version.Split('.');
+			string[] theirs = than.Split('.');
+			for (int i = 0; i < mine.Length || i < theirs.Length; i++)
+			{
+				int a = i < mine.Length ? int.Parse(mine[i]) : 0;
+				int b = i < theirs.Length ? int.Parse(theirs[i]) : 0;
+				if (a != b)
+				{
+					return a < b;
+				}
+			}
+			return false;
 		}
 
 		private void OnVersionChecked(bool isUpToDate)
@@ -321,9 +341,17 @@ namespace aswangapocalypse
 				return;
 			}
 			FindAdmin(MAINTENANCE, delegate(Storage storage) {
-				MessageData maintenance = LANRITORApp42Plugin.Document<MessageData>(storage) ?? new MessageData();
+				MessageData maintenance = LANRITORApp42Plugin.Document<MessageData>(storage);
+				if (maintenance == null)
+				{
+					maintenance = new MessageData();
+				}
+				if (maintenance.message == null)
+				{
+					maintenance.message = string.Empty;
+				}
 				ObscuredPrefs.SetBool("maintenance", maintenance.maintenance);
-				ObscuredPrefs.SetString("maintenanceMessage", maintenance.message ?? string.Empty);
+				ObscuredPrefs.SetString("maintenanceMessage", maintenance.message);
 				if (maintenance.maintenance)
 				{
 					Raise(OnMaintenanceTrue);
@@ -364,10 +392,14 @@ namespace aswangapocalypse
 			serverTime = LANRITORHelper.GetUTCTimeStampNow().ToString();
 			sec = 0;
 			FindAdmin(REWARDS, delegate(Storage storage) {
-				RewardsData rewards = LANRITORApp42Plugin.Document<RewardsData>(storage) ?? new RewardsData();
-				pot = rewards.pot ?? "0";
+				RewardsData rewards = LANRITORApp42Plugin.Document<RewardsData>(storage);
+				pot = "0";
 				topTenReward = new double[TOP_TEN];
-				if (rewards.topTenReward != null)
+				if (rewards != null && rewards.pot != null)
+				{
+					pot = rewards.pot;
+				}
+				if (rewards != null && rewards.topTenReward != null)
 				{
 					Array.Copy(rewards.topTenReward, topTenReward, Math.Min(TOP_TEN, rewards.topTenReward.Length));
 				}
@@ -442,8 +474,8 @@ namespace aswangapocalypse
 
 		private void LoadPlayer()
 		{
-			string key = "name";
-			string value = ObscuredPrefs.GetString("username");
+			string key = "uid";
+			string value = ObscuredPrefs.GetString("uid");
 			if (FB.IsLoggedIn)
 			{
 				key = "fbid";
@@ -462,9 +494,17 @@ namespace aswangapocalypse
 					LoadLeaderboard();
 					return;
 				}
-				record = LANRITORApp42Plugin.Document<PlayerRecord>(storage);
-				ObscuredPrefs.SetString("username", record.name ?? string.Empty);
-				ObscuredPrefs.SetString("email", record.email ?? string.Empty);
+				KeepRecord(LANRITORApp42Plugin.Document<PlayerRecord>(storage));
+				if (record.name == null)
+				{
+					record.name = string.Empty;
+				}
+				if (record.email == null)
+				{
+					record.email = string.Empty;
+				}
+				ObscuredPrefs.SetString("username", record.name);
+				ObscuredPrefs.SetString("email", record.email);
 				ObscuredPrefs.SetString("BitCoinWallet", string.IsNullOrEmpty(record.BitCoinWallet) ? NO_WALLET : record.BitCoinWallet);
 				LoadScoreDocument();
 			}, FailLoad);
@@ -500,7 +540,8 @@ namespace aswangapocalypse
 					PlayerLoaded();
 					return;
 				}
-				// A score of an ended cycle no longer counts; the ended cycle's winners are told once, here.
+				// A score of an ended cycle no longer counts; the ended cycle's winners are told once, here or, when the
+				// menu does not listen yet, at its Init.
 				isDeletedFromCycle = true;
 				NotifyIfWinner(score.cycle);
 				score.cycle = nextTwoDaysTime;
@@ -523,6 +564,7 @@ namespace aswangapocalypse
 				{
 					rank = winner.rank;
 					price = winner.price;
+					hasPendingTopTenNotice = true;
 					Raise(OnNotifyUserHisPartOfTopTen);
 				}
 			}
@@ -548,12 +590,18 @@ namespace aswangapocalypse
 				myRewardForTop100 = 0;
 				for (int i = 0; i < scores.Count; i++)
 				{
-					if (scores[i].uid == uid)
+					// as the rows and the winners, a player with 0 points has no rank
+					if (scores[i].uid == uid && scores[i].score > 0)
 					{
 						myRank = (i + 1).ToString();
 						myRewardForTop100 = i < TOP_TEN ? topTenReward[i] : 0;
 					}
 				}
+				// the wallet panel's prize pool and current price: the cycle's pot, and the reward at the player's rank
+				// in whole bits, as the leaderboard shows it
+				GameSettings settings = new GameSettings();
+				settings.SetPricePool(pot);
+				settings.SetCurrentPrice(Math.Floor(myRewardForTop100).ToString());
 				LoadRows(scores, new LeaderBoardEntry[Math.Min(TOP_TEN, scores.Count)], 0);
 			}, FailLoad);
 		}
@@ -612,7 +660,7 @@ namespace aswangapocalypse
 			player.email = ObscuredPrefs.GetString("email");
 			player.BitCoinWallet = Wallet();
 			SaveRecord(player, delegate(Storage storage) {
-				record = player;
+				KeepRecord(player);
 				if (isNew)
 				{
 					isCreatedPlayer = true;
@@ -648,6 +696,13 @@ namespace aswangapocalypse
 				playerCurrentScore = document.score;
 				onSaved();
 			}, onFail);
+		}
+
+		// The player's record, whose uid the prefs keep to find it at the next load.
+		private void KeepRecord(PlayerRecord player)
+		{
+			record = player;
+			ObscuredPrefs.SetString("uid", player.uid);
 		}
 
 		private PlayerRecord NewRecord(string name, string email, string wallet)
@@ -712,7 +767,9 @@ namespace aswangapocalypse
 					scores.Add(JsonReader.Deserialize<ScoreData>(document.GetJsonDoc()));
 				}
 			}
-			return scores.OrderByDescending(score => score.score).ToList();
+			return scores.OrderByDescending(delegate(ScoreData score) {
+				return score.score;
+			}).ToList();
 		}
 
 		internal static void Raise(Action handlers)

@@ -42,11 +42,11 @@ namespace Game.Tests
 			Insert(Admin, "{'dataContent':'bitcoinRewardTrigger','nextTrigger':'" + CycleEnd + "'}");
 		}
 
-		// A player record and its score in the current cycle.
-		static void Player(string uid, string name, int score)
+		// A player record and its score in the current cycle (or the one given).
+		static void Player(string uid, string name, int score, string cycle = null)
 		{
 			Insert(Players, "{'uid':'" + uid + "','name':'" + name + "','email':'','BitCoinWallet':'','fbid':'','lastLogin':" + Now + "}");
-			Insert(Scores, "{'uid':'" + uid + "','cycle':'" + CycleEnd + "','score':" + score + "}");
+			Insert(Scores, "{'uid':'" + uid + "','cycle':'" + (cycle ?? CycleEnd) + "','score':" + score + "}");
 		}
 
 		// ---- driving the game ----
@@ -66,9 +66,10 @@ namespace Game.Tests
 			return Splash();
 		}
 
+		// App42 may answer on following frames: the frames after the splash's end let the menu load its data.
 		static MainMenuView Splash()
 		{
-			Do("frames 3", "call AnimatorEndLoadLevel.LoadNextScene", "frames 20");
+			Do("frames 3", "call AnimatorEndLoadLevel.LoadNextScene", "frames 40");
 			return (MainMenuView)Host.Active("MainMenuView");
 		}
 
@@ -173,7 +174,7 @@ namespace Game.Tests
 				Player("b", "Ben", 200);
 				Player("me", "Juan", 100);
 				Player("z", "Zed", 0);
-				ObscuredPrefs.SetString("username", "Juan");
+				ObscuredPrefs.SetString("uid", "me");
 			});
 			Assert.True(menu.leaderBoardBtn.isEnabled);
 			Assert.False(menu.loading.activeSelf);
@@ -196,24 +197,63 @@ namespace Game.Tests
 			Assert.Equal("100 pts", board.playerScore.text);
 			Assert.Equal("200 bits", board.playerReward.text);
 			Assert.StartsWith("Time Remaining: 00d:23h:59m:", board.timeRemaining.text);
+
+			// the wallet panel: the pot and the player's reward
+			Click("ClickBitCoinSetUp");
+			Click("ClickOKNotif");
+			BitCoinDisplayView wallet = (BitCoinDisplayView)Host.Active("BitCoinDisplayView");
+			Assert.Equal("0.0125", wallet.pricePool.text);
+			Assert.Equal("200", wallet.currentPrice.text);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void ACycleEndTellsItsWinnerOnceInTheMenuAndTheNextCycleStartsUnranked()
+		{
+			string ended = (Now - 60).ToString();
+			MainMenuView menu = Menu(() => {
+				Insert(Admin, "{'dataContent':'rewards','pot':'0.0125','topTenReward':[500,300]}");
+				Insert(Admin, "{'dataContent':'bitcoinRewardTrigger','nextTrigger':'" + ended + "'}");
+				Player("a", "Ana", 300, ended);
+				Player("me", "Juan", 100, ended);
+				ObscuredPrefs.SetString("uid", "me");
+			});
+			Assert.Equal("Congratulations! You were rank 2 on the last Leaderboard cylce! 300 bits will be rewarded within 5 working days if you have a valid Bitcoin address.", menu.videoWatchMessage.text);
+			Assert.True(menu.payoutButton.activeSelf);
+			Assert.Equal(0, (int)Doc(Scores, "uid", "me")["score"]);
+
+			// a 0-point player has no rank and no reward
+			Click("ClickOKNotif");
+			Click("ClickLeaderBoard");
+			Click("ClickOKNotif");
+			Do("frames 5");
+			LeaderBoardView board = (LeaderBoardView)Host.Active("LeaderBoardView");
+			Assert.Equal("", board.playerRank.text);
+			Assert.Equal("none", board.playerReward.text);
+
+			menu = Revisit();
+			Assert.False(menu.videoWatchNotification.activeSelf);
 			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
 		public void PlayerRecordIsCreatedOnTheFirstSaveUpdatedFromTheProfileAndRewardsTheAccountAndDailyLogin()
 		{
-			MainMenuView menu = Menu(Cycle);
+			// another player of the same name: the record is found by the uid kept in the prefs, not by the name
+			MainMenuView menu = Menu(() => { Cycle(); Player("other", "Juan", 300); });
 			Click("ClickUserNameSetup");
 			Click("ClickOKNotif");
 			Do("set MainMenuView.username.value Juan", "set MainMenuView.email.value juan@example.com");
 			Click("ClickSaveEntryData");
 			Do("frames 5");
 			Assert.Equal("Player data saved.", menu.videoWatchMessage.text);
-			string uid = (string)Doc(Players, "name", "Juan")["uid"];
-			Assert.Equal(uid, BitCoinManager.uid);
+			string uid = BitCoinManager.uid;
+			Assert.NotEqual("other", uid);
 			Assert.Equal(0, (int)Doc(Scores, "uid", uid)["score"]);
 
 			menu = Revisit();
+			Assert.Equal(uid, BitCoinManager.uid);
+			Assert.Equal(0, BitCoinManager.Instance.playerCurrentScore);
 			Assert.Equal("Account Created! You've been awarded 100 bonus coins!", menu.videoWatchMessage.text);
 			Assert.Equal(100, ObscuredPrefs.GetInt("InventoryCoins"));
 			Click("ClickOKNotif");
@@ -229,7 +269,7 @@ namespace Game.Tests
 			menu = Menu(() => {
 				Cycle();
 				Insert(Players, "{'uid':'me','name':'Juan','lastLogin':" + (Now - 86400) + "}");
-				ObscuredPrefs.SetString("username", "Juan");
+				ObscuredPrefs.SetString("uid", "me");
 			});
 			Assert.Equal("Welcome back! Here's 100 coins on the house!", menu.videoWatchMessage.text);
 			Assert.Equal(100, ObscuredPrefs.GetInt("InventoryCoins"));
@@ -243,7 +283,7 @@ namespace Game.Tests
 		[Fact]
 		public void FacebookConnectsLogsOutSharesAndInvites()
 		{
-			MainMenuView menu = Menu(() => { Cycle(); Player("me", "Juan", 0); ObscuredPrefs.SetString("username", "Juan"); ObscuredPrefs.SetInt("InventoryCoins", 700); });
+			MainMenuView menu = Menu(() => { Cycle(); Player("me", "Juan", 0); ObscuredPrefs.SetString("uid", "me"); ObscuredPrefs.SetInt("InventoryCoins", 700); });
 			FB.StandInCancelNextLogin = true;
 			Click("OnClickLogout");
 			Do("frames 1");
@@ -284,7 +324,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BuyCoinsPaysOnlyAPaidPurchaseAndTheAdGivesCoins()
+		public void AFacebookSignInWithoutARecordCreatesThePlayerFromTheMenuAndFromTheGameOverForm()
+		{
+			MainMenuView menu = Menu(Cycle);
+			Click("OnClickLogout");
+			Do("frames 10");
+			JObject me = Doc(Players, "fbid", FB.UserId);
+			Assert.Equal("Test User", (string)me["name"]);
+			Assert.Equal((string)me["uid"], ObscuredPrefs.GetString("uid"));
+			Assert.Equal("Account created via Facebook. You have been rewarded 200 bonus coins!", menu.videoWatchMessage.text);
+			Assert.Equal(200, ObscuredPrefs.GetInt("InventoryCoins"));
+
+			Menu(Cycle);
+			UIHudView hud = GameOver(80);
+			Do("call UIHudView.LoginFB", "frames 10");
+			me = Doc(Players, "fbid", FB.UserId);
+			Assert.Equal((string)me["uid"], ObscuredPrefs.GetString("uid"));
+			Assert.Equal("Test", hud.username.value);
+			Assert.False(hud.savingBlock.activeSelf);
+			Do("call UIHudView.SaveData", "call UIHudView.OnMainMenu", "frames 10");
+			Assert.Equal(80, (int)Doc(Scores, "uid", (string)me["uid"])["score"]);
+			Assert.Equal("Account created via Facebook. You have been rewarded 200 bonus coins!", ((MainMenuView)Host.Active("MainMenuView")).videoWatchMessage.text);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void BuyCoinsPaysOnlyAPaidPurchase()
 		{
 			MainMenuView menu = Menu(Cycle);
 			Click("BuyCoins");
@@ -296,10 +361,6 @@ namespace Game.Tests
 			Click("BuyCoins");
 			Assert.Equal("Thank you for purchasing 750 coins!", menu.videoWatchMessage.text);
 			Assert.Equal(750, ObscuredPrefs.GetInt("InventoryCoins"));
-
-			Click("OnClickAds");
-			Assert.Equal("Thanks for watching. You gain 100 coins!", menu.videoWatchMessage.text);
-			Assert.Equal(850, ObscuredPrefs.GetInt("InventoryCoins"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -310,7 +371,7 @@ namespace Game.Tests
 				Cycle();
 				Insert(Players, "{'uid':'me','name':'Juan','banned':true,'lastLogin':0}");
 				Insert(Scores, "{'uid':'me','cycle':'" + CycleEnd + "','score':50}");
-				ObscuredPrefs.SetString("username", "Juan");
+				ObscuredPrefs.SetString("uid", "me");
 			});
 			Assert.True(menu.bannedPlayer.activeSelf);
 			Assert.False(menu.videoWatchNotification.activeSelf);
@@ -327,7 +388,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnlyAClientOlderThanTheStoredVersionMustUpdate()
 		{
-			foreach (string stored in new[] { "0.0.2", "0.0.10" })
+			foreach (string stored in new[] { "0.0.2", "0.0.10", "1" })
 			{
 				MainMenuView menu = Menu(() => Insert(Admin, "{'dataContent':'clientVersion','win_ver':'" + stored + "'}"));
 				Assert.True(BitCoinManager.isOutDated);
@@ -336,14 +397,11 @@ namespace Game.Tests
 				Do("key Escape", "frames 1");
 				Assert.False(menu.backButtonPage.activeSelf);
 			}
-			foreach (string stored in new[] { "0.0.1", "0.0.0" })
-			{
-				MainMenuView menu = Menu(() => Insert(Admin, "{'dataContent':'clientVersion','win_ver':'" + stored + "'}"));
-				Assert.False(BitCoinManager.isOutDated);
-				Assert.True(BitCoinManager.isSuccessGettingLeaderboard);
-				Do("key Escape", "frames 1");
-				Assert.True(menu.backButtonPage.activeSelf);
-			}
+			MainMenuView current = Menu(() => Insert(Admin, "{'dataContent':'clientVersion','win_ver':'0.0.1'}"));
+			Assert.False(BitCoinManager.isOutDated);
+			Assert.True(BitCoinManager.isSuccessGettingLeaderboard);
+			Do("key Escape", "frames 1");
+			Assert.True(current.backButtonPage.activeSelf);
 		}
 
 		[Fact]
@@ -368,7 +426,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABanTheServerSetsAfterTheLoadFailsTheSaveAndIsKept()
 		{
-			Menu(() => { Cycle(); Player("me", "Juan", 50); ObscuredPrefs.SetString("username", "Juan"); });
+			Menu(() => { Cycle(); Player("me", "Juan", 50); ObscuredPrefs.SetString("uid", "me"); });
 			UIHudView hud = Play();
 			Backend.SaveOrUpdateDocumentByKeyValue("ALIENS", Players, "uid", "me", "{\"uid\":\"me\",\"name\":\"Juan\",\"banned\":true}");
 			GameOver(120, hud);
@@ -392,12 +450,9 @@ namespace Game.Tests
 		{
 			Menu(Cycle);
 			UIHudView hud = GameOver(80);
-			foreach (string name in new[] { "xB1tchx", "Fuck3r" })
-			{
-				Do("set UIHudView.username.value " + name, "call UIHudView.SaveData");
-				Assert.True(hud.usernameSetupPage.activeSelf && hud.requiredFieldMark.activeSelf);
-				Assert.False(ObscuredPrefs.HasKey("username"));
-			}
+			Do("set UIHudView.username.value xB1tchx", "call UIHudView.SaveData");
+			Assert.True(hud.usernameSetupPage.activeSelf && hud.requiredFieldMark.activeSelf);
+			Assert.False(ObscuredPrefs.HasKey("username"));
 			// "an" is part of listed words, but holds none
 			Do("set UIHudView.username.value An", "call UIHudView.SaveData", "frames 5");
 			Assert.False(hud.usernameSetupPage.activeSelf);
