@@ -299,6 +299,8 @@ namespace Example
 			view.monsterPlaceHolder = Build.Child(main, "Monsters").transform;
 			view.playerGO = player;
 			view.monsterGO = monsters;
+			// the on-screen stick, which PlayerView finds by its name
+			view.joystickGO = Build.Child<CNJoystick>(main, "CNJoystickMovement").gameObject;
 			// A hidden HP pickup that lives with the round: its mediator turns a continue (OnRessurectSignal)
 			// into a full life (OnPowerUpHPSignal(MAX_LIFE)).
 			view.PowerUpHPGO = Pickup(Build.Child(main, "PowerUpHP", false));

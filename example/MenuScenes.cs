@@ -51,7 +51,6 @@ namespace Example
 			root.AddComponent<MainMenuBootStrap>();
 			new GameObject("UnityAd").AddComponent<UnityAdsInterface>();
 			new GameObject("ChartboostExample").AddComponent<ChartboostExample>();
-			new GameObject("CNJoystickMovement").AddComponent<CNJoystick>();
 			new GameObject("PlayerCamera").AddComponent<Camera>();
 			new GameObject("MonsterCam").AddComponent<Camera>();
 		}

@@ -83,8 +83,6 @@ namespace aswangapocalypse
             // MonsterTimer to raise the limit to 1 after 30 seconds.
             maxEnemyCount=0;
             MonsterView.count = 0;
-            // The stick is a scene object, which the prefab cannot reference.
-            joystickGO = GameObject.Find("CNJoystickMovement");
             GameObject player = Instantiate(playerGO);
             player.transform.parent = playerPlaceHolder;
             player.transform.localScale = new Vector3(44f, 44f, 1f);

@@ -267,6 +267,10 @@ namespace Game.Tests
 			Assert.False(Hud.continueYesButton.GetComponent<BoxCollider>().enabled);
 			Assert.Equal("x0", Find("Kills0").GetComponent<UILabel>().text);
 			Assert.True(monster == null);
+
+			// the game over switched the stick off; Retry's round has its own
+			Do("call UIHudView.OnRetry", "frames 3", "axis 1 0.25", "frames 63");
+			Assert.True(Player.transform.localPosition.x > 300);
 			Assert.Empty(Engine.Exceptions);
 		}
 
