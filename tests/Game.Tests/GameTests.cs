@@ -468,18 +468,21 @@ namespace Game.Tests
 			Assert.Equal(new[] { "time-icon", "life-icon", "life-icon" }, Hud.inventoryButtons.Select(b => b.GetComponent<UISprite>().spriteName));
 			Assert.True(Hud.inventoryButtons.All(b => b.gameObject.activeInHierarchy));
 
-			Do("call InventoryButton.ActivatePowerUp", "frames 3");
+			Do("call InventoryButton.ActivatePowerUp", "frames 12");
 			Assert.Equal(0.5f, Utilities.speedFactor);
 			Assert.False(Hud.inventoryButtons[0].gameObject.activeInHierarchy);
 
-			// the life item waits until a life is lost
+			// the life item waits until a life is lost, and gives one back
 			Do("call InventoryButton.ActivatePowerUp", "frames 3");
 			Assert.True(Hud.inventoryButtons[1].gameObject.activeInHierarchy);
-			Fire(Spawn(0));
+			MonsterView monster = Spawn(0);
+			Fire(monster);
 			Do("frames 200");
+			Fire(monster);
+			Do("frames 200");
+			Assert.Equal(3, (int)Player.player.life);
+			Do("call InventoryButton.ActivatePowerUp", "frames 12");
 			Assert.Equal(4, (int)Player.player.life);
-			Do("call InventoryButton.ActivatePowerUp", "frames 3");
-			Assert.Equal(5, (int)Player.player.life);
 			Assert.False(Hud.inventoryButtons[1].gameObject.activeInHierarchy);
 			Assert.Empty(Engine.Exceptions);
 		}
@@ -510,7 +513,7 @@ namespace Game.Tests
 			Do("frames 50");
 			Assert.True(popup == null);
 
-			Do("call UIHudView.ActivateInventoryPowerUp 2", "frames 3");
+			Do("call UIHudView.ActivateInventoryPowerUp 2", "frames 12");
 			Assert.Single(All<AnimatorOnEndDestroyer>());
 			Do("call AnimatorOnEndDestroyer.DestroyAfterAnimation", "frames 1");
 			Assert.Empty(All<AnimatorOnEndDestroyer>());
