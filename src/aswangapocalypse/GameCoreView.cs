@@ -46,7 +46,16 @@ namespace aswangapocalypse
                 {
                     GameObject monster = Instantiate(monsterGO);
                     monster.transform.parent = monsterPlaceHolder;
-                    monster.transform.localPosition = cam.ScreenToWorldPoint(Utilities.RandomizePositionOutOfScreen(350f));
+                    float mul = 1;
+                    // One sign flips both axes together, so monsters come only from the
+                    // upper-right or lower-left region, never from the other two corners.
+                    if(UnityEngine.Random.Range(0, 2)  == 0)
+                        mul = -1;
+                    Vector3 newPos = new Vector3(UnityEngine.Random.Range(Screen.width/2, Screen.width/2 + 350f) * mul, 
+                                 UnityEngine.Random.Range(Screen.height/2, Screen.height/2 + 350f) * mul, 1f);
+                  
+                    newPos.z = 0;
+                    monster.transform.localPosition = cam.ScreenToWorldPoint(newPos);
                     // Spreads a batch out by creating one monster per frame instead of all of them
                     // in one frame.
                     yield return 0;
