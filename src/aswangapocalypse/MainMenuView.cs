@@ -554,8 +554,8 @@ public class MainMenuView : View {
 		usernameSetup.SetActive(false);
 		inviteFriends.SetActive (false);
 
-		// "isUsingGyro" is stored as a float, 1 or 0. Any value above 0 means gyro, and the
-		// joystick is the default when the key is missing, as in GameSettings.
+		// "isUsingGyro" is stored as a float, 1 or 0. Any value above 0 means gyro, and gyro is
+		// the default when the key is missing.
 		if (ObscuredPrefs.HasKey ("isUsingGyro")) {
 			if(ObscuredPrefs.GetFloat("isUsingGyro") > 0){
 				ActivateGyro();
@@ -564,7 +564,7 @@ public class MainMenuView : View {
 				ActivateJoystick();
 			}
 		} else {
-			ActivateJoystick();
+			ActivateGyro();
 		}	
 
 		ActivateSFX (gameSettings.isSFXOn);

@@ -98,16 +98,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OpeningSettingsOnAFreshInstallKeepsTheJoystick()
+		public void OpeningSettingsOnAFreshInstallChoosesTheGyro()
 		{
 			MainMenuView menu = Menu();
 			Click("ClickSettings");
-			Assert.True(menu.checkForJoystick.activeSelf && !menu.checkForGyro.activeSelf);
-			Assert.Equal(0f, ObscuredPrefs.GetFloat("isUsingGyro"));
-			Assert.Equal("joystick", menu.controlButton.spriteName);
+			Assert.True(menu.checkForGyro.activeSelf && !menu.checkForJoystick.activeSelf);
+			Assert.Equal(1f, ObscuredPrefs.GetFloat("isUsingGyro"));
+			Assert.Equal("mtion-sensor", menu.controlButton.spriteName);
 
 			Click("ToggleControl");
-			Assert.Equal(1f, ObscuredPrefs.GetFloat("isUsingGyro"));
+			Assert.Equal(0f, ObscuredPrefs.GetFloat("isUsingGyro"));
 		}
 
 		[Fact]
