@@ -337,10 +337,6 @@ namespace Example
 			view.hpValue = Label(top, "HP", "5 max");
 			view.playerHP = Build.Child<UIProgressBar>(top, "HPBar");
 			view.avatar = Build.Child<UISprite>(top, "Avatar");
-			ImageHP image = view.avatar.gameObject.AddComponent<ImageHP>();
-			image.spriteLife = new Sprite[6];
-			for (int i = 0; i < image.spriteLife.Length; i++)
-				image.spriteLife[i] = new Sprite { name = "life" + i };
 			view.hearts = new GameObject[6];
 			for (int i = 0; i < view.hearts.Length; i++)
 				view.hearts[i] = Build.Child(top, "Heart" + i, i < 5);

@@ -246,6 +246,7 @@ namespace Game.Tests
 			Assert.Equal("4", Hud.hpValue.text);
 			Assert.Equal(0.8f, Hud.playerHP.value, 3);
 			Assert.Equal(4, Hud.hearts.Count(h => h.activeSelf));
+			Assert.Equal("4", Hud.avatar.spriteName);
 			Assert.True(A<HitOverlayView>().hitOverlay.GetComponent<TweenColor>().enabled);
 			Assert.True(Player.GetComponentInChildren<Animator>().GetBool("isHit"));
 			Assert.Contains("HIT_PLAYER", A<AudioPlayerView>().audioSource.SelectMany(a => a.Played));
@@ -526,12 +527,6 @@ namespace Game.Tests
 			Assert.Equal(0.3f, sparkle.position.x, 3);
 			Do("frames 25");
 			Assert.True(sparkle == null);
-
-			ImageHP image = A<ImageHP>();
-			SpriteRenderer renderer = Player.GetComponentInChildren<SpriteRenderer>();
-			image.SetPriteRenderer(renderer);
-			image.SetSprite(3);
-			Assert.Equal("life3", renderer.sprite.name);
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -555,21 +550,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FacingStatesFindALostPlayerByItsTag()
+		public void MonstersFaceThePlayerTheyFindByItsTag()
 		{
 			Play(Quiet);
-			MonsterView monster = Spawn(0);
-			Do("call MonsterAnimationController.OnEndAttacking");
-			foreach (IAIState state in new IAIState[] { new StayShootStateFacingPlayer(), new SetPositionStateFacingPlayer() })
+			Do("axis 1 1", "frames 30", "axis 0 0");
+			MonsterView placed = Spawn(0);
+			Assert.IsType<StayShootStateFacingPlayer>(placed.aiState);
+			Assert.True(placed.animator.GetBool("isAttacking"));
+			Do("axis -1 -1", "frames 60", "axis 0 0", "call AdminToolView.ClickSpawnEnemy 0", "frames 3");
+			MonsterView coming = All<MonsterView>().Last();
+			Assert.IsType<SetPositionStateFacingPlayer>(coming.aiState);
+			foreach (MonsterView monster in new[] { placed, coming })
 			{
-				monster.transform.rotation = Quaternion.identity;
-				state.OnEnterAI(monster.transform, null);
-				monster.aiState = state;
-				Do("frames 3");
 				Vector3 toPlayer = (Player.transform.position - monster.transform.position).normalized;
 				Assert.Equal(1f, Vector3.Dot(monster.transform.up, toPlayer), 2);
 			}
-			Assert.True(monster.animator.GetBool("isAttacking"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
