@@ -302,6 +302,8 @@ namespace Example
 			view.monsterPlaceHolder = Build.Child(main, "Monsters").transform;
 			view.playerGO = player;
 			view.monsterGO = monsters;
+			// the on-screen stick, which PlayerView finds by its name
+			view.joystickGO = Build.Child<CNJoystick>(main, "CNJoystickMovement").gameObject;
 			// A hidden HP pickup that lives with the round: its mediator turns a continue (OnRessurectSignal)
 			// into a full life (OnPowerUpHPSignal(MAX_LIFE)).
 			view.PowerUpHPGO = Pickup(Build.Child(main, "PowerUpHP", false));
@@ -338,10 +340,6 @@ namespace Example
 			view.hpValue = Label(top, "HP", "5 max");
 			view.playerHP = Build.Child<UIProgressBar>(top, "HPBar");
 			view.avatar = Build.Child<UISprite>(top, "Avatar");
-			ImageHP image = view.avatar.gameObject.AddComponent<ImageHP>();
-			image.spriteLife = new Sprite[6];
-			for (int i = 0; i < image.spriteLife.Length; i++)
-				image.spriteLife[i] = new Sprite { name = "life" + i };
 			view.hearts = new GameObject[6];
 			for (int i = 0; i < view.hearts.Length; i++)
 				view.hearts[i] = Build.Child(top, "Heart" + i, i < 5);

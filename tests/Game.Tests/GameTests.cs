@@ -248,6 +248,7 @@ namespace Game.Tests
 			Assert.Equal("4", Hud.hpValue.text);
 			Assert.Equal(0.8f, Hud.playerHP.value, 3);
 			Assert.Equal(4, Hud.hearts.Count(h => h.activeSelf));
+			Assert.Equal("4", Hud.avatar.spriteName);
 			Assert.True(A<HitOverlayView>().hitOverlay.GetComponent<TweenColor>().enabled);
 			Assert.True(Player.GetComponentInChildren<Animator>().GetBool("isHit"));
 			Assert.Contains("HIT_PLAYER", A<AudioPlayerView>().audioSource.SelectMany(a => a.Played));
@@ -269,6 +270,10 @@ namespace Game.Tests
 			Assert.False(Hud.continueYesButton.GetComponent<BoxCollider>().enabled);
 			Assert.Equal("x0", Find("Kills0").GetComponent<UILabel>().text);
 			Assert.True(monster == null);
+
+			// the game over switched the stick off; Retry's round has its own
+			Do("call UIHudView.OnRetry", "frames 3", "axis 1 0.25", "frames 63");
+			Assert.True(Player.transform.localPosition.x > 300);
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -480,18 +485,21 @@ namespace Game.Tests
 			Assert.Equal(new[] { "time-icon", "life-icon", "life-icon" }, Hud.inventoryButtons.Select(b => b.GetComponent<UISprite>().spriteName));
 			Assert.True(Hud.inventoryButtons.All(b => b.gameObject.activeInHierarchy));
 
-			Do("call InventoryButton.ActivatePowerUp", "frames 3");
+			Do("call InventoryButton.ActivatePowerUp", "frames 12");
 			Assert.Equal(0.5f, Utilities.speedFactor);
 			Assert.False(Hud.inventoryButtons[0].gameObject.activeInHierarchy);
 
-			// the life item waits until a life is lost
+			// the life item waits until a life is lost, and gives one back
 			Do("call InventoryButton.ActivatePowerUp", "frames 3");
 			Assert.True(Hud.inventoryButtons[1].gameObject.activeInHierarchy);
-			Fire(Spawn(0));
+			MonsterView monster = Spawn(0);
+			Fire(monster);
 			Do("frames 200");
+			Fire(monster);
+			Do("frames 200");
+			Assert.Equal(3, (int)Player.player.life);
+			Do("call InventoryButton.ActivatePowerUp", "frames 12");
 			Assert.Equal(4, (int)Player.player.life);
-			Do("call InventoryButton.ActivatePowerUp", "frames 3");
-			Assert.Equal(5, (int)Player.player.life);
 			Assert.False(Hud.inventoryButtons[1].gameObject.activeInHierarchy);
 			Assert.Empty(Engine.Exceptions);
 		}
@@ -522,7 +530,7 @@ namespace Game.Tests
 			Do("frames 50");
 			Assert.True(popup == null);
 
-			Do("call UIHudView.ActivateInventoryPowerUp 2", "frames 3");
+			Do("call UIHudView.ActivateInventoryPowerUp 2", "frames 12");
 			Assert.Single(All<AnimatorOnEndDestroyer>());
 			Do("call AnimatorOnEndDestroyer.DestroyAfterAnimation", "frames 1");
 			Assert.Empty(All<AnimatorOnEndDestroyer>());
@@ -535,12 +543,6 @@ namespace Game.Tests
 			Assert.Equal(0.3f, sparkle.position.x, 3);
 			Do("frames 25");
 			Assert.True(sparkle == null);
-
-			ImageHP image = A<ImageHP>();
-			SpriteRenderer renderer = Player.GetComponentInChildren<SpriteRenderer>();
-			image.SetPriteRenderer(renderer);
-			image.SetSprite(3);
-			Assert.Equal("life3", renderer.sprite.name);
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -564,21 +566,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FacingStatesFindALostPlayerByItsTag()
+		public void MonstersFaceThePlayerTheyFindByItsTag()
 		{
 			Play(Quiet);
-			MonsterView monster = Spawn(0);
-			Do("call MonsterAnimationController.OnEndAttacking");
-			foreach (IAIState state in new IAIState[] { new StayShootStateFacingPlayer(), new SetPositionStateFacingPlayer() })
+			Do("axis 1 1", "frames 30", "axis 0 0");
+			MonsterView placed = Spawn(0);
+			Assert.IsType<StayShootStateFacingPlayer>(placed.aiState);
+			Assert.True(placed.animator.GetBool("isAttacking"));
+			Do("axis -1 -1", "frames 60", "axis 0 0", "call AdminToolView.ClickSpawnEnemy 0", "frames 3");
+			MonsterView coming = All<MonsterView>().Last();
+			Assert.IsType<SetPositionStateFacingPlayer>(coming.aiState);
+			foreach (MonsterView monster in new[] { placed, coming })
 			{
-				monster.transform.rotation = Quaternion.identity;
-				state.OnEnterAI(monster.transform, null);
-				monster.aiState = state;
-				Do("frames 3");
 				Vector3 toPlayer = (Player.transform.position - monster.transform.position).normalized;
 				Assert.Equal(1f, Vector3.Dot(monster.transform.up, toPlayer), 2);
 			}
-			Assert.True(monster.animator.GetBool("isAttacking"));
 			Assert.Empty(Engine.Exceptions);
 		}
 
