@@ -72,7 +72,8 @@ namespace Example
 			return label;
 		}
 
-		// An NGUI button: a sprite with a (3D) box collider that takes the clicks.
+		// An NGUI button: a sprite with a (3D) box collider that takes the clicks. One that the code switches off or
+		// hides is named after the method its click calls, so that the host's `call` finds it.
 		static GameObject Button(GameObject parent, string name, bool active = true)
 		{
 			GameObject button = Build.Child(parent, name, active);
@@ -345,7 +346,7 @@ namespace Example
 				view.hearts[i] = Build.Child(top, "Heart" + i, i < 5);
 
 			GameObject buttons = Build.Child(hud, "Buttons");
-			view.powerUpButton = Button(buttons, "Super");
+			view.powerUpButton = Button(buttons, "StartPowerUp");
 			view.powerUpButtonAnimator = view.powerUpButton.AddComponent<Animator>();
 			view.powerUpButton.AddComponent<PowerUpButtonAnimationControllerView>();
 			view.powerCost = Label(view.powerUpButton, "PowerCost");
@@ -360,7 +361,7 @@ namespace Example
 			view.PowerUpSpawn = inventoryPowerUps;
 
 			GameObject bottom = Build.Child(hud, "Bottom");
-			view.adsButton = Button(bottom, "Ads");
+			view.adsButton = Button(bottom, "OnClickAds");
 			view.hideHud = new[] { top, buttons, bottom };
 
 			view.gameOverPage = Build.Child(hud, "GameOverPage", false);
@@ -379,10 +380,10 @@ namespace Example
 			view.gameoverCoins = Label(view.gameOverPage, "GameOverCoins", "0");
 
 			view.continuePage = Build.Child(hud, "ContinuePage", false);
-			view.continueYesButton = Button(view.continuePage, "Yes");
+			view.continueYesButton = Button(view.continuePage, "OnRestart");
 			view.yesResurrect = Label(view.continueYesButton, "YesPrice");
 			view.yesResurrectShadow = Label(view.continueYesButton, "YesPriceShadow");
-			view.continueAds = Button(view.continuePage, "ContinueAds");
+			view.continueAds = Button(view.continuePage, "WatchAdsForFreeContinue");
 			view.adTimerUI = Label(view.continueAds, "AdTimer");
 			view.currentCoins = Label(view.continuePage, "CurrentCoins");
 

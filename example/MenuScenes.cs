@@ -222,7 +222,7 @@ namespace Example
 			item.max = Label(row, "Max");
 			item.maxds = Label(item.max.gameObject, "MaxDS");
 			item.achievementIcon = Build.Child<UISprite>(row, "Icon");
-			item.claimButton = Build.Child(row, "ClaimButton");
+			item.claimButton = Build.Child(row, "OnClickButton");
 			return row;
 		}
 
