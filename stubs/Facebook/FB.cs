@@ -23,8 +23,7 @@ public class FBResult
 
 public enum HttpMethod
 {
-	GET,
-	POST
+	GET
 }
 
 public static class FB

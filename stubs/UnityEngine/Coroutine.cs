@@ -1,11 +1,9 @@
-// Stand-in for Unity's Coroutine, YieldInstruction and WaitForSeconds (engine stand-in); the Engine runs them.
+// Stand-in for Unity's Coroutine and WaitForSeconds (engine stand-in); the Engine runs them.
 using System.Collections;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -16,7 +14,7 @@ namespace UnityEngine
 		internal Coroutine waitFor;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
