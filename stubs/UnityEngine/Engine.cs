@@ -10,7 +10,6 @@ namespace UnityEngine
 		// Seconds per frame before Time.timeScale (Time.deltaTime = FixedStep * timeScale).
 		const float FixedStep = 0.02f;
 		static string playerPrefsFile;
-		static readonly List<Exception> exceptions = new List<Exception>();
 
 		// When set, PlayerPrefs are loaded from this file now and written to it on every change.
 		public static string PlayerPrefsFile
@@ -22,13 +21,8 @@ namespace UnityEngine
 		// The folder that answers WWW requests (<WwwFolder>/<host>/<path>): there is no real network request.
 		public static string WwwFolder { get; set; }
 
-		// Exceptions thrown by message methods and coroutines (logged and swallowed, as the engine does).
-		public static IList<Exception> Exceptions { get { return exceptions; } }
-
 		// Set by Application.Quit: the frames stop, and the host ends.
 		public static bool QuitRequested { get; internal set; }
-
-		public static int LoadedLevel { get; private set; }
 
 		// What the last OnGUI pass drew: "[Button] label", "label text", "[TextField] text".
 		public static IList<string> LastGuiPass { get { return GUI.lastPass; } }
@@ -47,7 +41,6 @@ namespace UnityEngine
 			playerPrefsFile = null;
 			WwwFolder = null;
 			PlayerPrefs.Reset();
-			exceptions.Clear();
 			QuitRequested = false;
 		}
 

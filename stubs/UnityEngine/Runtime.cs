@@ -211,7 +211,6 @@ namespace UnityEngine
 
 		internal static void Report(Exception e)
 		{
-			exceptions.Add(e);
 			Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
@@ -395,7 +394,6 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go.persistent && !go.destroyed)
 					DestroyObject(go);
 			timeSinceLevelLoad = 0;
-			LoadedLevel = index;
 			building = true;
 			try
 			{
@@ -506,7 +504,6 @@ namespace UnityEngine
 			pendingLevel = -1;
 			frameCount = 0;
 			time = timeSinceLevelLoad = 0;
-			LoadedLevel = 0;
 		}
 	}
 }

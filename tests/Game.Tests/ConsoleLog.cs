@@ -24,5 +24,11 @@ namespace Game.Tests
 		{
 			Console.SetOut(console);
 		}
+
+		// No message method or coroutine threw: the engine logs each exception as "TypeName: message".
+		protected void NoExceptionLogged()
+		{
+			Assert.DoesNotMatch(@"(?m)^\w+Exception: ", log.ToString());
+		}
 	}
 }

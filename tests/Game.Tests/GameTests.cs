@@ -12,7 +12,7 @@ namespace Game.Tests
 	/// <summary>
 	/// The in-game jobs, played from the menu's Play through the example's scenes and prefabs.
 	/// </summary>
-	public class GameTests
+	public class GameTests : ConsoleLog
 	{
 		// ---- driving the game ----
 
@@ -135,7 +135,7 @@ namespace Game.Tests
 			Assert.Equal(5, (int)Player.player.life);
 			Do("frames 60");
 			Assert.NotEmpty(All<MonsterView>());
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -167,7 +167,7 @@ namespace Game.Tests
 			Assert.True(round.firstNight.GetComponent<SpriteRenderer>().color.a <= 0);
 			Assert.True(round.secondNight.GetComponent<SpriteRenderer>().color.a >= 1);
 			Assert.Equal(0.5f, Utilities.attackRateFactor);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -188,7 +188,7 @@ namespace Game.Tests
 			Assert.Equal(1f, ObscuredPrefs.GetFloat("isUsingGyro"));
 			Do("call UIHudView.ClickPause", "axis 1 0", "tilt -1 0", "frames 50");
 			Assert.InRange(player.localPosition.x, -80f, -60f);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -234,7 +234,7 @@ namespace Game.Tests
 			Do("frames 10");
 			Assert.NotEqual(shot, Find("RichardShot(Clone)").position);
 			Assert.Equal(2, A<RichardBulletView>().bullets.Count(b => b != null));
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -274,7 +274,7 @@ namespace Game.Tests
 			// the game over switched the stick off; Retry's round has its own
 			Do("call UIHudView.OnRetry", "frames 3", "axis 1 0.25", "frames 63");
 			Assert.True(Player.transform.localPosition.x > 300);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -308,7 +308,7 @@ namespace Game.Tests
 			Do("call PowerUpButtonAnimationControllerView.OnEndCoolDown", "call UIHudView.StartPowerUp");
 			Assert.Equal(coins - 25, (int)Player.player.coins);
 			Assert.Equal("COST : 50", Hud.powerCost.text);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -360,7 +360,7 @@ namespace Game.Tests
 			Assert.Contains("isDisappearing", A<PowerUpLifeSpanAnimator>().GetComponent<Animator>().Triggers);
 			Do("call PowerUpLifeSpanAnimator.OnDisappear", "frames 1");
 			Assert.Empty(All<PowerUpHPView>());
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -397,10 +397,10 @@ namespace Game.Tests
 			Assert.Equal(1, ObscuredPrefs.GetInt("m0"));
 
 			Do("call UIHudView.OnMainMenu", "frames 5");
-			Assert.Equal(1, Engine.LoadedLevel);
+			Assert.Single(All<MainMenuView>());
 			Assert.Equal("1", Find("BestScore").GetComponent<UILabel>().text);
 			Assert.Equal((coins - 100).ToString("n0"), Find("CurrentCoin").GetComponent<UILabel>().text);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -437,7 +437,7 @@ namespace Game.Tests
 			Assert.False(Hud.backButtonPage.activeSelf);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.True(Hud.hideHud[0].activeSelf);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -475,7 +475,7 @@ namespace Game.Tests
 			Assert.Single(All<PowerUpSlowView>());
 			Assert.Single(All<PowerUpHPView>());
 			Assert.NotEmpty(All<CoinView>());
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -501,7 +501,7 @@ namespace Game.Tests
 			Do("call InventoryButton.ActivatePowerUp", "frames 12");
 			Assert.Equal(4, (int)Player.player.life);
 			Assert.False(Hud.inventoryButtons[1].gameObject.activeInHierarchy);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -543,7 +543,7 @@ namespace Game.Tests
 			Assert.Equal(0.3f, sparkle.position.x, 3);
 			Do("frames 25");
 			Assert.True(sparkle == null);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		// ---- the rules these jobs rest on ----
@@ -562,7 +562,7 @@ namespace Game.Tests
 			Assert.Equal(1, sunny.currentCount);
 			Assert.StartsWith("Eugene Slayer", eugene.name);
 			Assert.Equal(1, eugene.currentCount);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -581,7 +581,7 @@ namespace Game.Tests
 				Vector3 toPlayer = (Player.transform.position - monster.transform.position).normalized;
 				Assert.Equal(1f, Vector3.Dot(monster.transform.up, toPlayer), 2);
 			}
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -599,7 +599,7 @@ namespace Game.Tests
 			Assert.Equal(1f, Time.timeScale);
 			Do("call MainMenuView.ClickPlay", "frames 60");
 			Assert.NotEmpty(All<CoinView>());
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -618,7 +618,7 @@ namespace Game.Tests
 			Assert.Single(All<LaserBulletView>());
 			Do("frames 525");
 			Assert.Single(All<LaserBulletView>());
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -635,7 +635,7 @@ namespace Game.Tests
 			Do("frames 10");
 			Assert.True(crossing.isDead);
 			Assert.Equal(4, (int)Player.player.life);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -659,7 +659,7 @@ namespace Game.Tests
 			Do("frames 2");
 			Assert.False(coming.GetComponentInChildren<SpriteRenderer>().isVisible);
 			Assert.True(coming.isDead && left.isDead && right.isDead);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 	}
 }

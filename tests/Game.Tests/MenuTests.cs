@@ -13,7 +13,7 @@ namespace Game.Tests
 	/// The menu jobs as the example reaches them: scene 0, the splash's animation event, scene 1's
 	/// menu, then the buttons a player presses.
 	/// </summary>
-	public class MenuTests
+	public class MenuTests : ConsoleLog
 	{
 		/// <summary>
 		/// Starts the game, lets seed set what earlier runs or the server left, and goes on to the menu.
@@ -63,7 +63,7 @@ namespace Game.Tests
 			AdminToolView admin = (AdminToolView)Host.Active("AdminToolView");
 			Assert.Equal("45", admin.inputs[16].value);
 			Assert.Equal("321", admin.inputs[21].value);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -93,7 +93,7 @@ namespace Game.Tests
 				Assert.Equal("mtion-sensor", menu.controlButton.spriteName);
 				Assert.Equal(0.25f, menu.sensitivityJS.value);
 				Assert.False(menu.checkForSFX.activeSelf || menu.checkForBGM.activeSelf);
-				Assert.Empty(Engine.Exceptions);
+				NoExceptionLogged();
 			}
 			finally
 			{
@@ -155,7 +155,7 @@ namespace Game.Tests
 			Assert.Equal(1, ObscuredPrefs.GetInt("SUIT_10aquired"));
 			Assert.Equal("equip", Row<WardrobeItemUI>(shop.parentGrid, 0).buttonLabel.text);
 			Assert.Equal(24, Engine.ActiveComponents(typeof(WardrobeItemUI)).Count);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -189,7 +189,7 @@ namespace Game.Tests
 			Assert.Equal(9, Engine.ActiveComponents(typeof(AchievementItemUI)).Count);
 			Assert.Equal("Fred Slayer 2", Row<AchievementItemUI>(list, 3).achievementName.text);
 			Assert.Equal("/20", Row<AchievementItemUI>(list, 3).max.text);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -219,7 +219,7 @@ namespace Game.Tests
 			Assert.False(menu.bitcoinSetUp.activeSelf);
 			// offline no record was created, so no save result comes (online: OnlineTests)
 			Assert.False(menu.videoWatchNotification.activeSelf);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -286,7 +286,7 @@ namespace Game.Tests
 			Host.Command("key Escape");
 			Host.Command("frames 1");
 			Assert.False(Host.Command("call MainMenuView.ClickYesQuit"));
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -303,7 +303,7 @@ namespace Game.Tests
 			Assert.False(menu.backButtonPage.activeSelf);
 			Click("ClickOKNotif");
 			Host.Command("frames 1");
-			Assert.Equal(0, Engine.LoadedLevel);
+			Assert.Single(Engine.ActiveComponents(typeof(AnimatorEndLoadLevel)));
 		}
 
 		[Fact]
@@ -335,7 +335,7 @@ namespace Game.Tests
 				Assert.Same(root, GameObject.Find(name).transform.parent);
 			Assert.Null(GameObject.Find("MainMenu(Clone)"));
 			Assert.Empty(Engine.ActiveComponents(typeof(MainMenuView)));
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 	}
 }

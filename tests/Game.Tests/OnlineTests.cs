@@ -110,18 +110,16 @@ namespace Game.Tests
 		public void EntryLoadGoesOnOnlineStraightToTheMenuOfflineAndShowsTheAnnouncement()
 		{
 			Menu(null, false);
-			Assert.Equal(1, Engine.LoadedLevel);
 			Assert.True(BitCoinManager.isOffline);
 			Assert.Equal("", BitCoinManager.Instance.nextTwoDaysTime);
 
 			MainMenuView menu = Menu(() => Insert(Admin, "{'dataContent':'announcement','message':'Double coins this week!'}"));
-			Assert.Equal(1, Engine.LoadedLevel);
 			Assert.False(BitCoinManager.isOffline || BitCoinManager.isOutDated);
 			Assert.True(BitCoinManager.isSuccessGettingLeaderboard);
 			Assert.Equal("Announcement", menu.headerTitle.text);
 			Assert.Equal("Double coins this week!", menu.videoWatchMessage.text);
 			Assert.Null(GameObject.Find("LoadingScreen"));
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -155,7 +153,7 @@ namespace Game.Tests
 			Assert.Equal("Bit Coin Wallet Saved.", menu.videoWatchMessage.text);
 			Assert.Equal("1NewWallet", (string)Doc(Players, "name", "Maria")["BitCoinWallet"]);
 			Assert.Equal(80, (int)Doc(Scores, "uid", (string)me["uid"])["score"]);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -204,7 +202,7 @@ namespace Game.Tests
 			BitCoinDisplayView wallet = (BitCoinDisplayView)Host.Active("BitCoinDisplayView");
 			Assert.Equal("0.0125", wallet.pricePool.text);
 			Assert.Equal("200", wallet.currentPrice.text);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -233,7 +231,7 @@ namespace Game.Tests
 
 			menu = Revisit();
 			Assert.False(menu.videoWatchNotification.activeSelf);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -277,7 +275,7 @@ namespace Game.Tests
 			menu = Revisit();
 			Assert.Equal(100, ObscuredPrefs.GetInt("InventoryCoins"));
 			Assert.False(menu.videoWatchNotification.activeSelf);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -320,7 +318,7 @@ namespace Game.Tests
 			Click("OnClickLogout");
 			Assert.False(FB.IsLoggedIn);
 			Assert.Equal("You have been logged out of Facebook.", menu.videoWatchMessage.text);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -345,7 +343,7 @@ namespace Game.Tests
 			Do("call UIHudView.SaveData", "call UIHudView.OnMainMenu", "frames 10");
 			Assert.Equal(80, (int)Doc(Scores, "uid", (string)me["uid"])["score"]);
 			Assert.Equal("Account created via Facebook. You have been rewarded 200 bonus coins!", ((MainMenuView)Host.Active("MainMenuView")).videoWatchMessage.text);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -361,7 +359,7 @@ namespace Game.Tests
 			Click("BuyCoins");
 			Assert.Equal("Thank you for purchasing 750 coins!", menu.videoWatchMessage.text);
 			Assert.Equal(750, ObscuredPrefs.GetInt("InventoryCoins"));
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -380,7 +378,7 @@ namespace Game.Tests
 			Assert.False(menu.videoWatchNotification.activeSelf || menu.usernameSetup.activeSelf);
 			GameOver(120);
 			Assert.Equal(50, (int)Doc(Scores, "uid", "me")["score"]);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		// ---- the rules the jobs rest on ----
@@ -417,7 +415,7 @@ namespace Game.Tests
 			Backend.SaveOrUpdateDocumentByKeyValue("ALIENS", Admin, "dataContent", "maintenance", "{\"dataContent\":\"maintenance\",\"maintenance\":false}");
 			Click("ClickOKNotif");
 			Do("frames 1");
-			Assert.Equal(0, Engine.LoadedLevel);
+			Assert.Single(Engine.ActiveComponents(typeof(AnimatorEndLoadLevel)));
 			menu = Splash();
 			Assert.False(menu.videoWatchNotification.activeSelf);
 			Assert.True(BitCoinManager.isSuccessGettingLeaderboard);
@@ -442,7 +440,7 @@ namespace Game.Tests
 			Assert.False(hud.failSaveWindow.activeSelf || hud.savingBlock.activeSelf);
 			Do("call UIHudView.OnMainMenu", "frames 5");
 			Assert.True(((MainMenuView)Host.Active("MainMenuView")).bannedPlayer.activeSelf);
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]

@@ -78,7 +78,7 @@ namespace Game.Tests
 			Assert.Contains("device key: token-1", Screen());
 			Assert.Contains("App42 push init finished: token-1", log.ToString());
 			Assert.Contains("App42 push receive finished: hello", log.ToString());
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
@@ -190,7 +190,7 @@ namespace Game.Tests
 			Do("press FB - share link on fb", "press FB - share link on fb with pic", "press FB - update status", "press FB - post to wall", "frames 1");
 			foreach (string done in new[] { "shared fb link", "shared fb link with pic", "updated fb status", "posted to fb wall" })
 				Assert.Contains("successfully " + done, log.ToString());
-			Assert.Empty(Engine.Exceptions);
+			NoExceptionLogged();
 		}
 
 		[Fact]
