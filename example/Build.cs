@@ -33,5 +33,18 @@ namespace Example
 		{
 			return Child(parent, name, active).AddComponent<T>();
 		}
+
+		/// <summary>
+		/// An NGUI button: a sprite with a (3D) box collider that takes the clicks. One that the code
+		/// switches off or hides is named after the method its click calls, under the object of that
+		/// method's component, so that the host's `call` finds it.
+		/// </summary>
+		public static GameObject Button(GameObject parent, string name, bool active = true)
+		{
+			GameObject button = Child(parent, name, active);
+			button.AddComponent<UISprite>();
+			button.AddComponent<BoxCollider>();
+			return button;
+		}
 	}
 }

@@ -72,16 +72,6 @@ namespace Example
 			return label;
 		}
 
-		// An NGUI button: a sprite with a (3D) box collider that takes the clicks. One that the code switches off or
-		// hides is named after the method its click calls, so that the host's `call` finds it.
-		static GameObject Button(GameObject parent, string name, bool active = true)
-		{
-			GameObject button = Build.Child(parent, name, active);
-			button.AddComponent<UISprite>();
-			button.AddComponent<BoxCollider>();
-			return button;
-		}
-
 		static T Trigger<T>(GameObject go, float size) where T : Collider2D
 		{
 			T collider = go.AddComponent<T>();
@@ -346,7 +336,7 @@ namespace Example
 				view.hearts[i] = Build.Child(top, "Heart" + i, i < 5);
 
 			GameObject buttons = Build.Child(hud, "Buttons");
-			view.powerUpButton = Button(buttons, "StartPowerUp");
+			view.powerUpButton = Build.Button(buttons, "StartPowerUp");
 			view.powerUpButtonAnimator = view.powerUpButton.AddComponent<Animator>();
 			view.powerUpButton.AddComponent<PowerUpButtonAnimationControllerView>();
 			view.powerCost = Label(view.powerUpButton, "PowerCost");
@@ -354,14 +344,14 @@ namespace Example
 			view.inventoryButtons = new InventoryButton[3];
 			for (int i = 0; i < 3; i++)
 			{
-				InventoryButton item = Button(Build.Child(buttons, "Slot" + i, false), "Item").AddComponent<InventoryButton>();
+				InventoryButton item = Build.Button(Build.Child(buttons, "Slot" + i, false), "Item").AddComponent<InventoryButton>();
 				item.mother = view;
 				view.inventoryButtons[i] = item;
 			}
 			view.PowerUpSpawn = inventoryPowerUps;
 
 			GameObject bottom = Build.Child(hud, "Bottom");
-			view.adsButton = Button(bottom, "OnClickAds");
+			view.adsButton = Build.Button(bottom, "OnClickAds");
 			view.hideHud = new[] { top, buttons, bottom };
 
 			view.gameOverPage = Build.Child(hud, "GameOverPage", false);
@@ -380,15 +370,15 @@ namespace Example
 			view.gameoverCoins = Label(view.gameOverPage, "GameOverCoins", "0");
 
 			view.continuePage = Build.Child(hud, "ContinuePage", false);
-			view.continueYesButton = Button(view.continuePage, "OnRestart");
+			view.continueYesButton = Build.Button(view.continuePage, "OnRestart");
 			view.yesResurrect = Label(view.continueYesButton, "YesPrice");
 			view.yesResurrectShadow = Label(view.continueYesButton, "YesPriceShadow");
-			view.continueAds = Button(view.continuePage, "WatchAdsForFreeContinue");
+			view.continueAds = Build.Button(view.continuePage, "WatchAdsForFreeContinue");
 			view.adTimerUI = Label(view.continueAds, "AdTimer");
 			view.currentCoins = Label(view.continuePage, "CurrentCoins");
 
 			view.pauseScreen = Build.Child(hud, "PauseScreen", false);
-			view.controlButton = Button(view.pauseScreen, "Control").GetComponent<UISprite>();
+			view.controlButton = Build.Button(view.pauseScreen, "Control").GetComponent<UISprite>();
 			view.backButtonPage = Build.Child(hud, "BackPage", false);
 			view.rewardMessage = Build.Child(hud, "RewardMessage", false);
 			view.savingBlock = Build.Child(hud, "SavingBlock", false);
@@ -400,7 +390,7 @@ namespace Example
 			view.email = Build.Child<UIInput>(view.usernameSetupPage, "Email");
 			view.bitcoinWallet = Build.Child<UIInput>(view.usernameSetupPage, "Wallet");
 			view.requiredFieldMark = Build.Child(view.usernameSetupPage, "Required", false);
-			view.fbButton = Button(view.usernameSetupPage, "FBButton");
+			view.fbButton = Build.Button(view.usernameSetupPage, "FBButton");
 			Label(view.fbButton, "FBLabel", "Facebook");
 
 			view.achievementNotification = Build.Child<Animator>(hud, "AchievementToast");

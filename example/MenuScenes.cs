@@ -73,7 +73,7 @@ namespace Example
 			view.leaderBoardLbl = Label(view.leaderBoardBtn.gameObject, "LeaderBoardLabel", "LEADERBOARD");
 			view.loading = Build.Child(view.leaderBoardBtn.gameObject, "LeaderBoardSpinner", false);
 			view.controlButton = Build.Child<UISprite>(main, "ControlButton");
-			view.freeCoins = view.adsButton = Button(main, "OnClickAds");
+			view.freeCoins = view.adsButton = Build.Button(main, "OnClickAds");
 			view.freeCoinsAnim = view.adsButton.AddComponent<Animator>();
 			view.fakeFreeCoins = Build.Child(main, "FakeFreeCoins");
 
@@ -126,13 +126,13 @@ namespace Example
 			view.email = Build.Child<UIInput>(profile, "EmailInput");
 			view.bitcoinWallet = Build.Child<UIInput>(profile, "WalletInput");
 			view.faceBookLogBtn = Label(Build.Child(profile, "FacebookButton"), "FacebookButtonLabel");
-			Button(profile, "ClickSaveEntryData");
-			Button(profile, "ClickCloseUsernameSetup");
+			Build.Button(profile, "ClickSaveEntryData");
+			Build.Button(profile, "ClickCloseUsernameSetup");
 
 			GameObject invite = view.inviteFriends = Page(menu, "InviteFriends");
-			view.inviteRewardBtn1 = Button(invite, "ClaimInviteFriendsReward1");
-			view.inviteRewardBtn2 = Button(invite, "ClaimInviteFriendsReward2");
-			view.inviteRewardBtn3 = Button(invite, "ClaimInviteFriendsReward3");
+			view.inviteRewardBtn1 = Build.Button(invite, "ClaimInviteFriendsReward1");
+			view.inviteRewardBtn2 = Build.Button(invite, "ClaimInviteFriendsReward2");
+			view.inviteRewardBtn3 = Build.Button(invite, "ClaimInviteFriendsReward3");
 			view.invitedVal = Label(invite, "InvitedCount");
 			view.invitedValDs = Label(invite, "InvitedCountDS");
 
@@ -141,7 +141,7 @@ namespace Example
 			view.headerTitleDS = Label(notice, "HeaderDS");
 			view.videoWatchMessage = Label(notice, "Message");
 			view.notifOKButton = Build.Child(notice, "OKButton");
-			view.notifOKButtonWithHyperlink = Button(notice, "ClickOkVersionFail", false);
+			view.notifOKButtonWithHyperlink = Build.Button(notice, "ClickOkVersionFail", false);
 			view.shareAchievementButton = Build.Child(notice, "ShareAchievementButton", false);
 			view.goToMirovioPageButton = Build.Child(notice, "MirovioButton", false);
 			view.goToMirovioPageButton2 = Build.Child(notice, "MirovioButton2", false);
@@ -151,8 +151,8 @@ namespace Example
 
 			view.backButtonPage = Page(menu, "QuitDialog");
 			Label(view.backButtonPage, "QuitMessage", "Are you sure you want to quit?");
-			Button(view.backButtonPage, "ClickYesQuit");
-			Button(view.backButtonPage, "ClickNoQuit");
+			Build.Button(view.backButtonPage, "ClickYesQuit");
+			Build.Button(view.backButtonPage, "ClickNoQuit");
 			view.bannedPlayer = Page(menu, "BannedPlayer");
 			Label(view.bannedPlayer, "BannedMessage", "This player is banned.");
 		}
@@ -256,7 +256,7 @@ namespace Example
 				admin.inputs[i] = Build.Child<UIInput>(panel, AdminToolView.data[i]);
 			foreach (string click in new[] { "ClickSetData", "ClickSaveData", "ClickUseGyro", "ClickUseJoystick", "ClickHide",
 				"ClickSpawnEnemy", "ClickSpawnPowerUp", "ClickSpawnHpPowerUp", "ClickSpawnCoin" })
-				Button(panel, click);
+				Build.Button(panel, click);
 		}
 
 		static GameObject Page(GameObject parent, string name)
@@ -277,17 +277,6 @@ namespace Example
 		static UIGrid Grid(GameObject page)
 		{
 			return Build.Child<UIGrid>(Build.Child<UIScrollView>(page, "ScrollView").gameObject, "Grid");
-		}
-
-		/// <summary>
-		/// An NGUI button: a sprite with a box collider that takes the clicks.
-		/// </summary>
-		static GameObject Button(GameObject parent, string name, bool active = true)
-		{
-			GameObject button = Build.Child(parent, name, active);
-			button.AddComponent<UISprite>();
-			button.AddComponent<BoxCollider>();
-			return button;
 		}
 	}
 }
