@@ -36,8 +36,8 @@ namespace Example
 
 		/// <summary>
 		/// An NGUI button: a sprite with a (3D) box collider that takes the clicks. One that the code
-		/// switches off or hides is named after the method its click calls, under the object of that
-		/// method's component, so that the host's `call` finds it.
+		/// switches off or hides, by itself or with its page, is named after the method its click calls,
+		/// under the object of that method's component, so that the host's `call` finds it.
 		/// </summary>
 		public static GameObject Button(GameObject parent, string name, bool active = true)
 		{

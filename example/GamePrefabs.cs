@@ -14,6 +14,24 @@ namespace Example
 	{
 		const float Px = 2f / 720f;
 
+		/// <summary>
+		/// What the buttons' On Click and the clips' animation events of these prefabs call: a component
+		/// type, then its methods. The host's `call` runs these and nothing else.
+		/// </summary>
+		public static readonly string[] Clicks = {
+			"UIHudView StartPowerUp ClickPause ToggleControl OnClickAds OnRestart WatchAdsForFreeContinue OnClickNo OnRetry OnMainMenu ShareFBScore BuyCoins",
+			"UIHudView SaveData DontJoinYet LoginFB RetrySave DontRetrySave ClickClaim CloseRewardMessage",
+			"InventoryButton ActivatePowerUp",
+			"PowerUpButtonAnimationControllerView OnEndCoolDown",
+			"MonsterAnimationController BulletSpawn OnEndAttacking OnEndAHit",
+			"PlayerAnimatorView ResetHit",
+			"PowerUpLifeSpanAnimator OnDisappear",
+			"AnimatorOnEndDestroyer DestroyAfterAnimation",
+			"CutSceneSFXPlayer PlaySFX",
+			"AchievementAnimatorScript OnFinishAnimation OnFinishAnimationBitCoin",
+			"HitOverlayView PlayOnce"
+		};
+
 		public static void Register()
 		{
 			GameObject smoke = Effect("Smoke", 0.5f);
@@ -368,6 +386,7 @@ namespace Example
 			for (int i = 0; i < 5; i++)
 				stats.powerUpType[i] = Label(stats.gameObject, "PowerUps" + i);
 			view.gameoverCoins = Label(view.gameOverPage, "GameOverCoins", "0");
+			Build.Button(view.gameOverPage, "OnRetry");
 
 			view.continuePage = Build.Child(hud, "ContinuePage", false);
 			view.continueYesButton = Build.Button(view.continuePage, "OnRestart");
@@ -378,7 +397,7 @@ namespace Example
 			view.currentCoins = Label(view.continuePage, "CurrentCoins");
 
 			view.pauseScreen = Build.Child(hud, "PauseScreen", false);
-			view.controlButton = Build.Button(view.pauseScreen, "Control").GetComponent<UISprite>();
+			view.controlButton = Build.Button(view.pauseScreen, "ToggleControl").GetComponent<UISprite>();
 			view.backButtonPage = Build.Child(hud, "BackPage", false);
 			view.rewardMessage = Build.Child(hud, "RewardMessage", false);
 			view.savingBlock = Build.Child(hud, "SavingBlock", false);
@@ -390,7 +409,7 @@ namespace Example
 			view.email = Build.Child<UIInput>(view.usernameSetupPage, "Email");
 			view.bitcoinWallet = Build.Child<UIInput>(view.usernameSetupPage, "Wallet");
 			view.requiredFieldMark = Build.Child(view.usernameSetupPage, "Required", false);
-			view.fbButton = Build.Button(view.usernameSetupPage, "FBButton");
+			view.fbButton = Build.Button(view.usernameSetupPage, "LoginFB");
 			Label(view.fbButton, "FBLabel", "Facebook");
 
 			view.achievementNotification = Build.Child<Animator>(hud, "AchievementToast");

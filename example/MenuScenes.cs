@@ -7,11 +7,31 @@ namespace Example
 	/// Scene 0 (the managers kept across scenes, then the splash), scene 1 (the context root and the
 	/// objects the code finds by name) and the menu's prefabs: MainMenu with its pages and rows,
 	/// Loading and DataPrefs. Pages that start hidden are inactive; fields no job reads stay null.
-	/// A button that the code switches off or hides is named after the method its click calls, under
-	/// the object of that method's component, so that the host's `call` finds it.
+	/// A button that the code switches off or hides, by itself or with its page, is named after the
+	/// method its click calls, under the object of that method's component, so that the host's `call`
+	/// finds it.
 	/// </summary>
 	public static class MenuScenes
 	{
+		/// <summary>
+		/// What the buttons' On Click and the clips' animation events of these scenes and prefabs call: a
+		/// component type, then its methods. The host's `call` runs these and nothing else.
+		/// </summary>
+		public static readonly string[] Clicks = {
+			"AnimatorEndLoadLevel LoadNextScene",
+			"MainMenuView ClickPlay ClickSettings ClickAchievements ClickInviteFriends ClickBitCoinSetUp ClickLeaderBoard ClickGallery ClickCredits ClickShop ClickClose",
+			"MainMenuView ClickUserNameSetup ClickCloseFromBitCoinSetUp ClickOKNotif ActivateGyro ActivateJoystick ToggleControl ClickSFX ClickBGM OnSliderChangeGyro OnSliderChangeJoystick",
+			"MainMenuView ShareFBScore LoginWithFB OnClickLogout ShareAchievement ClickPayoutButton ClickOkVersionFail GoToMirovioPage RestartApp BuyCoins OnClickAds",
+			"MainMenuView ClickCloseUsernameSetup ClickSaveEntryData InviteFriends ClaimInviteFriendsReward1 ClaimInviteFriendsReward2 ClaimInviteFriendsReward3 ClickNoQuit ClickYesQuit",
+			"WardrobeItemUI OnClickButton OnClickTry",
+			"AchievementItemUI OnClickButton ShareAchievementToFB",
+			"DisableOnFinishAnimation DisableFinishAnimation",
+			"LeaderBoardView ClickInfo OnClickPayLance",
+			"BitCoinDisplayView SaveBitCoinWallet",
+			"MonsterInfoManager ClickM0 ClickM1 ClickM2 ClickM3 ClickM4 ClickM5 ClickM6",
+			"AdminToolView ClickSetData ClickSaveData ClickUseGyro ClickUseJoystick ClickHide ClickSpawnEnemy ClickSpawnPowerUp ClickSpawnHpPowerUp ClickSpawnCoin"
+		};
+
 		public static void Register()
 		{
 			Engine.RegisterScene(0, Splash);

@@ -18,6 +18,13 @@ namespace Example
 			"LANRITORBitcoinPluginTester.guiBitCoinAddress"
 		};
 
+		/// <summary>
+		/// What the native push plug-in's messages call, as `call` names them.
+		/// </summary>
+		public static readonly string[] Clicks = {
+			"LANRITORApp42Plugin OnPushDeviceToken OnPushNotificationReceived"
+		};
+
 		public static void Register(string mode)
 		{
 			if (mode == Scenes.APP42_TESTER)

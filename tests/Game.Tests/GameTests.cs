@@ -90,13 +90,13 @@ namespace Game.Tests
 			Do("axis 0 0");
 		}
 
-		// Hit by a monster's shots until dead, then the 1.5 s to the game-over page.
+		// Hit by a Fred's shots (the admin tool places one when none is left) until dead, then the 1.5 s to
+		// the game-over page.
 		static void Die()
 		{
-			MonsterView monster = All<MonsterView>().FirstOrDefault(m => m.life > 0) ?? Spawn(0);
 			for (int i = 0; i < 10 && !Player.player.isDead; i++)
 			{
-				Fire(monster);
+				Fire(All<MonsterView>().FirstOrDefault(m => m.life > 0 && m.monsterType == MONSTER_TYPE.ROAMING_SHOOT) ?? Spawn(0));
 				Engine.Step(150);
 			}
 			Engine.Step(80);
@@ -112,7 +112,8 @@ namespace Game.Tests
 		[Fact]
 		public void RoundStartsWithTheSuitsBonusesAndRetryResetsIt()
 		{
-			Play(() => { ObscuredPrefs.SetInt("currentEquipped", 9); ObscuredPrefs.SetInt("InventoryCoins", 30); });
+			// a debug build, for the admin tool's enemy that kills the player
+			Play(() => { AdminToolView.isDebug = true; ObscuredPrefs.SetInt("currentEquipped", 9); ObscuredPrefs.SetInt("InventoryCoins", 30); });
 			Assert.Equal(5, (int)Player.player.life);
 			Assert.Equal(6f, UIHudView.superTimer);
 			Assert.Equal("x30", Hud.coinValue.text);
@@ -124,7 +125,9 @@ namespace Game.Tests
 			Do("frames 1000", "call PowerUpButtonAnimationControllerView.OnEndCoolDown", "call UIHudView.StartPowerUp");
 			Assert.Equal(0.5f, Utilities.attackRateFactor);
 			Assert.Equal("COST : 25", Hud.powerCost.text);
-			Do("call UIHudView.OnRetry", "frames 3");
+			// Retry is on the game-over page
+			Die();
+			Do("call UIHudView.OnClickNo", "call UIHudView.OnRetry", "frames 3");
 			Assert.Single(All<MainGameUIView>());
 			Assert.Single(All<PlayerView>());
 			Assert.Empty(All<MonsterView>());
@@ -367,8 +370,8 @@ namespace Game.Tests
 		public void ContinuesGetDearerThenTheResultIsSavedAndShownInTheMenu()
 		{
 			Play(() => { Quiet(); ObscuredPrefs.SetInt("InventoryCoins", 1200); });
-			Spawn(0);
-			Do("call MonsterView.HitMonster true", "frames 60");
+			Spawn(0).HitMonster(true);
+			Do("frames 60");
 			int coins = Player.player.coins;
 			Die();
 			Assert.Equal("YES 100", Hud.yesResurrect.text);
@@ -517,8 +520,7 @@ namespace Game.Tests
 			Assert.True(ended);
 
 			Do("call MainMenuView.ClickPlay", "frames 5");
-			Spawn(1);
-			Do("call MonsterView.HitMonster true");
+			Spawn(1).HitMonster(true);
 			Score popup = A<Score>();
 			Assert.Equal("+2", popup.mySprite.sprite.name);
 			float y = popup.transform.localPosition.y;
@@ -530,7 +532,8 @@ namespace Game.Tests
 			Do("frames 50");
 			Assert.True(popup == null);
 
-			Do("call UIHudView.ActivateInventoryPowerUp 2", "frames 12");
+			Hud.ActivateInventoryPowerUp(2);
+			Do("frames 12");
 			Assert.Single(All<AnimatorOnEndDestroyer>());
 			Do("call AnimatorOnEndDestroyer.DestroyAfterAnimation", "frames 1");
 			Assert.Empty(All<AnimatorOnEndDestroyer>());

@@ -95,7 +95,9 @@ namespace Game.Tests
 		static UIHudView GameOver(int score, UIHudView hud = null)
 		{
 			hud = hud ?? Play();
-			Do("call UIHudView.ViewLerpScore " + score, "call UIHudView.OnGameOver 0", "call UIHudView.OnClickNo", "frames 5");
+			hud.ViewLerpScore(score);
+			hud.OnGameOver(0);
+			Do("call UIHudView.OnClickNo", "frames 5");
 			return hud;
 		}
 
