@@ -131,7 +131,7 @@ public class LANRITORBitcoinPlugin : LANRITORPlugin
         callback.OnCallbackFail = delegate(object data) {
             OnFail(data);
         };
-        aswangapocalypse.BitCoinManager.Instance.us.Authenticate("bitcoinUser", "YOUR_BITCOIN_ADMIN_PASSWORD", callback);
+        aswangapocalypse.BitCoinManager.Instance.us.Authenticate(adminUserName, LANRITORApp42PluginConfig.adminPassword[app42BitcoinAppIndex], callback);
     }
     #region BITCOIN
 

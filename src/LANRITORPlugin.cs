@@ -90,5 +90,6 @@ public class LANRITORPlugin : MonoBehaviour, ILPIPlugin
         {
             action(true);
         }
+        www.Dispose();
     }
 }
