@@ -252,7 +252,7 @@ namespace aswangapocalypse
 		void CommonDataDisplay()
 		{
 			string[] loadFBName = FBManager.Instance.fbname.Split (new char[]{' '});
-			float getPotMoney = float.Parse(BitCoinManager.Instance.GetPotMoney()); 
+			float getPotMoney = float.Parse(BitCoinManager.Instance.GetPotMoney(), System.Globalization.CultureInfo.InvariantCulture); 
 
 			// The pot is scaled by 1000 and floored for display, so 0.0125 becomes 12 bits.
 			float getPotTemp = (float)(getPotMoney*1000f);
@@ -309,8 +309,7 @@ namespace aswangapocalypse
 		}
 
 		/// <summary>
-		/// Rebuilds the rows from the live leaderboard once all profile pictures are fetched; names
-		/// and the zero-score skip still come from the cached array.
+		/// Rebuilds the rows from the live leaderboard once all profile pictures are fetched.
 		/// </summary>
 		void LoadActualData()
 		{
@@ -331,13 +330,11 @@ namespace aswangapocalypse
 				Destroy(t.gameObject);
 			}
 
-			// Sized from the live leaderboard while the loop also reads cahcedLeaderboards at the
-			// same index, so the cached array must be at least as long.
 			leaderBoardItems = new LeaderBoardItem[BitCoinManager.Instance.leaderboards.Length];
 
 			for (int i = 0; i < BitCoinManager.Instance.leaderboards.Length; i++) 
 			{	
-				if(BitCoinManager.Instance.cahcedLeaderboards[i].score == "0")
+				if(BitCoinManager.Instance.leaderboards[i].score == "0")
 				{
 					continue;
 				}
@@ -351,9 +348,9 @@ namespace aswangapocalypse
 
 
 				//Missing the last name
-				if(!string.IsNullOrEmpty(BitCoinManager.Instance.cahcedLeaderboards[i].name))
+				if(!string.IsNullOrEmpty(BitCoinManager.Instance.leaderboards[i].name))
 				{
-					loadFBName = BitCoinManager.Instance.cahcedLeaderboards[i].name.Split (new char[]{' '});
+					loadFBName = BitCoinManager.Instance.leaderboards[i].name.Split (new char[]{' '});
 				}else
 				{
 					for (int j = 0; j < loadFBName.Length; j++)
@@ -475,9 +472,8 @@ namespace aswangapocalypse
 			{
 				for(int i=0;i<leaderBoardItems.Length;i++)
 				{
-					// leaderBoardItems holds nulls for skipped zero-score entries; this check
-					// skips those same indexes only while live and cached scores agree.
-					if(FBManager.Instance.profilePicLeaderBoard[i] != null && BitCoinManager.Instance.leaderboards[i].score != "0")
+					// leaderBoardItems holds nulls for skipped zero-score entries.
+					if(FBManager.Instance.profilePicLeaderBoard[i] != null && leaderBoardItems[i] != null)
 					{
 						leaderBoardItems[i].profilePic.mainTexture = FBManager.Instance.profilePicLeaderBoard[i];
 

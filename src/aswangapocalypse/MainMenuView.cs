@@ -153,7 +153,7 @@ public class MainMenuView : View {
 		StartCoroutine ("StartWithLoading");
 		ShowFreeCoins ();
 
-		if (loggedIn) {
+		if (!loggedIn) {
 			metricsManager.RegisterActionByUser(GAME_EVENTS.DAILY_LOGIN, "DAILY_LOGIN", 0, string.Empty);
 			loggedIn = true;
 		}
@@ -407,7 +407,7 @@ public class MainMenuView : View {
 			ShowMessageBox("You have been logged out of Facebook.","Message",null);
 			FBManager.Instance.Logout ();
 
-			faceBookLogBtn.text = "Logout";
+			faceBookLogBtn.text = "Connect";
 			BitCoinManager.Instance.InitializeApp42(false);
 		}
 		else{
