@@ -181,11 +181,10 @@ namespace aswangapocalypse
                 achievements[i].achivementType = at[i];
                 achievements[i].url = achievementUrl[(int)achievements[i].achivementType];
                 SetNameAndDescription(i);
-                // Must run after SetNameAndDescription and before isHidden is set. A fresh
-                // AchievementData has isHidden false, so an entry already complete on load raises
-                // the done event here even if it is meant to be hidden.
-                SetAchievementDone(i);
+                // isHidden is set first, so an entry already complete on load raises the done
+                // event here only if it is visible.
                 achievements[i].isHidden = hiddenSets[i];
+                SetAchievementDone(i);
             }
         }
 

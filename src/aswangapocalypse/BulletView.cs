@@ -84,7 +84,7 @@ namespace aswangapocalypse
 
 		/// <summary>
 		/// Homing steers toward a target refreshed only every 0.1 s; timer starts at 0.1 so the
-		/// first frame already picks one.
+		/// first frame already picks one before it moves.
 		/// </summary>
 		IEnumerator EnumeratedUpdate()
 		{
@@ -92,16 +92,16 @@ namespace aswangapocalypse
 			float timer = 0.1f;
 			while ( this.gameObject.activeSelf  )
 			{
-				transform.rotation = Quaternion.FromToRotation(transform.up, targetPos - transform.position) * transform.rotation;
-				// Utilities.speedFactor scales every bullet mode alike, e.g. speed 2 with factor
-				// 1.5 moves 3 units per second.
-				transform.position = Vector2.MoveTowards(transform.position, targetPos, speed * Time.deltaTime * Utilities.speedFactor);
-				timer += Time.deltaTime;
 				if ( timer >= rethinkTime )
 				{
 					targetPos = player.GetComponent<PlayerView>().target.transform.position;
 					timer = 0;
 				}
+				transform.rotation = Quaternion.FromToRotation(transform.up, targetPos - transform.position) * transform.rotation;
+				// Utilities.speedFactor scales every bullet mode alike, e.g. speed 2 with factor
+				// 1.5 moves 3 units per second.
+				transform.position = Vector2.MoveTowards(transform.position, targetPos, speed * Time.deltaTime * Utilities.speedFactor);
+				timer += Time.deltaTime;
 
 				yield return 0;
 			}

@@ -85,6 +85,8 @@ namespace aswangapocalypse
             {
 				// The integer overload excludes the maximum, so waits are 10 to 19 whole seconds.
 				yield return new WaitForSeconds(Random.Range(10,20));
+				// A state that has been replaced meanwhile stops here.
+				if (m.aiState != this) yield break;
                 // Yields 0 or 1, an even split between shooting and backing off.
                 int x = Random.Range(0, 2);
                 switch (x)

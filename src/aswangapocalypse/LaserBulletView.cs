@@ -96,5 +96,12 @@ namespace aswangapocalypse
 		void OnDieParent()
 		{
 		} 
+
+		void OnDestroy()
+		{
+			base.OnDestroy();
+			monsterParent.onHitMe -= OnHitParent;
+			monsterParent.onDie -= OnDieParent;
+		}
 	}
 }

@@ -222,10 +222,13 @@ namespace aswangapocalypse
 
         /// <summary>
         /// dontCount true is the game-over path: no kill is counted, the death animation is
-        /// skipped, and the object is removed after 2 seconds instead of 1.
+        /// skipped, and the object is removed after 2 seconds instead of 1. A monster already dying
+        /// is left to its death.
         /// </summary>
         public void DestroyTrigger(bool dontCount = false)
         {
+            if (isDead)
+                return;
             if (dontCount == false)
             {
 

@@ -97,7 +97,7 @@ namespace aswangapocalypse
 		
 		private IEnumerator RethinkAI()
 		{
-			while(parent.gameObject.activeSelf)
+			while(parent.gameObject.activeSelf && m.aiState == this)
 			{
 				// Range(0,5) is exclusive at the top, so picks are 0 to 4, one per movement case.
 				move = UnityEngine.Random.Range(0,5);
@@ -111,8 +111,9 @@ namespace aswangapocalypse
 			{
 				// The integer overload is used, so waits are whole seconds from 10 to 19.
 				yield return new WaitForSeconds(UnityEngine.Random.Range(10, 20) );
-				// Each pass hands over to shoot or run; the loop only stops once the parent is
-				// inactive.
+				// Each pass hands over to shoot or run; the loop stops once the parent is inactive
+				// or this state has been replaced.
+				if (m.aiState != this) yield break;
 				int whoseTurn = UnityEngine.Random.Range(0,2);
 				switch(whoseTurn)
 				{

@@ -107,7 +107,7 @@ namespace aswangapocalypse{
 		
 		private IEnumerator RethinkAI()
 		{
-			while(parent.gameObject.activeSelf)
+			while(parent.gameObject.activeSelf && m.aiState == this)
 			{
 				// Picks 0 to 4, matching the five movement cases below.
 				move = UnityEngine.Random.Range(0,5);
@@ -121,6 +121,8 @@ namespace aswangapocalypse{
 			{
 				// Integer overload: the wait is 10 to 19 whole seconds.
 				yield return new WaitForSeconds(UnityEngine.Random.Range(10, 20) );
+				// A state that has been replaced meanwhile stops here.
+				if (m.aiState != this) yield break;
 				int whoseTurn = UnityEngine.Random.Range(0,2);
 				switch(whoseTurn)
 				{

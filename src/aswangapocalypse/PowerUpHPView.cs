@@ -14,6 +14,8 @@ namespace aswangapocalypse {
 
 		public GameObject getEffect;
 
+		private bool setOnce;
+
 		void InstantiateEffect()
 		{
 			// instantiate effect
@@ -43,8 +45,10 @@ namespace aswangapocalypse {
 		void OnTriggerEnter2D (Collider2D col)
 		{
 			if (col.GetComponent<PlayerView> () != null) {
-				// Dead players, or those at 0 life, do not collect health.
-				if (col.GetComponent<PlayerView> ().player.life > 0&&col.GetComponent<PlayerView>().player.isDead==false) {
+				// Dead players, or those at 0 life, do not collect health; setOnce stops repeat
+				// triggers before the pickup is removed.
+				if (!setOnce && col.GetComponent<PlayerView> ().player.life > 0&&col.GetComponent<PlayerView>().player.isDead==false) {
+					setOnce = true;
 					UsePowerUp ();
 				}
 			}

@@ -50,9 +50,10 @@ namespace aswangapocalypse
             {
                 targetPos = player.transform.position;
                 // The offset to the player is scaled by 100, which sets the target far beyond the
-                // player so the shot keeps flying straight; e.g. a gap of (2,1) gives (200,100).
-                targetPos.x = (targetPos.x - myTransform.position.x) * 100;
-                targetPos.y = (targetPos.y - myTransform.position.y) * 100;
+                // player so the shot keeps flying straight; e.g. a gap of (2,1) gives a target
+                // (200,100) away from the shot.
+                targetPos.x = myTransform.position.x + (targetPos.x - myTransform.position.x) * 100;
+                targetPos.y = myTransform.position.y + (targetPos.y - myTransform.position.y) * 100;
                 // The target is found only once, so the shot aims where the player was and does
                 // not follow the player afterwards.
                 myTransform.rotation = Quaternion.FromToRotation(myTransform.up, targetPos - myTransform.position);

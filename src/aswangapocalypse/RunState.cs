@@ -86,7 +86,7 @@ namespace aswangapocalypse{
 		
 		private IEnumerator RethinkAI()
 		{
-			while(parent.gameObject.activeSelf)
+			while(parent.gameObject.activeSelf && m.aiState == this)
 			{
 				// Routine picks are 0 to 4, so they never trigger a state change.
 				move = UnityEngine.Random.Range(0,5);
@@ -99,6 +99,8 @@ namespace aswangapocalypse{
 			while(parent.gameObject.activeSelf)
 			{
 				yield return new WaitForSeconds(UnityEngine.Random.Range(10, 20) );
+				// A state that has been replaced meanwhile stops here.
+				if (m.aiState != this) yield break;
 				// Range(0,2) gives 0 or 1, but only 0 has a case, so half the passes change
 				// nothing.
 				int whoseTurn = UnityEngine.Random.Range(0,2);

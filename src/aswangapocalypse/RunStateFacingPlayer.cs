@@ -26,8 +26,8 @@ public class RunStateFacingPlayer : IAIState
 		m = p.GetComponent<MonsterView>();
 		m.enumState = AISTATE.RUN;
 		player = target;
-        // Both coroutines run on the enemy's own MonoBehaviour, so they keep going after this
-        // state is replaced, until the object is deactivated.
+        // Both coroutines run on the enemy's own MonoBehaviour; they end once this state is
+        // replaced or the object is deactivated.
         parent.GetComponent<MonoBehaviour>().StartCoroutine(RethinkAI());
         parent.GetComponent<MonoBehaviour>().StartCoroutine(RethinkMovement());
 		whileNotReady = false;
@@ -98,7 +98,7 @@ public class RunStateFacingPlayer : IAIState
 	}
 
 	IEnumerator RethinkAI() {
-		while(parent.gameObject.activeSelf) {
+		while(parent.gameObject.activeSelf && m.aiState == this) {
 			// Range 0 to 5 excludes 5, so this reroll only picks plain movement or stopping, never
 			// a state change.
 			move = Random.Range(0, 5);
@@ -110,6 +110,7 @@ public class RunStateFacingPlayer : IAIState
 		while(parent.gameObject.activeSelf) {
                 // Integer overload, so the wait is a whole 10 to 19 seconds.
                 yield return new WaitForSeconds(Random.Range(10, 20));
+			if (m.aiState != this) yield break;
 		
 			var move = Random.Range(0, 2);
 

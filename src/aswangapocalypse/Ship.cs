@@ -50,28 +50,28 @@ namespace aswangapocalypse
 			if (isStopped)
 				return;
 			
-			myTransform.localPosition = Vector3.MoveTowards(myTransform.localPosition, Vector3.up, speed * Time.deltaTime);
+			myTransform.localPosition += Vector3.up * speed * Time.deltaTime;
 		}
 
 		public void MoveDown()
 		{
 			if (isStopped)
 				return;
-			myTransform.localPosition = Vector3.MoveTowards(myTransform.localPosition, Vector3.down, speed * Time.deltaTime);
+			myTransform.localPosition += Vector3.down * speed * Time.deltaTime;
 		}
 
 		public void MoveRight()
 		{
 			if (isStopped)
 				return;
-			myTransform.localPosition = Vector3.MoveTowards(myTransform.localPosition, Vector3.right, speed * Time.deltaTime);
+			myTransform.localPosition += Vector3.right * speed * Time.deltaTime;
 		}
 
 		public void MoveLeft()
 		{
 			if (isStopped)
 				return;
-			myTransform.localPosition = Vector3.MoveTowards(myTransform.localPosition, Vector3.left, speed * Time.deltaTime);
+			myTransform.localPosition += Vector3.left * speed * Time.deltaTime;
 		}
 
 		/// <summary>

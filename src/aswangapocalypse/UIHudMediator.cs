@@ -262,10 +262,11 @@ namespace aswangapocalypse
 
 		/// <summary>
 		/// The flag tells whether the continue came from an ad; the coin-continue metric is logged
-		/// in both cases.
+		/// only for a continue paid with coins.
 		/// </summary>
 		private void OnClickRessurectButton(bool isFromAds)
 		{
+			if (!isFromAds)
 			metricsManager.RegisterActionByUser(GAME_EVENTS.USE_COIN_TO_CONTINUE, "USE_COIN_TO_CONTINUE",
 				0.0f, string.Empty);
 

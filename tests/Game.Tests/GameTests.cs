@@ -232,10 +232,14 @@ namespace Game.Tests
 			Assert.True(laser.animator.GetBool("shootLaser"));
 			Do("frames 50");
 			Assert.True(laser == null);
-			Fire(Spawn(4));
+			// Richard's shot, from just below the player far from the centre, flies at the player
+			MonsterView richard = Spawn(4);
+			richard.transform.localPosition = Player.transform.localPosition + new Vector3(0, -60, 0);
+			Fire(richard);
 			Vector3 shot = Find("RichardShot(Clone)").position;
-			Do("frames 10");
-			Assert.NotEqual(shot, Find("RichardShot(Clone)").position);
+			Do("frames 2");
+			Vector3 flown = Find("RichardShot(Clone)").position - shot;
+			Assert.Equal(1f, Vector3.Dot(flown.normalized, (Player.transform.position - shot).normalized), 4);
 			Assert.Equal(2, A<RichardBulletView>().bullets.Count(b => b != null));
 			NoExceptionLogged();
 		}
@@ -583,6 +587,31 @@ namespace Game.Tests
 			{
 				Vector3 toPlayer = (Player.transform.position - monster.transform.position).normalized;
 				Assert.Equal(1f, Vector3.Dot(monster.transform.up, toPlayer), 2);
+			}
+			NoExceptionLogged();
+		}
+
+		[Fact]
+		public void AMonsterMovesItsWayAndAStateItLeftChangesItNoMore()
+		{
+			Play(Quiet);
+			MonsterView fred = Spawn(0);
+			DeadState still = new DeadState();
+			fred.ChangeAIState(still);
+			Ship ship = fred.GetShipComponent();
+			Vector3 at = fred.transform.localPosition;
+			ship.MoveRight();
+			ship.MoveUp();
+			Assert.Equal(at.x + ship.speed * Time.deltaTime, fred.transform.localPosition.x, 3);
+			Assert.Equal(at.y + ship.speed * Time.deltaTime, fred.transform.localPosition.y, 3);
+
+			// each of these hands over to another state 10 to 19 s after it is entered
+			foreach (IAIState left in new IAIState[] { new ChaseState(), new PatrolState(), new PatrolStateFacingPlayer(), new RunStateFacingPlayer() })
+			{
+				fred.ChangeAIState(left);
+				fred.ChangeAIState(still);
+				Do("frames 1000");
+				Assert.Same(still, fred.aiState);
 			}
 			NoExceptionLogged();
 		}
