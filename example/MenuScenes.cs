@@ -1,3 +1,4 @@
+using System.Linq;
 using aswangapocalypse;
 using UnityEngine;
 
@@ -274,8 +275,8 @@ namespace Example
 			admin.inputs = new UIInput[AdminToolView.data.Length];
 			for (int i = 0; i < admin.inputs.Length; i++)
 				admin.inputs[i] = Build.Child<UIInput>(panel, AdminToolView.data[i]);
-			foreach (string click in new[] { "ClickSetData", "ClickSaveData", "ClickUseGyro", "ClickUseJoystick", "ClickHide",
-				"ClickSpawnEnemy", "ClickSpawnPowerUp", "ClickSpawnHpPowerUp", "ClickSpawnCoin" })
+			// a button for each of the admin tool's clicks
+			foreach (string click in Clicks.First(line => line.StartsWith("AdminToolView ")).Split(' ').Skip(1))
 				Build.Button(panel, click);
 		}
 
