@@ -605,7 +605,8 @@ namespace Game.Tests
 			Assert.Equal(at.x + ship.speed * Time.deltaTime, fred.transform.localPosition.x, 3);
 			Assert.Equal(at.y + ship.speed * Time.deltaTime, fred.transform.localPosition.y, 3);
 
-			// each of these hands over to another state 10 to 19 s after it is entered
+			// each of these rethinks 10 to 19 s after it is entered and hands over to another state
+			// (RunStateFacingPlayer every other time)
 			foreach (IAIState left in new IAIState[] { new ChaseState(), new PatrolState(), new PatrolStateFacingPlayer(), new RunStateFacingPlayer() })
 			{
 				fred.ChangeAIState(left);
