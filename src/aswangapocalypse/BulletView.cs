@@ -164,6 +164,7 @@ namespace aswangapocalypse
 			if ( GetComponentInChildren<BulletLifeSpanView>()  == null )
 			{
 				Destroy( this.gameObject );
+				return;
 			}
 			// Admin tool values override lifespan, speed and rotate speed, and also set the shared
 			// static lifespan.

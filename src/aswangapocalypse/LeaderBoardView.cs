@@ -482,8 +482,9 @@ namespace aswangapocalypse
 							if(FBManager.Instance.chachedProfilePicLeaderBoard[j] == null && FBManager.Instance.profilePicLeaderBoard[j] != null)
 							{
 								FBManager.Instance.chachedProfilePicLeaderBoard[j] = new Texture2D(FBManager.profileWidth, FBManager.profileHeight);
-								// This assignment replaces the texture created on the line before,
+								// The texture created on the line before is destroyed and replaced,
 								// so the cache holds a reference to the downloaded picture.
+								Destroy(FBManager.Instance.chachedProfilePicLeaderBoard[j]);
 								FBManager.Instance.chachedProfilePicLeaderBoard[j] = FBManager.Instance.profilePicLeaderBoard[j];
 							}
 						}

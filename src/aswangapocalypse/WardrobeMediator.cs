@@ -34,12 +34,14 @@ namespace aswangapocalypse {
 			wardrobeManager.InitItems();
 			
 			view.onEquipItem.AddListener(OnChangeEquip);
+			view.onTryItem.AddListener(onEquip.Dispatch);
 	
 			view.Init(wardrobeManager);
 		}
 		
 		public override void OnRemove() {
 			view.onEquipItem.RemoveListener(OnChangeEquip);
+			view.onTryItem.RemoveListener(onEquip.Dispatch);
 		}
 		
 		/// <summary>

@@ -18,6 +18,7 @@ namespace aswangapocalypse {
 		public UILabel wardrobeStatus;
 		public UILabel wardrobeEffect;
 		public Signal<int> onEquipItem = new Signal<int>();
+		public Signal<int> onTryItem = new Signal<int>();
     	public delegate void OnWardrobeEvent(int price, string wardrobeView, string url);
 		public event OnWardrobeEvent onSuccessBuy;
 		public event OnWardrobeEvent onFailedBuy;
@@ -219,14 +220,15 @@ namespace aswangapocalypse {
 		}
 		
 		/// <summary>
-		/// Preview only: the signal is sent but nothing is saved and no status changes.
+		/// Preview only: the try signal shows the suit, but nothing is saved, no status changes and
+		/// no equip is logged.
 		/// </summary>
 		private void OnTryItem(int index,int id,int status,int equipType) {
 			wardrobeStatus.text ="fitting";
 					
 			wardrobeEffect.text = wardrobeManager.GetDescriptionByIndex(id);
 			
-			onEquipItem.Dispatch(id+1);
+			onTryItem.Dispatch(id+1);
 		}
 		
 	}	

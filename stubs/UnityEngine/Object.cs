@@ -23,10 +23,14 @@ namespace UnityEngine
 			return (T)Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 		}
 
-		// Every caller destroys, and keeps, whole GameObjects.
+		// A GameObject goes at the frame's end; any other object (a texture) at once. Every caller
+		// keeps whole GameObjects.
 		public static void Destroy(Object obj)
 		{
-			Engine.DestroyLater((GameObject)obj);
+			if (obj is GameObject || (object)obj == null)
+				Engine.DestroyLater((GameObject)obj);
+			else
+				obj.destroyed = true;
 		}
 
 		public static void DontDestroyOnLoad(Object target)
