@@ -49,7 +49,7 @@ namespace Game.Tests
 				ObscuredPrefs.SetFloat("playerSpeed", 45);
 				// the server's record of this player (its uid kept in the prefs), last seen yesterday: a daily login
 				ObscuredPrefs.SetString("uid", "me");
-				App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[3]).SaveOrUpdateDocumentByKeyValue("ALIENS", LANRITORApp42PluginConfig.LPPlayerCollection,
+				App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[(int)LANRITORApp42PluginConfig.APPS.OH_CROP]).SaveOrUpdateDocumentByKeyValue("ALIENS", LANRITORApp42PluginConfig.LPPlayerCollection,
 					"uid", "me", "{\"uid\":\"me\",\"name\":\"Juan\",\"lastLogin\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 86400) + "}");
 			}, null, Host.OnlineFolder);
 			Host.Command("frames 60");

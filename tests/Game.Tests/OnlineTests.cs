@@ -18,8 +18,8 @@ namespace Game.Tests
 	{
 		// ---- the backend stand-in: database "ALIENS" of the game's app ----
 
-		static App42Backend Backend { get { return App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[3]); } }
-		static readonly string Admin = LANRITORApp42PluginConfig.adminCollection[3];
+		static App42Backend Backend { get { return App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[(int)LANRITORApp42PluginConfig.APPS.OH_CROP]); } }
+		static readonly string Admin = LANRITORApp42PluginConfig.adminCollection[(int)LANRITORApp42PluginConfig.APPS.OH_CROP];
 		static readonly string Players = LANRITORApp42PluginConfig.LPPlayerCollection;
 		static readonly string Scores = LANRITORApp42PluginConfig.ScoreCollection;
 		static readonly long Now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();

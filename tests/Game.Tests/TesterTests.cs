@@ -55,9 +55,9 @@ namespace Game.Tests
 			return string.Join("\n", Engine.LastGuiPass);
 		}
 
-		static App42Backend App(int index)
+		static App42Backend App(LANRITORApp42PluginConfig.APPS app)
 		{
-			return App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[index]);
+			return App42Backend.ForApp(LANRITORApp42PluginConfig.apiKeys[(int)app]);
 		}
 
 		static JObject OnlyDoc(Storage storage)
@@ -94,7 +94,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("[Button] retry", Screen());
 
 			Do("press reset", "frames 2");
-			Assert.False(LANRITORApp42Plugin.IsAppInitialized("guestUser", 1));
+			Assert.False(LANRITORApp42Plugin.IsAppInitialized("guestUser", (int)LANRITORApp42PluginConfig.APPS.CRITTERCAMP_TEST_ACL));
 			Assert.Contains("[Button] initialize app42", Screen());
 		}
 
@@ -114,7 +114,7 @@ namespace Game.Tests
 		{
 			StartApp42();
 			Do("press initialize app backend (runonce)", "press check client version", "frames 1");
-			Assert.Equal("0.0.1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "AdminTest", "dataContent", "clientVersion"))["win_ver"]);
+			Assert.Equal("0.0.1", (string)OnlyDoc(App(LANRITORApp42PluginConfig.APPS.CRITTERCAMP_TEST_ACL).FindDocumentByKeyValue("MONSTERS", "AdminTest", "dataContent", "clientVersion"))["win_ver"]);
 			Assert.Contains("client versions match", log.ToString());
 
 			Tester.testClientVersion = "0.0.2";
@@ -148,7 +148,7 @@ namespace Game.Tests
 			Do("press create new user", "frames 2");
 			Tester.dummyDataValue = "v1";
 			Do("press update/save test user data", "press get test user data", "frames 1");
-			Assert.Equal("v1", (string)OnlyDoc(App(1).FindDocumentByKeyValue("MONSTERS", "TestCollection", "dataKey", "testKey"))["dataValue"]);
+			Assert.Equal("v1", (string)OnlyDoc(App(LANRITORApp42PluginConfig.APPS.CRITTERCAMP_TEST_ACL).FindDocumentByKeyValue("MONSTERS", "TestCollection", "dataKey", "testKey"))["dataValue"]);
 			Assert.Contains("data retrieved: dataKey: testKey, dataValue: v1", log.ToString());
 		}
 
@@ -211,7 +211,7 @@ namespace Game.Tests
 			Start(Scenes.APP42_TESTER, Host.OfflineFolder);
 			Do("press initialize app42", "frames 3");
 			Assert.Contains("failed to create app42 serviceApiDictionaryKey", log.ToString());
-			Assert.False(LANRITORApp42Plugin.IsAppInitialized("guestUser", 1));
+			Assert.False(LANRITORApp42Plugin.IsAppInitialized("guestUser", (int)LANRITORApp42PluginConfig.APPS.CRITTERCAMP_TEST_ACL));
 
 			Start(Scenes.APP42_TESTER);
 			Do("press initialize app42", "frames 3", "press check client version", "frames 1");
@@ -261,7 +261,7 @@ namespace Game.Tests
 			StartBitcoin();
 			Do("press initialize app backend (runonce)", "frames 10");
 			Assert.Contains("successfully initialized app backend", log.ToString());
-			JObject bank = OnlyDoc(App(2).FindDocumentByKeyValue("WALLET", "BANK", "name", "lanritor"));
+			JObject bank = OnlyDoc(App(LANRITORApp42PluginConfig.APPS.BITCOIN_WALLET).FindDocumentByKeyValue("WALLET", "BANK", "name", "lanritor"));
 			Assert.Equal("0", (string)bank["amount"]);
 		}
 
@@ -273,7 +273,7 @@ namespace Game.Tests
 			Assert.Contains("loaded bank data: name: lanritor, amount: 0", log.ToString());
 			Assert.Contains("bitcoins available: 0 bitcoins", Screen());
 
-			App(2).SaveOrUpdateDocumentByKeyValue("WALLET", "BANK", "name", "lanritor", "{'name':'lanritor','amount':'100'}");
+			App(LANRITORApp42PluginConfig.APPS.BITCOIN_WALLET).SaveOrUpdateDocumentByKeyValue("WALLET", "BANK", "name", "lanritor", "{'name':'lanritor','amount':'100'}");
 			Do("press get bank data", "frames 5");
 			Assert.Contains("bitcoins available: " + 0.001634f + " bitcoins", Screen());
 		}
