@@ -194,7 +194,7 @@ namespace Example
 			view.speed = 1f;
 			view.lifeSpan = 5;
 			view.bullets = new GameObject[2];
-			for (int i = 0; i < 2; i++)
+			for (int i = 0; i < view.bullets.Length; i++)
 			{
 				GameObject ball = Build.Child(shot, "Ball" + i);
 				ball.transform.localPosition = new Vector3(i * 1f - 0.5f, 0, 0);
@@ -360,7 +360,7 @@ namespace Example
 			view.powerCost = Label(view.powerUpButton, "PowerCost");
 			view.superGauge = Build.Child<UIProgressBar>(buttons, "SuperGauge");
 			view.inventoryButtons = new InventoryButton[3];
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < view.inventoryButtons.Length; i++)
 			{
 				InventoryButton item = Build.Button(Build.Child(buttons, "Slot" + i, false), "Item").AddComponent<InventoryButton>();
 				item.mother = view;
@@ -377,13 +377,13 @@ namespace Example
 			stats.score = Label(stats.gameObject, "FinalScore");
 			stats.monsterType = new UILabel[6];
 			stats.scoreType = new UILabel[6];
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < stats.monsterType.Length; i++)
 			{
 				stats.monsterType[i] = Label(stats.gameObject, "Monster" + i);
 				stats.scoreType[i] = Label(stats.gameObject, "Kills" + i);
 			}
 			stats.powerUpType = new UILabel[5];
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < stats.powerUpType.Length; i++)
 				stats.powerUpType[i] = Label(stats.gameObject, "PowerUps" + i);
 			view.gameoverCoins = Label(view.gameOverPage, "GameOverCoins", "0");
 			Build.Button(view.gameOverPage, "OnRetry");
