@@ -286,8 +286,7 @@ namespace Example
 			view.target = Build.Child(player, "Target");
 			view.superEffect = Build.Child(player, "SuperEffect", false);
 			view.superEffect.AddComponent<SpriteRenderer>();
-			Ship ship = player.AddComponent<Ship>();
-			ship.vulnerabilityLength = 1.5f;
+			player.AddComponent<Ship>().vulnerabilityLength = 1.5f;
 			player.AddComponent<Rigidbody2D>();
 			player.AddComponent<BoxCollider2D>().size = new Vector2(1f, 1.4f);
 			CircleCollider2D head = player.AddComponent<CircleCollider2D>();
