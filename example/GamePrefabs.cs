@@ -330,9 +330,9 @@ namespace Example
 			main.transform.localScale = Vector3.one * Px;
 		}
 
-		static AudioClip[] Clips(System.Type names)
+		static AudioClip[] Clips(System.Type enumType)
 		{
-			return System.Array.ConvertAll(System.Enum.GetNames(names), n => new AudioClip { name = n });
+			return System.Array.ConvertAll(System.Enum.GetNames(enumType), n => new AudioClip { name = n });
 		}
 
 		// ---- the HUD ----
