@@ -18,8 +18,8 @@ namespace UnityEngine
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root = CloneTree(source, map, pairs);
-			foreach (KeyValuePair<Component, Component> p in pairs)
-				CopyFields(p.Key, p.Value, map);
+			foreach (KeyValuePair<Component, Component> pair in pairs)
+				CopyFields(pair.Key, pair.Value, map);
 			root.name = source.name + "(Clone)";
 			if (!setPose)
 			{

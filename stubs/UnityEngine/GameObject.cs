@@ -33,8 +33,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				Transform p = transform.parent;
-				return activeSelf && (p == null || p.gameObject.activeInHierarchy);
+				Transform parent = transform.parent;
+				return activeSelf && (parent == null || parent.gameObject.activeInHierarchy);
 			}
 		}
 
@@ -42,9 +42,9 @@ namespace UnityEngine
 		{
 			if (activeSelf == value)
 				return;
-			bool was = activeInHierarchy;
+			bool wasActive = activeInHierarchy;
 			activeSelf = value;
-			if (inScene && was != activeInHierarchy)
+			if (inScene && wasActive != activeInHierarchy)
 			{
 				if (value)
 					Engine.Activated(this);

@@ -259,16 +259,16 @@ namespace UnityEngine
 				co.done = true;
 				return;
 			}
-			object y = co.routine.Current;
+			object yielded = co.routine.Current;
 			co.resumeFrame = frameCount + 1;
 			co.resumeTime = 0;
 			co.waitFor = null;
-			if (y is WaitForSeconds)
-				co.resumeTime = time + ((WaitForSeconds)y).seconds;
-			else if (y is Coroutine)
-				co.waitFor = (Coroutine)y;
-			else if (y is IEnumerator)
-				co.waitFor = StartCoroutine(co.owner, (IEnumerator)y, null);
+			if (yielded is WaitForSeconds)
+				co.resumeTime = time + ((WaitForSeconds)yielded).seconds;
+			else if (yielded is Coroutine)
+				co.waitFor = (Coroutine)yielded;
+			else if (yielded is IEnumerator)
+				co.waitFor = StartCoroutine(co.owner, (IEnumerator)yielded, null);
 		}
 
 		static void ResumeCoroutines()

@@ -69,8 +69,8 @@ namespace UnityEngine
 					value.children.Add(this);
 				position = pos;
 				rotation = rot;
-				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
-				m_LocalScale = new Vector3(Divide(scale.x, ps.x), Divide(scale.y, ps.y), Divide(scale.z, ps.z));
+				Vector3 parentScale = value == null ? Vector3.one : value.lossyScale;
+				m_LocalScale = new Vector3(Divide(scale.x, parentScale.x), Divide(scale.y, parentScale.y), Divide(scale.z, parentScale.z));
 				Engine.Reparented(this, wasActive);
 			}
 		}
