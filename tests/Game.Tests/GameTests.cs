@@ -83,8 +83,8 @@ namespace Game.Tests
 		{
 			for (int i = 0; i < 400 && target != null && target.GetComponent<Collider2D>().enabled; i++)
 			{
-				Vector3 d = (target.transform.position - Player.transform.position).normalized;
-				Host.Command(string.Format(System.Globalization.CultureInfo.InvariantCulture, "axis {0} {1}", d.x, d.y));
+				Vector3 direction = (target.transform.position - Player.transform.position).normalized;
+				Host.Command(string.Format(System.Globalization.CultureInfo.InvariantCulture, "axis {0} {1}", direction.x, direction.y));
 				Engine.Step(1);
 			}
 			Do("axis 0 0");
