@@ -38,7 +38,7 @@ public class UIGrid : MonoBehaviour
 
 	public void Reposition()
 	{
-		int n = 0;
+		int row = 0;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
@@ -46,8 +46,8 @@ public class UIGrid : MonoBehaviour
 			{
 				continue;
 			}
-			t.localPosition = new Vector3(0f, -n * CellHeight, 0f);
-			n++;
+			t.localPosition = new Vector3(0f, -row * CellHeight, 0f);
+			row++;
 		}
 	}
 }
