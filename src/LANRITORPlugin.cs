@@ -27,7 +27,7 @@ public class LANRITORPlugin : MonoBehaviour, ILPIPlugin
     private static bool _isBitcoinEnabled = false;
 
     public static readonly string NO_INTERNET = "ERROR, not connected to the internet";
-    public static readonly string URL_GOOGLE_COM = "http://www.this-page-intentionally-left-blank.org/";
+    public static readonly string URL_ONLINE_CHECK = "http://www.this-page-intentionally-left-blank.org/";
     public static readonly string URL_PIXABAY = "http://pixabay.com/static/uploads/photo/2010/12/02/matterhorn-968_150.jpg";
 
     public static MonoBehaviour LANRITORPluginMonobehaviourInstance;
@@ -78,7 +78,7 @@ public class LANRITORPlugin : MonoBehaviour, ILPIPlugin
 
         Caching.CleanCache();
 
-        WWW www = new WWW(URL_GOOGLE_COM);
+        WWW www = new WWW(URL_ONLINE_CHECK);
         yield return www;
         // Any request error counts as offline.
         if (www.error != null)
