@@ -706,7 +706,7 @@ namespace soltalor
 		// ======= end APP42 integration - facebook functions =======
 
 		protected void InitializeApp42(string userName, int appIndex){
-			LANRITORPluginEventHandler OnInitializeApp42Success = OnInitializeApp42Success = delegate(object data) {
+			LANRITORPluginEventHandler OnInitializeApp42Success = delegate(object data) {
 				Debug.Log("successfully created app42 serviceApiDictionaryKey: "+(string)data);
 			};
 			LANRITORPluginEventHandler OnInitializeApp42Fail = delegate(object data) {
