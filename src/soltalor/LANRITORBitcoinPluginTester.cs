@@ -386,8 +386,7 @@ namespace soltalor
 				{
 					Debug.Log("failed to create test user");
 					
-					int iRetries = retries--;
-					if (iRetries > 0)
+					if (retries-- > 0)
 					{
 						this.errorNeedRetry = true;
 						// Replays CreateUser with the same callbacks, so the seeding chain
@@ -410,8 +409,7 @@ namespace soltalor
 			{
 				Debug.Log ("failed to initialize app backend");
 				
-				int iRetries = retries--;
-				if (iRetries > 0)
+				if (retries-- > 0)
 				{
 					this.errorNeedRetry = true;
 					retryDelegates.Enqueue(delegate(object retryData) {
@@ -466,8 +464,7 @@ namespace soltalor
 				{
 					Debug.Log("failed to save initial bank data: " + dataBank);
 					
-					int iRetries = retries--;
-					if (iRetries > 0)
+					if (retries-- > 0)
 					{
 						this.errorNeedRetry = true;
 						retryDelegates.Enqueue(delegate(object retryData) {
@@ -488,8 +485,7 @@ namespace soltalor
 			{
 				Debug.Log ("failed to initialize app backend");
 				
-				int iRetries = retries--;
-				if (iRetries > 0)
+				if (retries-- > 0)
 				{
 					this.errorNeedRetry = true;
 					retryDelegates.Enqueue(delegate(object retryData) {
@@ -532,8 +528,7 @@ namespace soltalor
 				{
 					Debug.Log ("failed to get conversion rate");
 					
-					int iRetries = retries--;
-					if (iRetries > 0)
+					if (retries-- > 0)
 					{
 						this.errorNeedRetry = true;
 						retryDelegates.Enqueue(delegate(object retryData) {
@@ -554,8 +549,7 @@ namespace soltalor
 			{
 				Debug.Log ("failed to load bank data");
 				
-				int iRetries = retries--;
-				if (iRetries > 0)
+				if (retries-- > 0)
 				{
 					this.errorNeedRetry = true;
 					retryDelegates.Enqueue(delegate(object retryData) {
@@ -595,8 +589,7 @@ namespace soltalor
 			{
 				Debug.Log ("failed to save bitcoin transaction");
 				
-				int iRetries = retries--;
-				if (iRetries > 0)
+				if (retries-- > 0)
 				{
 					this.errorNeedRetry = true;
 					retryDelegates.Enqueue(delegate(object retryData) {
@@ -648,8 +641,7 @@ namespace soltalor
 				{
 					Debug.Log ("failed to run custom code awardtoprankers: " + dataInitialized);
 				
-					int iRetries = retries--;
-					if (iRetries > 0)
+					if (retries-- > 0)
 					{
 						this.errorNeedRetry = true;
 						retryDelegates.Enqueue(delegate(object retryData) {
@@ -684,8 +676,7 @@ namespace soltalor
 				{
 					Debug.Log ("failed to create serviceapi for target app");
 					
-					int iRetries = retries--;
-					if (iRetries > 0)
+					if (retries-- > 0)
 					{
 						this.errorNeedRetry = true;
 						retryDelegates.Enqueue(delegate(object retryData) {
