@@ -279,8 +279,7 @@ namespace soltalor
 							{
 								// Post-increment tests the old value while the shared captured
 								// index moves on for the next call.
-								int iTestUserIndex = testUserIndex++;
-								if (iTestUserIndex < maxTestUsers)
+								if (testUserIndex++ < maxTestUsers)
 								{
 									CreateIndexedTestUser(testUserIndex, testUser.sessionId, callbackNewTestUser.OnCallbackSuccess, callbackNewTestUser.OnCallbackFail);
 								}
@@ -295,8 +294,7 @@ namespace soltalor
 									UnityCallBack callbackGetScore = new UnityCallBack();
 									callbackGetScore.OnCallbackSuccess = delegate(System.Object dataGetScore) 
 									{
-										int iScoreUserIndex = testUserIndex++;
-										if (iScoreUserIndex < maxTestUsers)
+										if (testUserIndex++ < maxTestUsers)
 										{
 											scoreboardService.GetLastGameScore("testuser_" + testUserIndex, callbackGetScore);
 										}
