@@ -100,7 +100,7 @@ namespace soltalor
 		}
 
 		protected void Start() {
-			aclAppIndex = 1;
+			aclAppIndex = (int)LANRITORApp42PluginConfig.APPS.CRITTERCAMP_TEST_ACL;
 			nonAclAppIndex = LANRITORApp42PluginConfig.currentApp;
 		}
 

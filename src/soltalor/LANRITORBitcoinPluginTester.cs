@@ -40,7 +40,7 @@ namespace soltalor
 		private static readonly string TEST_USER_NAME = "demoAppUser";
 		private static readonly string TEST_USER_PASS = "TEST_USER_PASSWORD_PLACEHOLDER";
 		private static readonly string TEST_USER_EMAIL = "tester@mail.example";
-		private static readonly int TEST_APP_INDEX = 3;
+		private static readonly int TEST_APP_INDEX = (int)LANRITORApp42PluginConfig.APPS.OH_CROP;
 		private static readonly string TEST_LEADERBOARD_TOP_SCORES = "OhCrop";
 		public static readonly string[] TEST_REWARDS_LEADERBOARDS = new string[]{TEST_LEADERBOARD_TOP_SCORES};
 		
@@ -622,7 +622,7 @@ namespace soltalor
 			// A separate target app: its service API is reused if already started, otherwise
 			// started first.
 			string targetUserName = "TargetApp";
-			int targetAppIndex = 1;
+			int targetAppIndex = (int)LANRITORApp42PluginConfig.APPS.CRITTERCAMP_TEST_ACL;
 			
 			// Runs directly when the target app is already initialized, or after StartPlugin
 			// succeeds. Its failures draw on the same retry budget as the StartPlugin failures.
