@@ -517,8 +517,7 @@ namespace soltalor
 				OnConversionSuccess = delegate(object dataConversion) 
 				{
 					// A null rate gives 0; a non-numeric string throws.
-					float bitcoinUsd = Convert.ToSingle(dataConversion);
-					this.usDollarsToBitcoin = bitcoinUsd.ToString();
+					this.usDollarsToBitcoin = Convert.ToSingle(dataConversion).ToString();
 					Debug.Log ("successfully finished loading bank data and conversion rate: ");
 					Debug.Log ("1 usd is currently equivalent to " + this.usDollarsToBitcoin + " bitcoins");
 				};
