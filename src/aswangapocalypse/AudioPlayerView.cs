@@ -18,11 +18,11 @@ namespace aswangapocalypse
         }
         public void PlaySfx(SFX_TYPE sfx)
         {
-            int y = (int)sfx;
+            int clipIndex = (int)sfx;
              // Clips with an index above half the array play on source 0 and the rest on source 1.
              // With 10 clips, indexes 6 to 9 use source 0. Each source plays one clip at a time,
              // so a new clip cuts off the last one on that source.
-             if(y>clips.Length/2)
+             if(clipIndex>clips.Length/2)
             {
                 currentPlayer = audioSource[0];
             }
@@ -30,7 +30,7 @@ namespace aswangapocalypse
              {
                  currentPlayer = audioSource[1];
              }
-            currentPlayer.clip = clips[y];
+            currentPlayer.clip = clips[clipIndex];
             currentPlayer.Play();
         }
     }
