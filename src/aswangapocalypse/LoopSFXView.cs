@@ -10,10 +10,10 @@ namespace aswangapocalypse
         /// <summary>
         /// The parameter is the SFX flag passed by the mediator, used as the volume.
         /// </summary>
-        internal void Init(int isBGMOn)
+        internal void Init(int isSFXOn)
         {
             audioSource = this.GetComponent<AudioSource>();
-            audioSource.volume = isBGMOn;
+            audioSource.volume = isSFXOn;
         }
 
         public void PlayLoop(LOOP_SFX_TYPE lst)
