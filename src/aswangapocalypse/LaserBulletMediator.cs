@@ -46,9 +46,9 @@ namespace aswangapocalypse
 		{
 		}
 
-		void OnShootLaser( SFX_TYPE lst )
+		void OnShootLaser( SFX_TYPE sfx )
 		{
-			playSfx.Dispatch( lst );
+			playSfx.Dispatch( sfx );
 		}
 	}
 }
