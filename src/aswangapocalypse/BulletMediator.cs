@@ -11,8 +11,8 @@ namespace aswangapocalypse
 		[Inject] public OnPowerUpExplosionSignal onExplosionPowerUp { get; set; }
 		[Inject] public OnUpdateGameDataSignal onUpdateGameDataSignal { get; set; }
 		[Inject] public OnSaveGameDataSignal onSaveGameDataSignal { get; set; }
-		[Inject] public OnGameOverSignal gameOver1{ get; set; }
-		[Inject] public OnFinalGameOverSignal gameOver2 { get; set; }
+		[Inject] public OnGameOverSignal gameOverSignal{ get; set; }
+		[Inject] public OnFinalGameOverSignal finalGameOverSignal { get; set; }
 
 
 		/// <summary>
@@ -23,8 +23,8 @@ namespace aswangapocalypse
 		{
 			onUpdateGameDataSignal.AddListener ( OnUpdateGameData );
 			onSaveGameDataSignal.AddListener ( OnSaveGameData );
-			gameOver1.AddListener( OnGameOver );
-			gameOver2.AddListener( OnGameOver2 );
+			gameOverSignal.AddListener( OnGameOver );
+			finalGameOverSignal.AddListener( OnFinalGameOver );
 			
 			view.Init();
 
@@ -34,8 +34,8 @@ namespace aswangapocalypse
 		{
 			onUpdateGameDataSignal.RemoveListener ( OnUpdateGameData );
 			onSaveGameDataSignal.RemoveListener ( OnSaveGameData );
-			gameOver1.RemoveListener( OnGameOver );
-			gameOver2.RemoveListener( OnGameOver2 );
+			gameOverSignal.RemoveListener( OnGameOver );
+			finalGameOverSignal.RemoveListener( OnFinalGameOver );
 		}
 		
 
@@ -63,7 +63,7 @@ namespace aswangapocalypse
 			view.KillMe();
 		}
 
-		void OnGameOver2()
+		void OnFinalGameOver()
 		{
 			view.KillMe();
 		}

@@ -9,22 +9,22 @@ namespace aswangapocalypse
         public DestroyWhenGameEndsView view { get; set; }
         
         [Inject]
-        public OnFinalGameOverSignal gameOverSignal { get; set; }
+        public OnFinalGameOverSignal finalGameOverSignal { get; set; }
 
         public override void OnRegister()
         {            
-            gameOverSignal.AddListener(OnGameOver);
+            finalGameOverSignal.AddListener(OnFinalGameOver);
         }
 
         public override void OnRemove()
         {            
-            gameOverSignal.RemoveListener(OnGameOver);
+            finalGameOverSignal.RemoveListener(OnFinalGameOver);
         }
 
         /// <summary>
         /// Receives the final game over signal but does nothing with it.
         /// </summary>
-        private void OnGameOver()
+        private void OnFinalGameOver()
         {
         }
     }

@@ -43,10 +43,10 @@ namespace aswangapocalypse
         public OnPauseSignal pauseSignal { get; set; }
 
 		[Inject]
-		public OnGameOverSignal gameOver1 { get; set; }
+		public OnGameOverSignal gameOverSignal { get; set; }
 
 		[Inject]
-		public OnFinalGameOverSignal gameOver2 {get;set;}
+		public OnFinalGameOverSignal finalGameOverSignal {get;set;}
 
 		[Inject]
 		public OnRessurectSignal ressurect { get; set; }
@@ -68,8 +68,8 @@ namespace aswangapocalypse
             onSpawnHPPowerUpFromAdminToolSignal.AddListener(SpawnHPPowerUpFromAdminTool);
             onSpawnCoinFromAdminToolSignal.AddListener(SpawnCoinFromAdminTool);
             pauseSignal.AddListener(OnPause);
-            gameOver1.AddListener(OnGameOver);
-            gameOver2.AddListener(OnGameOver2);
+            gameOverSignal.AddListener(OnGameOver);
+            finalGameOverSignal.AddListener(OnFinalGameOver);
             ressurect.AddListener(OnContinueGame);
             showContinue.AddListener(OnShowCOntinueMessage);
             view.Init();
@@ -89,8 +89,8 @@ namespace aswangapocalypse
             onSpawnHPPowerUpFromAdminToolSignal.RemoveListener(SpawnHPPowerUpFromAdminTool);
             onSpawnCoinFromAdminToolSignal.RemoveListener(SpawnCoinFromAdminTool);
             pauseSignal.RemoveListener(OnPause);
-            gameOver1.RemoveListener(OnGameOver);
-            gameOver2.RemoveListener(OnGameOver2);
+            gameOverSignal.RemoveListener(OnGameOver);
+            finalGameOverSignal.RemoveListener(OnFinalGameOver);
             ressurect.RemoveListener(OnContinueGame);
             showContinue.RemoveListener(OnShowCOntinueMessage);
         }
@@ -147,7 +147,7 @@ namespace aswangapocalypse
             view.OnPause(true);
 		}
 
-		void OnGameOver2()
+		void OnFinalGameOver()
 		{
             view.HideJoystck();
             view.OnPause(true);
