@@ -141,7 +141,7 @@ namespace aswangapocalypse
 		/// Every game-over and continue-prompt path both hides the joystick and pauses input;
 		/// continuing only unpauses.
 		/// </summary>
-		void OnGameOver(int x)
+		void OnGameOver(int coinCount)
 		{
             view.HideJoystck();
             view.OnPause(true);
