@@ -158,11 +158,11 @@ namespace aswangapocalypse
                     {
                         // Picking the highest unlocked index unlocks the next one; for example, a
                         // factor of 2 picks 0 or 1, and picking 1 raises it to 3.
-                        int prevMonster = UnityEngine.Random.Range(0, instantiateFactor);
+                        int monsterIndex = UnityEngine.Random.Range(0, instantiateFactor);
 
-                        SpawnMonster(prevMonster);
+                        SpawnMonster(monsterIndex);
 
-                        if (prevMonster == instantiateFactor - 1)
+                        if (monsterIndex == instantiateFactor - 1)
                         {
                             instantiateFactor++;
                         }
