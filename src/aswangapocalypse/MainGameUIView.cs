@@ -210,7 +210,7 @@ namespace aswangapocalypse
             while (playerView.GetPlayer() == null)
                 yield return 0;
 
-            int number = 0;
+            int direction = 0;
             while (playerCheck)
             {
                 if (!playerView.GetPlayer().isDead)
@@ -225,15 +225,15 @@ namespace aswangapocalypse
                             // entry 4 guarantees that one exists.
                             while (true)
                             {
-                                number = UnityEngine.Random.Range(0, 4);
-                                if (cactusOnScreen[number] == -1)
+                                direction = UnityEngine.Random.Range(0, 4);
+                                if (cactusOnScreen[direction] == -1)
                                 {
                                     cactusOnScreen[4]++;
-                                    cactusOnScreen[number] = number;
+                                    cactusOnScreen[direction] = direction;
 
                                     GameObject monster = Instantiate(monsterGO[5]);
                                     monster.transform.parent = monsterPlaceHolder;
-                                    switch (number)
+                                    switch (direction)
                                     {
                                         case 0:
                                             monster.GetComponent<MonsterView>().cactusDirection = CACTUS_DIRECTION.LEFT;
