@@ -316,9 +316,7 @@ namespace aswangapocalypse
 
         public void SpawnHpPowerUp()
         {
-            GameObject res = Resources.Load("PowerUpHP") as GameObject;
-
-            GameObject go = Instantiate(res);
+            GameObject go = Instantiate(Resources.Load("PowerUpHP") as GameObject);
             go.transform.parent = monsterPlaceHolder;
             go.transform.localScale = new Vector3(80f, 80f, 1f);
             Vector4 rect = Utilities.GetBoundaryRectInsideScreen(128);
