@@ -6,7 +6,7 @@ namespace aswangapocalypse
 	public class InstantiateCoinCommand : Command
 	{
 
-		[Inject] public Vector3 gameObjectParam { get; set; }
+		[Inject] public Vector3 position { get; set; }
 
 		/// <summary>
 		/// Spawns a coin under PlayerPlaceHolder at the given local position.
@@ -20,7 +20,7 @@ namespace aswangapocalypse
 			if ( inGame != null )
 			{
 				go.transform.parent = inGame.transform;
-				go.transform.localPosition = gameObjectParam + new Vector3(0,0,0);
+				go.transform.localPosition = position + new Vector3(0,0,0);
 				go.transform.localScale = new Vector3(70,70,1);
 			}
 
