@@ -25,10 +25,10 @@ namespace aswangapocalypse
 		/// </summary>
 		public static int countPerRound;
 		public GameObject animatedCoin;
-		public void Init (IPlayer np)
+		public void Init (IPlayer newPlayer)
 		{
 			GetGameData ();
-			player = np;
+			player = newPlayer;
 			// Started by name so OnTriggerEnter2D can stop it by name; StopCoroutine with a string
 			// only stops coroutines started with a string.
 			StartCoroutine ("CoinLifeTime");
