@@ -12,11 +12,11 @@ namespace aswangapocalypse
 
 		public override void Execute()
 		{
-			GameObject enemykilled = GameObject.Instantiate(Resources.Load("EnemyExplosion", typeof(GameObject))) as GameObject;
-			enemykilled.transform.parent =  gameObjectParam.transform.parent.transform;
-			enemykilled.transform.localPosition = gameObjectParam.transform.localPosition;
+			GameObject explosion = GameObject.Instantiate(Resources.Load("EnemyExplosion", typeof(GameObject))) as GameObject;
+			explosion.transform.parent =  gameObjectParam.transform.parent.transform;
+			explosion.transform.localPosition = gameObjectParam.transform.localPosition;
 			// Scaled by 50 to match the large units of the parent space.
-			enemykilled.transform.localScale = Vector3.one * 50;
+			explosion.transform.localScale = Vector3.one * 50;
 
 		}
 	}

@@ -12,10 +12,10 @@ namespace aswangapocalypse
 		/// </summary>
 		public override void Execute()
 		{
-			GameObject enemykilled = GameObject.Instantiate(Resources.Load("EnemyExplosion", typeof(GameObject))) as GameObject;
-			enemykilled.transform.parent =  gameObjectParam.transform.parent.transform;
-			enemykilled.transform.localPosition = gameObjectParam.transform.localPosition;
-			enemykilled.transform.localScale = Vector3.one * 50;
+			GameObject explosion = GameObject.Instantiate(Resources.Load("EnemyExplosion", typeof(GameObject))) as GameObject;
+			explosion.transform.parent =  gameObjectParam.transform.parent.transform;
+			explosion.transform.localPosition = gameObjectParam.transform.localPosition;
+			explosion.transform.localScale = Vector3.one * 50;
 
 		}
 	}
