@@ -32,7 +32,7 @@ namespace aswangapocalypse
 
 		public void DesytroyBullet()
 		{
-			GameObject smoke = (GameObject) GameObject.Instantiate ( Smoke );
+			GameObject smoke = GameObject.Instantiate ( Smoke );
 			// Smoke is parented outside the bullet, so it survives the destroy below.
 			smoke.transform.parent = parent.parent;
 			if ( isspecialParent )

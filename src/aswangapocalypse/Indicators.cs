@@ -77,7 +77,7 @@ namespace aswangapocalypse{
 			
 			// boundary holds xMin, xMax, yMin, yMax in x, y, z, w; assigning a Vector2 also sets z
 			// to 0.
-			myTransform.localPosition = (Vector2)new Vector2(Mathf.Clamp (myTransform.localPosition.x, boundary.x, boundary.y), Mathf.Clamp (myTransform.localPosition.y, boundary.z, boundary.w));
+			myTransform.localPosition = new Vector2(Mathf.Clamp (myTransform.localPosition.x, boundary.x, boundary.y), Mathf.Clamp (myTransform.localPosition.y, boundary.z, boundary.w));
 			
 		}
 		
