@@ -60,8 +60,7 @@ namespace aswangapocalypse
 
                 if (ObscuredPrefs.HasKey("m" + i))
                 {
-                    int num = ObscuredPrefs.GetInt("m" + i);
-                    ObscuredPrefs.SetInt("m" + i, num + MonsterView.enemyKilled[i]);
+                    ObscuredPrefs.SetInt("m" + i, ObscuredPrefs.GetInt("m" + i) + MonsterView.enemyKilled[i]);
                 }
                 else
                 {
