@@ -15,7 +15,7 @@ namespace aswangapocalypse {
 		/// <summary>
 		/// Controls whether the claim button is shown in AchievementItemUI.
 		/// </summary>
-		public bool isDOne;
+		public bool isDone;
 		public int level;
 		public bool isBitCoinAchievement;
 		public bool isHidden;

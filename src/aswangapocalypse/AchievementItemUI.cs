@@ -54,7 +54,7 @@ public class AchievementItemUI : MonoBehaviour {
 	id = newId;
 	 // Achievements that are not done hide the claim button. Done ones hide the count labels
 	 // instead, and those labels come back on claim.
-	 if(!ad.isDOne) {
+	 if(!ad.isDone) {
 		 HideClaimButtonAndStatus();
 	 } else {
 		

@@ -210,7 +210,7 @@ namespace aswangapocalypse
         /// </summary>
         public void UpdateAchievements(AchievementType at, int value, bool setDirect = false, bool setOnlyIfDone = false)
         {
-            if (achievements[(int)at].isDOne)
+            if (achievements[(int)at].isDone)
             {
                 return;
             }
@@ -250,7 +250,7 @@ namespace aswangapocalypse
             if (achievements[x].currentCount >= achievements[x].maxCount)
             {
                 achievements[x].currentCount = achievements[x].maxCount;
-                achievements[x].isDOne = true;
+                achievements[x].isDone = true;
                 if(doneAchievementHandler!=null && !achievements[x].isHidden)
                 {
                     doneAchievementHandler(achievements[x].description, achievements[x].isBitCoinAchievement, achievements[x].price);
@@ -258,7 +258,7 @@ namespace aswangapocalypse
             }
             else
             {
-                achievements[x].isDOne = false;
+                achievements[x].isDone = false;
             }
         }
 
@@ -292,7 +292,7 @@ namespace aswangapocalypse
 
             achievements[x].currentCount = 0;
            
-            achievements[x].isDOne = false;
+            achievements[x].isDone = false;
             SetNameAndDescription(x);
             SaveAchievements();
         }

@@ -78,7 +78,7 @@ namespace aswangapocalypse
                 {
                     continue;
                 }
-                if (achievementManager.GetAchievementDataByIndex(x).isDOne)
+                if (achievementManager.GetAchievementDataByIndex(x).isDone)
                 {
                     GameObject go = (GameObject)Instantiate(achievementGO);
                     go.transform.parent = parentGrid.transform;
@@ -93,7 +93,7 @@ namespace aswangapocalypse
                 {
                     continue;
                 }
-                if (!achievementManager.GetAchievementDataByIndex(x).isDOne)
+                if (!achievementManager.GetAchievementDataByIndex(x).isDone)
                 {
                     GameObject go = (GameObject)Instantiate(achievementGO);
                     go.transform.parent = parentGrid.transform;
