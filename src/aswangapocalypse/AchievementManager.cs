@@ -8,7 +8,7 @@ namespace aswangapocalypse
     {
         /// <summary>
         /// Each name is also the prefs key. Entries are matched by index with maxCount, prices,
-        /// desCriptions, hiddenSets and at, so all six arrays must stay the same length and order.
+        /// descriptions, hiddenSets and at, so all six arrays must stay the same length and order.
         /// </summary>
         private string[] prefsID = new string[]{
             "Coin collector",
@@ -74,7 +74,7 @@ namespace aswangapocalypse
             0,
             20
         };
-        private string[] desCriptions = new string[]{
+        private string[] descriptions = new string[]{
                                                     "collect z coins",
                                                     "defeat z monsters",
                                                     "die z times",
@@ -267,7 +267,7 @@ namespace aswangapocalypse
             // The name gets the level appended, for example "Rush Hour 2".
             achievements[x].name = prefsID[x] + " " + achievements[x].level.ToString();
             // Replaces every letter "z" in the text, not just the placeholder.
-            achievements[x].description = desCriptions[x].Replace("z", achievements[x].maxCount.ToString());
+            achievements[x].description = descriptions[x].Replace("z", achievements[x].maxCount.ToString());
         }
 
         public int GetAchievementCount()
