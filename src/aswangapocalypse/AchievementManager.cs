@@ -8,7 +8,7 @@ namespace aswangapocalypse
     {
         /// <summary>
         /// Each name is also the prefs key. Entries are matched by index with maxCount, prices,
-        /// descriptions, hiddenSets and at, so all six arrays must stay the same length and order.
+        /// descriptions, hiddenSets and iconTypes, so all six arrays must stay the same length and order.
         /// </summary>
         private string[] prefsID = new string[]{
             "Coin collector",
@@ -112,7 +112,7 @@ namespace aswangapocalypse
             true,
             false
         };
-        private AchievementIconType[] at = new AchievementIconType[]{
+        private AchievementIconType[] iconTypes = new AchievementIconType[]{
             AchievementIconType.COIN_ACHIEVEMENT,
             AchievementIconType.MONSTER_ACHIEVEMENT,
             AchievementIconType.POWERUP_ACHIEVEMENT,
@@ -178,7 +178,7 @@ namespace aswangapocalypse
                 }
                 achievements[i].price = prices[i];
                 achievements[i].maxCount = maxCount[i] * achievements[i].level;
-                achievements[i].achivementType = at[i];
+                achievements[i].achivementType = iconTypes[i];
                 achievements[i].url = achievementUrl[(int)achievements[i].achivementType];
                 SetNameAndDescription(i);
                 // isHidden is set first, so an entry already complete on load raises the done
