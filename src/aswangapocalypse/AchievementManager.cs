@@ -216,7 +216,7 @@ namespace aswangapocalypse
             }
             // Index 0 keeps only a higher value, so a run that reports a lower total does not
             // lower the saved one.
-            if ((int)at == 0)
+            if (at == AchievementType.COIN_COLLECTOR)
             {
                 if (achievements[(int)at].currentCount >= value)
                 {
