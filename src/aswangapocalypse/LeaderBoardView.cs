@@ -40,7 +40,7 @@ namespace aswangapocalypse
 		/// Seconds counter read from BitCoinManager.sec each frame and subtracted from the
 		/// remaining time captured at load.
 		/// </summary>
-		private double miliSec;
+		private double secondsSinceServerTime;
 		/// <summary>
 		/// Seconds left in the cycle at the moment the server time was read: nextTwoDaysTime minus
 		/// serverTime.
@@ -417,9 +417,9 @@ namespace aswangapocalypse
 			// deactivated.
 			while(gameObject.activeSelf)
 			{
-				miliSec = BitCoinManager.Instance.sec;
+				secondsSinceServerTime = BitCoinManager.Instance.sec;
 
-				totalRemainingTime = remainingFromGetServerTime - miliSec;
+				totalRemainingTime = remainingFromGetServerTime - secondsSinceServerTime;
 
 				t = TimeSpan.FromSeconds (totalRemainingTime);
 
