@@ -255,7 +255,7 @@ namespace aswangapocalypse
 			float getPotMoney = float.Parse(BitCoinManager.Instance.GetPotMoney(), System.Globalization.CultureInfo.InvariantCulture); 
 
 			// The pot is scaled by 1000 and floored for display, so 0.0125 becomes 12 bits.
-			float getPotTemp = (float)(getPotMoney*1000f);
+			float getPotTemp = getPotMoney*1000f;
 
 			if(!string.IsNullOrEmpty(BitCoinManager.Instance.myRank))
 			{
