@@ -255,7 +255,7 @@ namespace aswangapocalypse
 			float getPotMoney = float.Parse(BitCoinManager.Instance.GetPotMoney(), System.Globalization.CultureInfo.InvariantCulture); 
 
 			// The pot is scaled by 1000 and floored for display, so 0.0125 becomes 12 bits.
-			float getPotTemp = getPotMoney*1000f;
+			float potMoneyInBits = getPotMoney*1000f;
 
 			if(!string.IsNullOrEmpty(BitCoinManager.Instance.myRank))
 			{
@@ -265,7 +265,7 @@ namespace aswangapocalypse
 				playerRank.text = string.Empty;
 			}
 
-			potMoney.text = "Reward: " + Mathf.FloorToInt(getPotTemp) + " bits";
+			potMoney.text = "Reward: " + Mathf.FloorToInt(potMoneyInBits) + " bits";
 
 			if(FBManager.Instance.IsFBLoggedIn() == true && FBManager.Instance.profilePicDL != null)
 			{
