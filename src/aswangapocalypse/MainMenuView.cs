@@ -116,8 +116,7 @@ public class MainMenuView : View {
 
 
 		float currentCoins = float.Parse(currentCoin.text);
-		ObscuredInt a = player.GetCoins();
-		float target = float.Parse(a.ToString());
+		float target = float.Parse(player.GetCoins().ToString());
 
 		float timeParam = 0;
 		float speed = 1.0f;
