@@ -50,9 +50,9 @@ namespace aswangapocalypse
             StartCoroutine(ForceCenterItem());
         }
 
-        public void Init(IAchievementManager na)
+        public void Init(IAchievementManager newAchievementManager)
         {
-            achievementManager = na;
+            achievementManager = newAchievementManager;
         }
 
         void OnDisable()

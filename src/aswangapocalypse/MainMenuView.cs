@@ -147,7 +147,7 @@ public class MainMenuView : View {
 	/// Sets up the menu for a fresh scene. player and gameSettings must be assigned before
 	/// AnimateCoinChange starts, because that coroutine reads player.GetCoins() at once.
 	/// </summary>
-	public void Init(IGameSettings ng, IPlayer newPlayer) {
+	public void Init(IGameSettings newGameSettings, IPlayer newPlayer) {
 
 		StartCoroutine ("StartWithLoading");
 		ShowFreeCoins ();
@@ -163,7 +163,7 @@ public class MainMenuView : View {
 		
 		showLoadingSettings = true;
 		player 		= newPlayer;
-		gameSettings 	= ng;
+		gameSettings 	= newGameSettings;
 
 		// Coins are seeded from the saved inventory before any reward handler below adds to them.
 		// Otherwise the rewards would be added to an empty balance.

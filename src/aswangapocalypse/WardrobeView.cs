@@ -50,8 +50,8 @@ namespace aswangapocalypse {
 		
 		}
 		
-		public void Init(IWardrobeManager nw) {
-			wardrobeManager = nw;
+		public void Init(IWardrobeManager newWardrobeManager) {
+			wardrobeManager = newWardrobeManager;
 			InstantiateItems();
 		}
 		private void InstantiateItems() {
