@@ -19,7 +19,7 @@ namespace aswangapocalypse {
 		public UILabel wardrobeEffect;
 		public Signal<int> onEquipItem = new Signal<int>();
 		public Signal<int> onTryItem = new Signal<int>();
-    	public delegate void OnWardrobeEvent(int price, string wardrobeView, string url);
+    	public delegate void OnWardrobeEvent(int price, string wardrobeName, string url);
 		public event OnWardrobeEvent onSuccessBuy;
 		public event OnWardrobeEvent onFailedBuy;
 		
