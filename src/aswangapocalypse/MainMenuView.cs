@@ -1190,8 +1190,8 @@ public class MainMenuView : View {
 	public void ClickSaveEntryData() {
 		bool containsProfanity = false;
 		if (!string.IsNullOrEmpty (username.value)) {
-			TextAsset bindData = Resources.Load("profanity/profanityfilters") as TextAsset;
-			string data = bindData.text;
+			TextAsset profanityFilters = Resources.Load("profanity/profanityfilters") as TextAsset;
+			string data = profanityFilters.text;
 			string chkname = ReplaceChars(username.value);
 			chkname = chkname.ToLower();
 			
