@@ -71,7 +71,7 @@ namespace aswangapocalypse
             count ++;
             myTransform = transform;
 
-            myShip = (Ship) myTransform.GetComponent<Ship>();
+            myShip = myTransform.GetComponent<Ship>();
             animator = GetComponentInChildren<Animator>();
             myShip.Init(myTransform);
 
@@ -107,7 +107,7 @@ namespace aswangapocalypse
 
         private void InstantiateArrowIndicator()
         {
-            GameObject inst = Object.Instantiate(arrowIndicator) as GameObject;
+            GameObject inst = Object.Instantiate(arrowIndicator);
             // Needs an object named "UIIndicators(Clone)" with at least one child to exist in the
             // scene before any monster wakes.
             inst.transform.parent = UnityEngine.GameObject.Find("UIIndicators(Clone)").transform.GetChild(0).transform;
@@ -265,7 +265,7 @@ namespace aswangapocalypse
         }
         public void InstantiateScore()
         {
-            GameObject inst = UnityEngine.Object.Instantiate(score) as GameObject;
+            GameObject inst = UnityEngine.Object.Instantiate(score);
             inst.transform.parent = this.transform.parent;
             inst.transform.position = transform.position;
             // The score popup is scaled by 50, the same factor used for the power-up smoke.

@@ -32,7 +32,7 @@ namespace aswangapocalypse {
 		void InstantiateEffect()
 		{
 			// instantiate effect
-			var go = GameObject.Instantiate (getEffect) as GameObject;
+			var go = GameObject.Instantiate (getEffect);
 			go.transform.parent = transform.parent;
 			go.transform.localPosition = transform.localPosition;
 			go.transform.localScale = Vector3.one * 60;

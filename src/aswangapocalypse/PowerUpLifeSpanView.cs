@@ -35,7 +35,7 @@ namespace aswangapocalypse
 
         public void DesytroyBullet()
         {
-            GameObject g = Object.Instantiate(Smoke) as GameObject;
+            GameObject g = Object.Instantiate(Smoke);
             // Expects the view to have a parent and a grandparent: the smoke is placed at the
             // parent and then the parent is destroyed.
             g.transform.parent = gameObject.transform.parent.transform.parent;

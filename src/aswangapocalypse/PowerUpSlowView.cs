@@ -24,7 +24,7 @@ namespace aswangapocalypse
 		public Signal onEndSlowPowerUp = new Signal();
 
 		private void InstantiateEffect() {
-			var effect = Instantiate(getEffect) as GameObject;
+			var effect = Instantiate(getEffect);
 			effect.transform.parent = this.transform.parent;
 			effect.transform.localPosition = this.transform.localPosition;
 			effect.transform.localScale = Vector3.one * 60f;

@@ -112,7 +112,7 @@ namespace aswangapocalypse
 
 		public void ShootBullet()
 		{
-			GameObject bullet = Instantiate(bulletGO) as GameObject;
+			GameObject bullet = Instantiate(bulletGO);
 			bullet.transform.parent = myTransform.parent;
 			bullet.transform.position = missileSpawnPoint.transform.position;
 			bullet.transform.localScale = new Vector3(40, 40, 1);
@@ -121,7 +121,7 @@ namespace aswangapocalypse
 		}
 
 		public void ShootSpread(){
-			GameObject bullet = Instantiate(bulletSpreadGO) as GameObject;
+			GameObject bullet = Instantiate(bulletSpreadGO);
 			bullet.transform.parent = myTransform.parent;
 			bullet.transform.position = missileSpawnPoint.transform.position;
 			bullet.transform.localScale = new Vector3(40,40,1);
@@ -129,7 +129,7 @@ namespace aswangapocalypse
 		}
 
 		public void ShootRichardShot(){
-			GameObject bullet = Instantiate(richardShotGO) as GameObject;
+			GameObject bullet = Instantiate(richardShotGO);
 			bullet.transform.parent = myTransform.parent;
 			bullet.transform.position = missileSpawnPoint.transform.position;
 			bullet.transform.localScale = new Vector3(30,30,1);
@@ -147,7 +147,7 @@ namespace aswangapocalypse
 		}
 
 		public void InitializeLaser(){
-			GameObject laser = Instantiate(bulletLaserGO) as GameObject;
+			GameObject laser = Instantiate(bulletLaserGO);
 			laser.transform.parent = myTransform.parent;
 			laser.transform.position = missileSpawnPoint.transform.position;
 			laser.transform.localScale = new Vector3(1, 1, 1);

@@ -80,7 +80,7 @@ namespace aswangapocalypse
                 position = leftOfSpread.transform.localPosition;
 
                 position.x = position.x - speed * Time.deltaTime * 60 * 1;
-                leftOfSpread.transform.localPosition = Vector2.MoveTowards(leftOfSpread.transform.localPosition, (Vector2) position , speed * Time.deltaTime * Utilities.speedFactor );
+                leftOfSpread.transform.localPosition = Vector2.MoveTowards(leftOfSpread.transform.localPosition, position , speed * Time.deltaTime * Utilities.speedFactor );
             }
 
             if (rightOfSpread != null)
@@ -88,7 +88,7 @@ namespace aswangapocalypse
                 position = rightOfSpread.transform.localPosition;
 
                 position.x = position.x + speed * Time.deltaTime * 60 * 1;
-                rightOfSpread.transform.localPosition = Vector2.MoveTowards(rightOfSpread.transform.localPosition, (Vector2)position, speed * Time.deltaTime * Utilities.speedFactor);
+                rightOfSpread.transform.localPosition = Vector2.MoveTowards(rightOfSpread.transform.localPosition, position, speed * Time.deltaTime * Utilities.speedFactor);
             }
 
             myTransform.position = Vector2.MoveTowards(myTransform.position, targetPos, speed * Time.deltaTime * Utilities.speedFactor);
