@@ -95,24 +95,21 @@ namespace aswangapocalypse
                 {
                     // The coin is shifted by cactus facing: 10 right for RIGHT, 70 left for LEFT,
                     // 30 down for UP, and no shift for any other monster.
-                    Vector3 position = this.gameObject.transform.localPosition +
-                        new Vector3(10, 0, 0);
-                    instantiateCoinSignal.Dispatch(position);
+                    instantiateCoinSignal.Dispatch(this.gameObject.transform.localPosition +
+                        new Vector3(10, 0, 0));
 
                 }
                 else if (view.monsterType == MONSTER_TYPE.CACTUS &&
                 view.cactusDirection == CACTUS_DIRECTION.LEFT)
                 {
-                    Vector3 position = this.gameObject.transform.localPosition -
-                        new Vector3(70, 0, 0);
-                    instantiateCoinSignal.Dispatch(position);
+                    instantiateCoinSignal.Dispatch(this.gameObject.transform.localPosition -
+                        new Vector3(70, 0, 0));
                 }
                 else if (view.monsterType == MONSTER_TYPE.CACTUS &&
                 view.cactusDirection == CACTUS_DIRECTION.UP)
                 {
-                    Vector3 position = this.gameObject.transform.localPosition -
-                        new Vector3(0, 30, 0);
-                    instantiateCoinSignal.Dispatch(position);
+                    instantiateCoinSignal.Dispatch(this.gameObject.transform.localPosition -
+                        new Vector3(0, 30, 0));
                 }
                 else
                 {

@@ -269,8 +269,7 @@ namespace aswangapocalypse {
 						player.life--;
 						// Bar fraction lost per hit; with MAX_LIFE 5 each hit removes 0.2 of the
 						// bar.
-						float bar = (1f/Player.MAX_LIFE);						
-						onHitPlayer.Dispatch (bar);
+						onHitPlayer.Dispatch (1f/Player.MAX_LIFE);
 						metricsManager.RegisterActionByUser(GAME_EVENTS.BULLET_TYPE, col.GetComponent<BulletView>().bulletType.ToString());
 					}
 					if (col.GetComponent<BulletView> ().isLaser == false) {
@@ -299,9 +298,7 @@ namespace aswangapocalypse {
 				} else {
 					if (player.isGodMode == 0) {						
 						player.life--;
-						float bar = (1f/Player.MAX_LIFE);
-
-						onHitPlayer.Dispatch (bar);
+						onHitPlayer.Dispatch (1f/Player.MAX_LIFE);
 						metricsManager.RegisterActionByUser(GAME_EVENTS.BULLET_TYPE, "laser");
 					}
 
@@ -325,8 +322,7 @@ namespace aswangapocalypse {
 				} else {
 					if (player.isGodMode == 0) {						
 						player.life--;
-						float bar = (1f/Player.MAX_LIFE);
-						onHitPlayer.Dispatch (bar);
+						onHitPlayer.Dispatch (1f/Player.MAX_LIFE);
 						metricsManager.RegisterActionByUser(GAME_EVENTS.BULLET_TYPE, "balls");
 						// In the vulnerable path a ball is destroyed only when it actually cost
 						// health.

@@ -203,11 +203,9 @@ namespace aswangapocalypse
 
 			}
 	
-			float time = vulnerabilityLength;
-
 			// If the object is destroyed during this wait, the coroutine stops, so onEndHit never
 			// fires.
-			yield return new WaitForSeconds(time);
+			yield return new WaitForSeconds(vulnerabilityLength);
 
 			if(isVulnerableWhenHit){
 				if(offCollider){
