@@ -62,7 +62,7 @@ namespace aswangapocalypse
 
             finalGameOverSignal.AddListener(OnFinalGameOver);
 
-            gameOverSignal.AddListener(OnFinalGameOver2);
+            gameOverSignal.AddListener(OnGameOver);
         }
 
         public override void OnRemove()
@@ -74,7 +74,7 @@ namespace aswangapocalypse
             
             onExplosionPowerUp.RemoveListener(KillMeExplosionPowerUp);
             finalGameOverSignal.RemoveListener(OnFinalGameOver);
-            gameOverSignal.RemoveListener(OnFinalGameOver2);
+            gameOverSignal.RemoveListener(OnGameOver);
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace aswangapocalypse
             view.DestroyTrigger(true);
         }
 
-        private void OnFinalGameOver2(int x)
+        private void OnGameOver(int coinCount)
         {
             view.DestroyTrigger(true);
         }
