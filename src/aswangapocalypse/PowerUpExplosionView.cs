@@ -32,10 +32,10 @@ namespace aswangapocalypse {
 		void InstantiateEffect()
 		{
 			// instantiate effect
-			var go = GameObject.Instantiate (getEffect);
-			go.transform.parent = transform.parent;
-			go.transform.localPosition = transform.localPosition;
-			go.transform.localScale = Vector3.one * 60;
+			var effect = GameObject.Instantiate (getEffect);
+			effect.transform.parent = transform.parent;
+			effect.transform.localPosition = transform.localPosition;
+			effect.transform.localScale = Vector3.one * 60;
 		}
 
 		void Start ()

@@ -35,12 +35,12 @@ namespace aswangapocalypse
 
         public void DesytroyBullet()
         {
-            GameObject g = Object.Instantiate(Smoke);
+            GameObject smoke = Object.Instantiate(Smoke);
             // Expects the view to have a parent and a grandparent: the smoke is placed at the
             // parent and then the parent is destroyed.
-            g.transform.parent = gameObject.transform.parent.transform.parent;
-            g.transform.localPosition = gameObject.transform.parent.transform.localPosition;
-            g.transform.localScale = Vector3.one * 50;
+            smoke.transform.parent = gameObject.transform.parent.transform.parent;
+            smoke.transform.localPosition = gameObject.transform.parent.transform.localPosition;
+            smoke.transform.localScale = Vector3.one * 50;
             Destroy(gameObject.transform.parent.gameObject);
         }
 
