@@ -112,9 +112,9 @@ public class RunStateFacingPlayer : IAIState
                 yield return new WaitForSeconds(Random.Range(10, 20));
 			if (m.aiState != this) yield break;
 		
-			var move = Random.Range(0, 2);
+			var whoseTurn = Random.Range(0, 2);
 
-			switch(move) {
+			switch(whoseTurn) {
 				case 0:
 						m.ChangeAIState(new ShootState());
 					break;
