@@ -49,16 +49,16 @@ namespace aswangapocalypse {
 		IGameSettings gameSettings;
 		IWardrobeManager wardrobeManager;
 
-		public void Init (IPlayer newPlayer, IGameSettings gs, IWardrobeManager wm)
+		public void Init (IPlayer newPlayer, IGameSettings newGameSettings, IWardrobeManager newWardrobeManager)
 		{
 			
-			gameSettings = gs;
+			gameSettings = newGameSettings;
 
 			// player must be assigned before GetPlayer() and before ProcessWardrobePowerUps, which
 			// writes player.life.
 			player = newPlayer;
 			GetPlayer().isDead = false;
-			wardrobeManager = wm;
+			wardrobeManager = newWardrobeManager;
 			player.InitValues ();
 
 			// Runs before MAX_LIFE is copied from player.life below, so an extra-hp item gives a

@@ -236,13 +236,13 @@ namespace aswangapocalypse
 		/// Call this before any gameplay. It resets the static super cost and powerUpUse,
 		/// subscribes to achievement and ad events, and reads inventory coins.
 		/// </summary>
-		internal void Init(IPlayer newPlayer, IGameSettings gameSettings, IWardrobeManager wm)
+		internal void Init(IPlayer newPlayer, IGameSettings gameSettings, IWardrobeManager newWardrobeManager)
 		{
 			Player.superCoinValue 		= 0;
 			powerCost.text 				= "COST : " + Player.superCoinValue.ToString();
 			this.gameSettings 			= gameSettings;
 			player 						= newPlayer;
-			wardrobeManager 			= wm;
+			wardrobeManager 			= newWardrobeManager;
 			playerCheck 				= true;
 			playerHP.value 				= 1;
 			gameOverPage.SetActive(false);
