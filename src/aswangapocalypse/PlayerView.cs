@@ -101,9 +101,9 @@ namespace aswangapocalypse {
 				return;
 			}
 
-			var i = wardrobeManager.GetPowerUpId(ObscuredPrefs.GetInt ("currentEquipped"));
+			var powerUpId = wardrobeManager.GetPowerUpId(ObscuredPrefs.GetInt ("currentEquipped"));
 
-			switch (i) {
+			switch (powerUpId) {
 			default:
 				break;
 			case 0://1 coin
@@ -441,14 +441,14 @@ namespace aswangapocalypse {
 			AdminToolView.SaveData (19, myShip.rotateSpeed);
 			AdminToolView.SaveData (20, player.isGodMode);
 
-			int use = 0;
+			int isUsingGyro = 0;
 
 			if (gameSettings.isGyroOn == 1) {
-				use = 1;
+				isUsingGyro = 1;
 			} else {
-				use = 0;
+				isUsingGyro = 0;
 			}
-			AdminToolView.SaveData (18, use);
+			AdminToolView.SaveData (18, isUsingGyro);
 
 		}
 
@@ -459,9 +459,9 @@ namespace aswangapocalypse {
 			myShip.rotateSpeed = AdminToolView.GetData (19);
 			player.isGodMode = (int)AdminToolView.GetData (20);
 
-			int use = (int)AdminToolView.GetData (18);
+			int isUsingGyro = (int)AdminToolView.GetData (18);
 
-			if (use > 0) {
+			if (isUsingGyro > 0) {
 				gameSettings.isGyroOn = 1;
 				gameSettings.isJoystickOn = 0;
 			} else {
