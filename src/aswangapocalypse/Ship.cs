@@ -16,7 +16,7 @@ namespace aswangapocalypse
 		public float rotateDrag = 10f;
 		public float vulnerabilityLength;
 		public float subBlink;
-		private BoxCollider2D bc;
+		private BoxCollider2D boxCollider;
 		public Color colorHitEffect;
 
 		public GameObject bulletGO;
@@ -29,7 +29,7 @@ namespace aswangapocalypse
 		public GameObject missileSpawnPoint;
 		public Sprite[] movementSprite;
 
-		private LaserBulletView ls;
+		private LaserBulletView laserBullet;
 
 		public void Init(Transform t)
 		{
@@ -42,7 +42,7 @@ namespace aswangapocalypse
 			bounds[1] = ((Screen.width + Utilities.panFactorX) / 2) * -1;
 			bounds[2] = ((Screen.height + Utilities.panFactorY) / 2);
 			bounds[3] = ((Screen.height + Utilities.panFactorY) / 2) * -1;
-			bc = GetComponent<BoxCollider2D>();
+			boxCollider = GetComponent<BoxCollider2D>();
 		}
 
 		public void MoveUp()
@@ -141,9 +141,9 @@ namespace aswangapocalypse
 		/// unless it is destroyed here.
 		/// </summary>
 		void OnDestroy(){
-			if(ls != null)
-				if(ls.gameObject.activeSelf)
-					Destroy(ls.gameObject);
+			if(laserBullet != null)
+				if(laserBullet.gameObject.activeSelf)
+					Destroy(laserBullet.gameObject);
 		}
 
 		public void InitializeLaser(){
@@ -151,16 +151,16 @@ namespace aswangapocalypse
 			laser.transform.parent = myTransform.parent;
 			laser.transform.position = missileSpawnPoint.transform.position;
 			laser.transform.localScale = new Vector3(1, 1, 1);
-			ls = laser.GetComponent<LaserBulletView>();
-			ls.monsterParent = this.GetComponent<MonsterView>();
+			laserBullet = laser.GetComponent<LaserBulletView>();
+			laserBullet.monsterParent = this.GetComponent<MonsterView>();
 		}
 
 		/// <summary>
-		/// Only call this after InitializeLaser has set ls.
+		/// Only call this after InitializeLaser has set laserBullet.
 		/// </summary>
 		public void ShootLaser()
 		{
-			ls.TriggerLaserAttack();
+			laserBullet.TriggerLaserAttack();
 		}
 
 		public void FaceTarget(Transform player)
@@ -197,7 +197,7 @@ namespace aswangapocalypse
 			// turned back on.
 			if(isVulnerableWhenHit){
 				if(offCollider){
-					bc.enabled = false;
+					boxCollider.enabled = false;
 					GetComponent<CircleCollider2D>().enabled = false;
 				}
 
@@ -209,7 +209,7 @@ namespace aswangapocalypse
 
 			if(isVulnerableWhenHit){
 				if(offCollider){
-					bc.enabled = true;
+					boxCollider.enabled = true;
 					GetComponent<CircleCollider2D>().enabled = true;
 				}
 			}
