@@ -89,12 +89,12 @@ namespace aswangapocalypse
 			animator.SetBool ("isHit", false);
 		}
 
-		IEnumerator CoroutineSetMat (int set)
+		IEnumerator CoroutineSetMat (int id)
 		{
 			int x = 0;
 			while (x < 4) {
 				++x;
-				SetMat (set);
+				SetMat (id);
 				yield return 0;
 			}
 		}
