@@ -188,14 +188,14 @@ namespace aswangapocalypse
 				0.0f, string.Empty);
 		}
 
-		private void HitPlayer(float x)
+		private void HitPlayer(float barFraction)
 		{
-			view.HitPlayer(x);
+			view.HitPlayer(barFraction);
 		}
 
-		private void HitMOnster(int x)
+		private void HitMOnster(int points)
 		{
-			view.ViewLerpScore(x);
+			view.ViewLerpScore(points);
 
 			// Reads the score back from the view right after the lerp starts, so the achievement
 			// gets whatever value the view holds at that moment.

@@ -520,19 +520,19 @@ namespace aswangapocalypse
 			base.OnDestroy();
 		}
 
-		public void HitPlayer(float x)
+		public void HitPlayer(float barFraction)
 		{
-			playerHP.value -= x;
+			playerHP.value -= barFraction;
 		}
 
 		/// <summary>
 		/// No score is added after death. The counter animation restarts from the number already
 		/// shown.
 		/// </summary>
-		public void ViewLerpScore(int x)
+		public void ViewLerpScore(int points)
 		{
 			if(player.isDead)return;
-			scoreval 	+= x;
+			scoreval 	+= points;
 			StopCoroutine("LerpScore");
 			StartCoroutine("LerpScore");
 			onGainScore.Dispatch(scoreval);
