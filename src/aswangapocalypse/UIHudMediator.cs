@@ -94,7 +94,7 @@ namespace aswangapocalypse
 		public override void OnRegister()
 		{
 			playerHit.AddListener(HitPlayer);
-			monsterHit.AddListener(HitMOnster);
+			monsterHit.AddListener(HitMonster);
 			gameOverSignal.AddListener(OnGameOver);
 			onHpPowerUp.AddListener(OnHPPowerUp);
 			onGetCoin.AddListener(OnGetCoinUpdate);
@@ -128,7 +128,7 @@ namespace aswangapocalypse
 		/// </summary>
 		public override void OnRemove()
 		{
-			monsterHit.RemoveListener(HitMOnster);
+			monsterHit.RemoveListener(HitMonster);
 			playerHit.RemoveListener(HitPlayer);
 			gameOverSignal.RemoveListener(OnGameOver);
 			onHpPowerUp.RemoveListener(OnHPPowerUp);
@@ -193,7 +193,7 @@ namespace aswangapocalypse
 			view.HitPlayer(barFraction);
 		}
 
-		private void HitMOnster(int points)
+		private void HitMonster(int points)
 		{
 			view.ViewLerpScore(points);
 
