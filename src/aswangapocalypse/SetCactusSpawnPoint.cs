@@ -15,7 +15,7 @@ public class SetCactusSpawnPoint : IAIState
     Ship myShip;
     int move;    
 
-    bool comPuteOnce;
+    bool computeOnce;
     Vector3 targetPos; 
     
 

@@ -15,7 +15,7 @@ public class SetPositionState : IAIState
     Ship myShip;
     int move;    
 
-    bool comPuteOnce;
+    bool computeOnce;
     Vector3 targetPos; 
     bool whileNotReady = true;
 
@@ -45,9 +45,9 @@ public class SetPositionState : IAIState
     public void ExecuteAI()
     {
         // The target is picked once on the first frame; the 1 in z keeps the depth fixed.
-        if(!comPuteOnce) {
+        if(!computeOnce) {
             ComputeTargetPos();
-            comPuteOnce = true;
+            computeOnce = true;
         }
         if (whileNotReady) return;
         

@@ -15,7 +15,7 @@ public class SetPositionStateFacingPlayer : IAIState
     Ship myShip;
     int move;    
 
-    bool comPuteOnce;
+    bool computeOnce;
     Vector3 targetPos; 
     
 
@@ -49,9 +49,9 @@ public class SetPositionStateFacingPlayer : IAIState
 
     public void ExecuteAI()
     {
-        if(!comPuteOnce) {
+        if(!computeOnce) {
             ComputeTargetPos();
-            comPuteOnce = true;
+            computeOnce = true;
         }
         if (whileNotReady) return;
 
