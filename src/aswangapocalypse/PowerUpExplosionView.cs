@@ -85,14 +85,14 @@ namespace aswangapocalypse {
 		{
 			var sp = CircleCollider.GetComponentInChildren<SpriteRenderer> ();
 
-			var c = Color.white;
+			var color = Color.white;
 			float time = 0;
 			
 			// Alpha drops about 1 per second, so the blast lasts roughly one second; the loop ends
 			// once alpha is below 0.
-			while (c.a >= 0) {
-				c.a -= Time.deltaTime;
-				sp.color = c;
+			while (color.a >= 0) {
+				color.a -= Time.deltaTime;
+				sp.color = color;
 				time += Time.deltaTime;
 
 				yield return 0;
