@@ -9,7 +9,7 @@ namespace aswangapocalypse
 
         Transform player;
         Transform parent;
-        MonsterView m;
+        MonsterView monster;
         int move;
         bool whileNotReady = true;
 
@@ -37,8 +37,8 @@ namespace aswangapocalypse
 			parent = p;
 
 
-			m= p.GetComponent<MonsterView> ();
-			m.enumState=AISTATE.SHOOT;
+			monster= p.GetComponent<MonsterView> ();
+			monster.enumState=AISTATE.SHOOT;
 			
 			player = target;
 		
@@ -56,7 +56,7 @@ namespace aswangapocalypse
 
         public void ExecuteAI()
         {
-			// OnEnterAI sets player, parent and m; until then ExecuteAI returns early rather than
+			// OnEnterAI sets player, parent and monster; until then ExecuteAI returns early rather than
 			// dereference them.
 			if (whileNotReady)
 			{
@@ -65,14 +65,14 @@ namespace aswangapocalypse
             // Farther than 300 units keep closing in; within that, hand over to ShootState.
             if (Vector3.Distance(player.localPosition, parent.localPosition) > 300)
             {
-				m.GetShipComponent().FaceTarget(player);
+				monster.GetShipComponent().FaceTarget(player);
 
-				m.GetShipComponent().ChaseTarget(player);
+				monster.GetShipComponent().ChaseTarget(player);
             }
 
             else
             {
-				m.ChangeAIState(new ShootState());
+				monster.ChangeAIState(new ShootState());
 
             }
 
@@ -86,16 +86,16 @@ namespace aswangapocalypse
 				// The integer overload excludes the maximum, so waits are 10 to 19 whole seconds.
 				yield return new WaitForSeconds(Random.Range(10,20));
 				// A state that has been replaced meanwhile stops here.
-				if (m.aiState != this) yield break;
+				if (monster.aiState != this) yield break;
                 // Yields 0 or 1, an even split between shooting and backing off.
                 int x = Random.Range(0, 2);
                 switch (x)
                 {
                     case 0:
-                        m.ChangeAIState(new ShootState());
+                        monster.ChangeAIState(new ShootState());
                         break;
                     case 1:
-						m.ChangeAIState(new RunStateFacingPlayer());
+						monster.ChangeAIState(new RunStateFacingPlayer());
                     Debug.Log("A");
                         break;
                 }

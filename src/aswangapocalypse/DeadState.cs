@@ -10,7 +10,7 @@ namespace aswangapocalypse
 
         Transform player;
         Transform parent;
-        MonsterView m;
+        MonsterView monster;
 
         public DeadState()
         {

@@ -7,7 +7,7 @@ namespace aswangapocalypse
 	{
 		private Transform player;
 		private Transform parent;
-		private MonsterView m;
+		private MonsterView monster;
 
 		private int move;
 
@@ -31,8 +31,8 @@ namespace aswangapocalypse
 		{
 			Debug.Log ("ENTER PATROL STATE: " + p.name);
 			parent = p;
-			m = p.GetComponent<MonsterView> ();
-			m.enumState = AISTATE.PATROL;
+			monster = p.GetComponent<MonsterView> ();
+			monster.enumState = AISTATE.PATROL;
 			player = target;
 			
 			parent.GetComponent<MonoBehaviour>().StartCoroutine(RethinkAI());
@@ -60,35 +60,35 @@ namespace aswangapocalypse
 			// Within 300 units the patrol gives way to a chase at once, before any movement is
 			// applied.
 			if (Vector3.Distance (player.localPosition, parent.localPosition) < 300) {
-				m.ChangeAIState (new ChaseState ());
+				monster.ChangeAIState (new ChaseState ());
 			} else {
 
 				// When IsBoundPlayer is true this overrides the random pick for this frame, so the
 				// enemy stops in place.
-				if(m.GetShipComponent().IsBoundPlayer()){
+				if(monster.GetShipComponent().IsBoundPlayer()){
 					move = 4;
 				}
 
 				switch(move){
 				
 				case 0:
-					m.GetShipComponent().MoveLeft();
+					monster.GetShipComponent().MoveLeft();
 					break;
 					
 				case 1:
-					m.GetShipComponent().MoveRight();
+					monster.GetShipComponent().MoveRight();
 					break;
 					
 				case 2:
-					m.GetShipComponent().MoveUp();
+					monster.GetShipComponent().MoveUp();
 					break;
 					
 				case 3:
-					m.GetShipComponent().MoveDown();
+					monster.GetShipComponent().MoveDown();
 					break;
 					
 				case 4:
-					m.GetShipComponent().StopAtLocation();
+					monster.GetShipComponent().StopAtLocation();
 					break;
 				}
 			}
@@ -97,7 +97,7 @@ namespace aswangapocalypse
 		
 		private IEnumerator RethinkAI()
 		{
-			while(parent.gameObject.activeSelf && m.aiState == this)
+			while(parent.gameObject.activeSelf && monster.aiState == this)
 			{
 				// Range(0,5) is exclusive at the top, so picks are 0 to 4, one per movement case.
 				move = UnityEngine.Random.Range(0,5);
@@ -113,16 +113,16 @@ namespace aswangapocalypse
 				yield return new WaitForSeconds(UnityEngine.Random.Range(10, 20) );
 				// Each pass hands over to shoot or run; the loop stops once the parent is inactive
 				// or this state has been replaced.
-				if (m.aiState != this) yield break;
+				if (monster.aiState != this) yield break;
 				int whoseTurn = UnityEngine.Random.Range(0,2);
 				switch(whoseTurn)
 				{
 				case 0:
-					m.ChangeAIState(new ShootState());
+					monster.ChangeAIState(new ShootState());
 					break;
 					
 				case 1:
-					m.ChangeAIState(new RunStateFacingPlayer());
+					monster.ChangeAIState(new RunStateFacingPlayer());
 					break;
 				}
 			}

@@ -7,7 +7,7 @@ namespace aswangapocalypse{
 	{
 		private Transform player;
 		private Transform parent;
-		private MonsterView m;
+		private MonsterView monster;
 
 		private int move;
 		
@@ -33,8 +33,8 @@ namespace aswangapocalypse{
 		{
 			Debug.Log ("ENTER PATROL STATE: " + p.name);
 			parent = p;
-			m = p.GetComponent<MonsterView> ();
-			m.enumState = AISTATE.PATROL;
+			monster = p.GetComponent<MonsterView> ();
+			monster.enumState = AISTATE.PATROL;
 			player = target;
 			
 			parent.GetComponent<MonoBehaviour>().StartCoroutine(RethinkAI());
@@ -60,45 +60,45 @@ namespace aswangapocalypse{
 			
 			// Same patrol rules as PatrolState, but each frame the enemy also turns its up axis
 			// toward the player.
-			qrot = Quaternion.FromToRotation(m.transform.up, 
-			                                 player.transform.position - m.transform.position) *
-				m.transform.rotation;
+			qrot = Quaternion.FromToRotation(monster.transform.up, 
+			                                 player.transform.position - monster.transform.position) *
+				monster.transform.rotation;
 			// Only the rotation's x and y are copied back, leaving z and w from the turn, and the
 			// result is not renormalised.
-			qrot.x = m.transform.rotation.x;
-			qrot.y = m.transform.rotation.y;
-			m.transform.rotation = qrot;
+			qrot.x = monster.transform.rotation.x;
+			qrot.y = monster.transform.rotation.y;
+			monster.transform.rotation = qrot;
 
 			// The turn happens before the distance check, so even the frame that switches to a
 			// chase faces the player.
 			if (Vector3.Distance (player.localPosition, parent.localPosition) < 300) {
-				m.ChangeAIState (new ChaseState ());
+				monster.ChangeAIState (new ChaseState ());
 			} else {
 			
-				if(m.GetShipComponent().IsBoundPlayer()){
+				if(monster.GetShipComponent().IsBoundPlayer()){
 					move = 4;
 				}
 				
 				switch(move){
 				
 				case 0:
-					m.GetShipComponent().MoveLeft();
+					monster.GetShipComponent().MoveLeft();
 					break;
 					
 				case 1:
-					m.GetShipComponent().MoveRight();
+					monster.GetShipComponent().MoveRight();
 					break;
 					
 				case 2:
-					m.GetShipComponent().MoveUp();
+					monster.GetShipComponent().MoveUp();
 					break;
 					
 				case 3:
-					m.GetShipComponent().MoveDown();
+					monster.GetShipComponent().MoveDown();
 					break;
 					
 				case 4:
-					m.GetShipComponent().StopAtLocation();
+					monster.GetShipComponent().StopAtLocation();
 					break;
 				}
 			}
@@ -107,7 +107,7 @@ namespace aswangapocalypse{
 		
 		private IEnumerator RethinkAI()
 		{
-			while(parent.gameObject.activeSelf && m.aiState == this)
+			while(parent.gameObject.activeSelf && monster.aiState == this)
 			{
 				// Picks 0 to 4, matching the five movement cases below.
 				move = UnityEngine.Random.Range(0,5);
@@ -122,16 +122,16 @@ namespace aswangapocalypse{
 				// Integer overload: the wait is 10 to 19 whole seconds.
 				yield return new WaitForSeconds(UnityEngine.Random.Range(10, 20) );
 				// A state that has been replaced meanwhile stops here.
-				if (m.aiState != this) yield break;
+				if (monster.aiState != this) yield break;
 				int whoseTurn = UnityEngine.Random.Range(0,2);
 				switch(whoseTurn)
 				{
 				case 0:
-					m.ChangeAIState(new ShootState());
+					monster.ChangeAIState(new ShootState());
 					break;
 					
 				case 1:
-					m.ChangeAIState(new RunStateFacingPlayer());
+					monster.ChangeAIState(new RunStateFacingPlayer());
 					break;
 				}
 			}

@@ -6,7 +6,7 @@ namespace aswangapocalypse{
 	public class RunState:IAIState
 	{
 		private Transform parent;
-		private MonsterView m;
+		private MonsterView monster;
 		
 		private int move;
 		
@@ -21,8 +21,8 @@ namespace aswangapocalypse{
 		{
 			Debug.Log ("ENTER RUN STATE: " + p.name);
 			parent = p;
-			m = p.GetComponent<MonsterView> ();
-			m.enumState = AISTATE.RUN;
+			monster = p.GetComponent<MonsterView> ();
+			monster.enumState = AISTATE.RUN;
 			
 			parent.GetComponent<MonoBehaviour>().StartCoroutine(RethinkAI());
 			parent.GetComponent<MonoBehaviour>().StartCoroutine(RethinkMovement());
@@ -42,7 +42,7 @@ namespace aswangapocalypse{
 			
 			// Only when IsBoundPlayer is true can moves 5 to 7 come up, and they switch state
 			// right away.
-			if(m.GetShipComponent().IsBoundPlayer()){
+			if(monster.GetShipComponent().IsBoundPlayer()){
 				// Range(0,8) gives 0 to 7, covering the four moves, the stop and the three state
 				// changes.
 				move = UnityEngine.Random.Range(0,8);
@@ -51,42 +51,42 @@ namespace aswangapocalypse{
 			switch(move){
 				
 			case 0:
-				m.GetShipComponent().MoveLeft();
+				monster.GetShipComponent().MoveLeft();
 			break;
 				
 			case 1:
-				m.GetShipComponent().MoveRight();
+				monster.GetShipComponent().MoveRight();
 			break;
 				
 			case 2:
-				m.GetShipComponent().MoveUp();
+				monster.GetShipComponent().MoveUp();
 			break;
 				
 			case 3:
-				m.GetShipComponent().MoveDown();
+				monster.GetShipComponent().MoveDown();
 			break;
 				
 			case 4:
-				m.GetShipComponent().StopAtLocation();
+				monster.GetShipComponent().StopAtLocation();
 			break;
 			
 			case 5:
-				m.ChangeAIState(new ShootState());
+				monster.ChangeAIState(new ShootState());
 			break;
 				
 			case 6:
-				m.ChangeAIState(new SetPositionStateFacingPlayer());
+				monster.ChangeAIState(new SetPositionStateFacingPlayer());
 			break;
 				
 			case 7:
-				m.ChangeAIState(new PatrolStateFacingPlayer());
+				monster.ChangeAIState(new PatrolStateFacingPlayer());
 			break;
 			}
 		}
 		
 		private IEnumerator RethinkAI()
 		{
-			while(parent.gameObject.activeSelf && m.aiState == this)
+			while(parent.gameObject.activeSelf && monster.aiState == this)
 			{
 				// Routine picks are 0 to 4, so they never trigger a state change.
 				move = UnityEngine.Random.Range(0,5);
@@ -100,14 +100,14 @@ namespace aswangapocalypse{
 			{
 				yield return new WaitForSeconds(UnityEngine.Random.Range(10, 20) );
 				// A state that has been replaced meanwhile stops here.
-				if (m.aiState != this) yield break;
+				if (monster.aiState != this) yield break;
 				// Range(0,2) gives 0 or 1, but only 0 has a case, so half the passes change
 				// nothing.
 				int whoseTurn = UnityEngine.Random.Range(0,2);
 				switch(whoseTurn)
 				{
 				case 0:
-					m.ChangeAIState(new ShootState());
+					monster.ChangeAIState(new ShootState());
 					break;
 				
 				}

@@ -12,7 +12,7 @@ public class RunStateFacingPlayer : IAIState
 {
     private Transform player;
     private Transform parent;
-    private MonsterView m;
+    private MonsterView monster;
     int move;    
 
     private bool whileNotReady = true;
@@ -23,8 +23,8 @@ public class RunStateFacingPlayer : IAIState
         Debug.Log("ENTER RUN STATE: " + p.name);
 		
         parent = p;
-		m = p.GetComponent<MonsterView>();
-		m.enumState = AISTATE.RUN;
+		monster = p.GetComponent<MonsterView>();
+		monster.enumState = AISTATE.RUN;
 		player = target;
         // Both coroutines run on the enemy's own MonoBehaviour; they end once this state is
         // replaced or the object is deactivated.
@@ -45,7 +45,7 @@ public class RunStateFacingPlayer : IAIState
         if (whileNotReady) return;
         // While player-bound, the move is rerolled every frame over 0 to 7, so the state-change
         // cases 5 to 7 can fire almost at once.
-        if (m.GetShipComponent().IsBoundPlayer()) {
+        if (monster.GetShipComponent().IsBoundPlayer()) {
             move = Random.Range(0, 8);
         }
 
@@ -58,47 +58,47 @@ public class RunStateFacingPlayer : IAIState
             
         // Rotates the up axis toward the player; copying x and y back from the current rotation
         // keeps the turn mostly about the z axis.
-        qrot = Quaternion.FromToRotation(m.transform.up, player.transform.position - m.transform.position) * m.transform.rotation;
+        qrot = Quaternion.FromToRotation(monster.transform.up, player.transform.position - monster.transform.position) * monster.transform.rotation;
         
-        qrot.x = m.transform.rotation.x;
-        qrot.y = m.transform.rotation.y;
-        m.transform.rotation = qrot;
+        qrot.x = monster.transform.rotation.x;
+        qrot.y = monster.transform.rotation.y;
+        monster.transform.rotation = qrot;
 
         switch (move)
 		{
 			case 0:
-                m.GetShipComponent().MoveLeft();
+                monster.GetShipComponent().MoveLeft();
 				break;
 			case 1:
-                m.GetShipComponent().MoveRight();
+                monster.GetShipComponent().MoveRight();
 				break;
 			case 2:
 
-                m.GetShipComponent().MoveUp();
+                monster.GetShipComponent().MoveUp();
 				break;
 			case 3:
 
-                m.GetShipComponent().MoveDown();
+                monster.GetShipComponent().MoveDown();
 				break;
 			case 4:
-                m.GetShipComponent().StopAtLocation();
+                monster.GetShipComponent().StopAtLocation();
                 break;
 			case 5:
 
-                    m.ChangeAIState(new ShootState());
+                    monster.ChangeAIState(new ShootState());
                 break;
 			case 6:
 
-                    m.ChangeAIState(new SetPositionStateFacingPlayer());
+                    monster.ChangeAIState(new SetPositionStateFacingPlayer());
 				break;
 			case 7:
-					m.ChangeAIState(new PatrolStateFacingPlayer());
+					monster.ChangeAIState(new PatrolStateFacingPlayer());
 				break;
 		}
 	}
 
 	IEnumerator RethinkAI() {
-		while(parent.gameObject.activeSelf && m.aiState == this) {
+		while(parent.gameObject.activeSelf && monster.aiState == this) {
 			// Range 0 to 5 excludes 5, so this reroll only picks plain movement or stopping, never
 			// a state change.
 			move = Random.Range(0, 5);
@@ -110,13 +110,13 @@ public class RunStateFacingPlayer : IAIState
 		while(parent.gameObject.activeSelf) {
                 // Integer overload, so the wait is a whole 10 to 19 seconds.
                 yield return new WaitForSeconds(Random.Range(10, 20));
-			if (m.aiState != this) yield break;
+			if (monster.aiState != this) yield break;
 		
 			var whoseTurn = Random.Range(0, 2);
 
 			switch(whoseTurn) {
 				case 0:
-						m.ChangeAIState(new ShootState());
+						monster.ChangeAIState(new ShootState());
 					break;
 				case 1:
 					break;	

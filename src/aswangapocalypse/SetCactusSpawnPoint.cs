@@ -11,7 +11,7 @@ public class SetCactusSpawnPoint : IAIState
 {
     Transform player;
     Transform parent;
-    MonsterView m;
+    MonsterView monster;
     Ship myShip;
     int move;    
 
@@ -26,13 +26,13 @@ public class SetCactusSpawnPoint : IAIState
     {
         Debug.Log("ENTER SETPOSITION STATE: " + p.name);
         parent = p;
-        m = p.GetComponent<MonsterView>();
+        monster = p.GetComponent<MonsterView>();
         myShip = p.GetComponent<Ship>();
-        m.enumState = AISTATE.RUN;
+        monster.enumState = AISTATE.RUN;
         player = target;
         whileNotReady = false;
-        m.GetComponent<MonoBehaviour>().StartCoroutine(RandomShoot());
-        m.GetComponent<MonoBehaviour>().StartCoroutine(SetPlaceSafe());
+        monster.GetComponent<MonoBehaviour>().StartCoroutine(RandomShoot());
+        monster.GetComponent<MonoBehaviour>().StartCoroutine(SetPlaceSafe());
     }
 
     IEnumerator SetPlaceSafe() {
@@ -40,20 +40,20 @@ public class SetCactusSpawnPoint : IAIState
         while (lifetime < 3) {
             // The direction enum value indexes cactusSpawn, so that array needs one entry per
             // direction in enum order.
-            m.transform.localPosition = m.cactusSpawn[(int)m.cactusDirection];
+            monster.transform.localPosition = monster.cactusSpawn[(int)monster.cactusDirection];
 
-            switch (m.cactusDirection) {
+            switch (monster.cactusDirection) {
                 case CACTUS_DIRECTION.LEFT:
-                    m.transform.localRotation = Quaternion.Euler(new Vector3(0,0,90));
+                    monster.transform.localRotation = Quaternion.Euler(new Vector3(0,0,90));
                     break;
                 case CACTUS_DIRECTION.RIGHT:
-                    m.transform.localRotation = Quaternion.Euler(new Vector3(0,0,-90));
+                    monster.transform.localRotation = Quaternion.Euler(new Vector3(0,0,-90));
                     break;
                 case CACTUS_DIRECTION.UP:
-                    m.transform.localRotation = Quaternion.Euler(new Vector3(0,0,180));
+                    monster.transform.localRotation = Quaternion.Euler(new Vector3(0,0,180));
                     break;
                 case CACTUS_DIRECTION.DOWN:
-                    m.transform.localRotation = Quaternion.Euler(new Vector3(0,0,0));
+                    monster.transform.localRotation = Quaternion.Euler(new Vector3(0,0,0));
                     break;
             }
             // The position and rotation are set again every frame for three seconds, overriding
@@ -87,7 +87,7 @@ public class SetCactusSpawnPoint : IAIState
         // long as the enemy lives.
         while (!shootOnce) {
             if (Random.Range(0,100) > 50) {
-                 m.ShootBullet();
+                 monster.ShootBullet();
             }
             
              yield return new WaitForSeconds(Random.Range(1f,3f));

@@ -11,7 +11,7 @@ public class SetPositionState : IAIState
 {
     Transform player;
     Transform parent;
-    MonsterView m;
+    MonsterView monster;
     Ship myShip;
     int move;    
 
@@ -22,12 +22,12 @@ public class SetPositionState : IAIState
     public void OnEnterAI(Transform p, Transform target)
     {
         parent = p;
-        m = p.GetComponent<MonsterView>();
+        monster = p.GetComponent<MonsterView>();
         myShip = p.GetComponent<Ship>();
-        m.enumState = AISTATE.RUN;
+        monster.enumState = AISTATE.RUN;
         player = target;
         whileNotReady = false;
-        m.GetComponent<MonoBehaviour>().StartCoroutine(RandomShoot());
+        monster.GetComponent<MonoBehaviour>().StartCoroutine(RandomShoot());
     }
 
 
@@ -56,24 +56,24 @@ public class SetPositionState : IAIState
 		if(Vector3.Distance(parent.localPosition, targetPos) > 40f) {
 			parent.localPosition = Vector3.MoveTowards(parent.localPosition, targetPos, myShip.speed * 50f * Time.deltaTime);
 		} else {
-            m.ActivatePlayerBound();
+            monster.ActivatePlayerBound();
 			// Monster types with no case here stay in this state and call ActivatePlayerBound
 			// every frame.
-			switch(m.monsterType) {
+			switch(monster.monsterType) {
 				case MONSTER_TYPE.ROAMING_SHOOT:
-					m.ChangeAIState(new PatrolState());
+					monster.ChangeAIState(new PatrolState());
 					break;
 				case MONSTER_TYPE.CACTUS:
-					m.ChangeAIState(new PatrolState());
+					monster.ChangeAIState(new PatrolState());
 					break;
 				case MONSTER_TYPE.STEADY_SHOOT:
-					m.ChangeAIState(new StayShootState());
+					monster.ChangeAIState(new StayShootState());
 					break;
 				case MONSTER_TYPE.SPREAD_SHOOT:
-					m.ChangeAIState(new StayShootSpread());
+					monster.ChangeAIState(new StayShootSpread());
 					break;
 				case MONSTER_TYPE.LASER_SHOOT:
-					m.ChangeAIState(new StayShootLaser());
+					monster.ChangeAIState(new StayShootLaser());
 					break;
 			}
 		}

@@ -11,7 +11,7 @@ public class SetPositionStateFacingPlayer : IAIState
 {
     Transform player;
     Transform parent;
-    MonsterView m;
+    MonsterView monster;
     Ship myShip;
     int move;    
 
@@ -26,12 +26,12 @@ public class SetPositionStateFacingPlayer : IAIState
     {
         Debug.Log("ENTER SETPOSITION STATE: " + p.name);
         parent = p;
-        m = p.GetComponent<MonsterView>();
+        monster = p.GetComponent<MonsterView>();
         myShip = p.GetComponent<Ship>();
-        m.enumState = AISTATE.RUN;
+        monster.enumState = AISTATE.RUN;
         player = target;
         whileNotReady = false;
-        m.GetComponent<MonoBehaviour>().StartCoroutine(RandomShoot());
+        monster.GetComponent<MonoBehaviour>().StartCoroutine(RandomShoot());
     }
 
 
@@ -65,36 +65,36 @@ public class SetPositionStateFacingPlayer : IAIState
         }
             
         // Facing is applied before the arrival check, so the enemy turns on every frame it moves.
-        qrot = Quaternion.FromToRotation(m.transform.up, player.transform.position - m.transform.position) * m.transform.rotation;
+        qrot = Quaternion.FromToRotation(monster.transform.up, player.transform.position - monster.transform.position) * monster.transform.rotation;
         
-        qrot.x = m.transform.rotation.x;
-        qrot.y = m.transform.rotation.y;
-        m.transform.rotation = qrot;
+        qrot.x = monster.transform.rotation.x;
+        qrot.y = monster.transform.rotation.y;
+        monster.transform.rotation = qrot;
 
         
 		if(Vector3.Distance(parent.localPosition, targetPos) > 40f) {
 			parent.localPosition = Vector3.MoveTowards(parent.localPosition, targetPos, myShip.speed * 50f * Time.deltaTime);
 		} else {
-			m.ActivatePlayerBound();
+			monster.ActivatePlayerBound();
 			// CACTUS, ROAMING_SHOOT and STEADY_SHOOT all end in the same facing stay-shoot state.
-			switch(m.monsterType) {
+			switch(monster.monsterType) {
 				case MONSTER_TYPE.CACTUS:
-					m.ChangeAIState(new StayShootStateFacingPlayer());
+					monster.ChangeAIState(new StayShootStateFacingPlayer());
 					break;
 				case MONSTER_TYPE.ROAMING_SHOOT:
-					m.ChangeAIState(new StayShootStateFacingPlayer());
+					monster.ChangeAIState(new StayShootStateFacingPlayer());
 					break;
 				case MONSTER_TYPE.STEADY_SHOOT:
-					m.ChangeAIState(new StayShootStateFacingPlayer());
+					monster.ChangeAIState(new StayShootStateFacingPlayer());
 					break;
 				case MONSTER_TYPE.SPREAD_SHOOT:
-					m.ChangeAIState(new StayShootSpread());
+					monster.ChangeAIState(new StayShootSpread());
 					break;
 				case MONSTER_TYPE.RICHARD:
-					m.ChangeAIState(new StayShootSpread());
+					monster.ChangeAIState(new StayShootSpread());
 					break;
 				case MONSTER_TYPE.LASER_SHOOT:
-					m.ChangeAIState(new StayShootLaser());
+					monster.ChangeAIState(new StayShootLaser());
 					break;
 			}
 		}

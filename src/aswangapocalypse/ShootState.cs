@@ -8,7 +8,7 @@ namespace aswangapocalypse {
 public class ShootState : IAIState
 {
     Transform parent;
-    MonsterView m;
+    MonsterView monster;
     bool whileNotReady = true;
 
     public ShootState() {
@@ -25,8 +25,8 @@ public class ShootState : IAIState
 	{
         Debug.Log("ENTER SHOOT STATE: " + p.name);
         parent = p;
-		m = p.GetComponent<MonsterView>();
-		m.enumState = AISTATE.SHOOT;
+		monster = p.GetComponent<MonsterView>();
+		monster.enumState = AISTATE.SHOOT;
         whileNotReady = false;
         
 	}
@@ -45,9 +45,9 @@ public class ShootState : IAIState
         // Setting the flag first blocks a second shot if ExecuteAI runs again before the state
         // change takes effect.
         whileNotReady = true;
-        m.ShootBullet();
+        monster.ShootBullet();
         Debug.Log("D");
-        m.ChangeAIState(new RunStateFacingPlayer());
+        monster.ChangeAIState(new RunStateFacingPlayer());
 	}
 
 }//END CLASS NAME

@@ -11,7 +11,7 @@ public class StayShootLaser : IAIState
 {
     Transform player;
     Transform parent;
-    MonsterView m;
+    MonsterView monster;
     Ship myShip;
     bool wait, waitToRotate;
 
@@ -27,9 +27,9 @@ public class StayShootLaser : IAIState
     {
         Debug.Log("ENTER STAYSHOOT SPREAD STATE: " + p.name);
         parent = p;
-        m = p.GetComponent<MonsterView>();
+        monster = p.GetComponent<MonsterView>();
         myShip = p.GetComponent<Ship>();
-        m.enumState = AISTATE.RUN;
+        monster.enumState = AISTATE.RUN;
         player = target;
         whileNotReady = false;
     }
@@ -48,18 +48,18 @@ public class StayShootLaser : IAIState
             
         // Unlike the other states, player is not checked for null here, so the target passed in on
         // entry must exist.
-        qrot = Quaternion.FromToRotation(m.transform.up, player.transform.position - m.transform.position) * m.transform.rotation;
+        qrot = Quaternion.FromToRotation(monster.transform.up, player.transform.position - monster.transform.position) * monster.transform.rotation;
         
-        qrot.x = m.transform.rotation.x;
-        qrot.y = m.transform.rotation.y;
-        m.transform.rotation = qrot;
+        qrot.x = monster.transform.rotation.x;
+        qrot.y = monster.transform.rotation.y;
+        monster.transform.rotation = qrot;
 
         if (wait) return;
-        if (m.enumState == AISTATE.DEAD) return;
+        if (monster.enumState == AISTATE.DEAD) return;
         Debug.Log ("SHOOTING SPREAD BULLET");
         // The laser is set up before the shot is fired.
         myShip.InitializeLaser();
-        m.ShootBullet();
+        monster.ShootBullet();
         waitToRotate = true;
         wait = true;
 

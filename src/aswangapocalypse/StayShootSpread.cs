@@ -10,7 +10,7 @@ public class StayShootSpread : IAIState
 {
     Transform player;
     Transform parent;
-    MonsterView m;
+    MonsterView monster;
     bool wait;
 
     bool whileNotReady = true;
@@ -25,8 +25,8 @@ public class StayShootSpread : IAIState
     {
         Debug.Log("ENTER STAYSHOOT SPREAD STATE: " + p.name);
         parent = p;
-        m = p.GetComponent<MonsterView>();
-        m.enumState = AISTATE.RUN;
+        monster = p.GetComponent<MonsterView>();
+        monster.enumState = AISTATE.RUN;
         player = target;
         whileNotReady = false;
     }
@@ -47,17 +47,17 @@ public class StayShootSpread : IAIState
             return;
         }
             
-        qrot = Quaternion.FromToRotation(m.transform.up, player.transform.position - m.transform.position) * m.transform.rotation;
+        qrot = Quaternion.FromToRotation(monster.transform.up, player.transform.position - monster.transform.position) * monster.transform.rotation;
         
-        qrot.x = m.transform.rotation.x;
-        qrot.y = m.transform.rotation.y;
-        m.transform.rotation = qrot;
+        qrot.x = monster.transform.rotation.x;
+        qrot.y = monster.transform.rotation.y;
+        monster.transform.rotation = qrot;
 
         if (wait) return;
         // A dead enemy keeps turning but stops firing.
-        if (m.enumState == AISTATE.DEAD) return;
+        if (monster.enumState == AISTATE.DEAD) return;
         Debug.Log ("SHOOTING SPREAD BULLET");
-        m.ShootBullet();
+        monster.ShootBullet();
         wait = true;
 
         parent.GetComponent<MonoBehaviour>().StartCoroutine(BulletCoolDown());

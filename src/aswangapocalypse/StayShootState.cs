@@ -9,7 +9,7 @@ namespace aswangapocalypse {
 public class StayShootState : IAIState
 {
     Transform parent;
-    MonsterView m;
+    MonsterView monster;
     Ship myShip;
     bool wait;
 
@@ -23,9 +23,9 @@ public class StayShootState : IAIState
     {
         Debug.Log("ENTER STAYSHOOT STATE: " + p.name);
         parent = p;
-        m = p.GetComponent<MonsterView>();
+        monster = p.GetComponent<MonsterView>();
         myShip = p.GetComponent<Ship>();
-        m.enumState = AISTATE.RUN;
+        monster.enumState = AISTATE.RUN;
         whileNotReady = false;
     }
 
@@ -40,9 +40,9 @@ public class StayShootState : IAIState
         if (whileNotReady) return;
 
         if (wait) return;
-        if (m.enumState == AISTATE.DEAD) return;
+        if (monster.enumState == AISTATE.DEAD) return;
 
-        m.ShootBullet();
+        monster.ShootBullet();
         // The flag is set before the coroutine starts, so only one cooldown runs at a time and one
         // shot is fired per cycle.
         wait = true;
