@@ -80,7 +80,7 @@ namespace aswangapocalypse
                 }
                 if (achievementManager.GetAchievementDataByIndex(x).isDone)
                 {
-                    GameObject go = (GameObject)Instantiate(achievementGO);
+                    GameObject go = Instantiate(achievementGO);
                     go.transform.parent = parentGrid.transform;
                     go.transform.localScale = Vector3.one;
                     go.GetComponent<AchievementItemUI>().SetInfo(achievementManager.GetAchievementDataByIndex(x), x);
@@ -95,7 +95,7 @@ namespace aswangapocalypse
                 }
                 if (!achievementManager.GetAchievementDataByIndex(x).isDone)
                 {
-                    GameObject go = (GameObject)Instantiate(achievementGO);
+                    GameObject go = Instantiate(achievementGO);
                     go.transform.parent = parentGrid.transform;
                     go.transform.localScale = Vector3.one;
                     go.GetComponent<AchievementItemUI>().SetInfo(achievementManager.GetAchievementDataByIndex(x), x);
