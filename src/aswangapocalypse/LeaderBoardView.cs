@@ -137,7 +137,7 @@ namespace aswangapocalypse
 						continue;
 					}
 
-					GameObject leaderBoardItem = Instantiate (leaderBoardGO) as GameObject;
+					GameObject leaderBoardItem = Instantiate (leaderBoardGO);
 
 					parentGrid.AddChild(leaderBoardItem.transform);
 
@@ -339,7 +339,7 @@ namespace aswangapocalypse
 					continue;
 				}
 
-				GameObject leaderBoardItem = Instantiate (leaderBoardGO) as GameObject;
+				GameObject leaderBoardItem = Instantiate (leaderBoardGO);
 
 				parentGrid.AddChild(leaderBoardItem.transform);
 

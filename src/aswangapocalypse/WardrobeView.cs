@@ -68,7 +68,7 @@ namespace aswangapocalypse {
 			
 			for( int i = 0; i < wardrobeManager.totalCount ; i++ ) {
 				if( wardrobeManager.GetAquiredStatusByIndex(i) == 2) {
-					GameObject go = GameObject.Instantiate(wardrobeGO) as GameObject;
+					GameObject go = GameObject.Instantiate(wardrobeGO);
 					parentGrid.AddChild(go.transform);
 					go.transform.localScale = Vector3.one;
 					go.GetComponent<WardrobeItemUI>().SetInfo(	
@@ -88,7 +88,7 @@ namespace aswangapocalypse {
 			}
 			for( int i = 0; i < wardrobeManager.totalCount ; i++ ) {
 				if( wardrobeManager.GetAquiredStatusByIndex(i) == 1) {
-					GameObject go = GameObject.Instantiate(wardrobeGO) as GameObject;
+					GameObject go = GameObject.Instantiate(wardrobeGO);
 					parentGrid.AddChild(go.transform);
 					go.transform.localScale = Vector3.one;
 					go.GetComponent<WardrobeItemUI>().SetInfo(
@@ -109,7 +109,7 @@ namespace aswangapocalypse {
 			for(int i = 0; i < wardrobeManager.totalCount ; i++ ) {
 				
 				if( wardrobeManager.GetAquiredStatusByIndex(i) == 0) {
-					GameObject go = GameObject.Instantiate(wardrobeGO) as GameObject;
+					GameObject go = GameObject.Instantiate(wardrobeGO);
 					parentGrid.AddChild(go.transform);
 					go.transform.localScale = Vector3.one;
 				go.GetComponent<WardrobeItemUI>().SetInfo(	
