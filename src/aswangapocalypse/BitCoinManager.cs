@@ -69,8 +69,8 @@ namespace aswangapocalypse
 		public static event Action OnFailSaveScore;
 		public static event Action OnFinishSavingBitCointWallet;
 		public static event Action OnSuccessGettingPlayerData;
-		public static event Action OnFinishUpdatingPLayerInfo;
-		public static event Action OnFailUpdatingPLayerInfo;
+		public static event Action OnFinishUpdatingPlayerInfo;
+		public static event Action OnFailUpdatingPlayerInfo;
 		public static event Action OnGiveDailyLogin;
 		public static event Action OnGetFBIngame;
 		public static event Action OnSuccessGettingNewPlayerFromFB;
@@ -202,19 +202,19 @@ namespace aswangapocalypse
 			}, onFail);
 		}
 
-		/// <summary>Saves the player record from the prefs; notify raises OnFinishUpdatingPLayerInfo or OnFailUpdatingPLayerInfo.</summary>
+		/// <summary>Saves the player record from the prefs; notify raises OnFinishUpdatingPlayerInfo or OnFailUpdatingPlayerInfo.</summary>
 		public void UpdatePlayer(bool notify)
 		{
 			SavePlayerRecord(delegate {
 				if (notify)
 				{
-					Raise(OnFinishUpdatingPLayerInfo);
+					Raise(OnFinishUpdatingPlayerInfo);
 				}
 			}, delegate(object data) {
 				Debug.Log("player not updated: " + data);
 				if (notify)
 				{
-					Raise(OnFailUpdatingPLayerInfo);
+					Raise(OnFailUpdatingPlayerInfo);
 				}
 			});
 		}
@@ -251,7 +251,7 @@ namespace aswangapocalypse
 		{
 			H onFail = delegate(object data) {
 				Debug.Log("facebook account not linked: " + data);
-				Raise(OnFailUpdatingPLayerInfo);
+				Raise(OnFailUpdatingPlayerInfo);
 			};
 			Find(LANRITORApp42PluginConfig.LPPlayerCollection, "fbid", fbid, delegate(Storage found) {
 				if (found != null)

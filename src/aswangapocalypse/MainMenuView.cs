@@ -282,8 +282,8 @@ public class MainMenuView : View {
 		BitCoinManager.OnFailLeaderBoardFetch += OnFailLeaderBoard;
 		UnibillManager.Instance.onSuccessPurchase += OnSuccessBuying;
 		BitCoinManager.OnSuccessGettingPlayerData += OnLoadFBNewAccount;
-		BitCoinManager.OnFinishUpdatingPLayerInfo += OnSuccessUpdatePlayer;
-		BitCoinManager.OnFailUpdatingPLayerInfo += OnFailUpdatePlayer;
+		BitCoinManager.OnFinishUpdatingPlayerInfo += OnSuccessUpdatePlayer;
+		BitCoinManager.OnFailUpdatingPlayerInfo += OnFailUpdatePlayer;
 		FBManager.OnCancelFBLogin += OnCancelFBLogin;
 		BitCoinManager.OnVersionCheckFail += OnVersionFail;
 		BitCoinManager.OnServerMessageAvailable += OnServerMessageAvailable;
@@ -369,8 +369,8 @@ public class MainMenuView : View {
 		BitCoinManager.OnFailLeaderBoardFetch -= OnFailLeaderBoard;
 		UnibillManager.Instance.onSuccessPurchase -= OnSuccessBuying;
 		BitCoinManager.OnSuccessGettingPlayerData -= OnLoadFBNewAccount;
-		BitCoinManager.OnFinishUpdatingPLayerInfo -= OnSuccessUpdatePlayer;
-		BitCoinManager.OnFailUpdatingPLayerInfo -= OnFailUpdatePlayer;
+		BitCoinManager.OnFinishUpdatingPlayerInfo -= OnSuccessUpdatePlayer;
+		BitCoinManager.OnFailUpdatingPlayerInfo -= OnFailUpdatePlayer;
 		FBManager.OnCancelFBLogin -= OnCancelFBLogin;
 		BitCoinManager.OnVersionCheckFail -= OnVersionFail;
 		BitCoinManager.OnServerMessageAvailable -= OnServerMessageAvailable;
