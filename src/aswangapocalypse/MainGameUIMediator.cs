@@ -71,7 +71,7 @@ namespace aswangapocalypse
             gameOverSignal.AddListener(OnGameOver);
             finalGameOverSignal.AddListener(OnFinalGameOver);
             ressurect.AddListener(OnContinueGame);
-            showContinue.AddListener(OnShowCOntinueMessage);
+            showContinue.AddListener(OnShowContinueMessage);
             view.Init();
         }
 
@@ -92,7 +92,7 @@ namespace aswangapocalypse
             gameOverSignal.RemoveListener(OnGameOver);
             finalGameOverSignal.RemoveListener(OnFinalGameOver);
             ressurect.RemoveListener(OnContinueGame);
-            showContinue.RemoveListener(OnShowCOntinueMessage);
+            showContinue.RemoveListener(OnShowContinueMessage);
         }
 
         void OnUpdateGameData()
@@ -153,7 +153,7 @@ namespace aswangapocalypse
             view.OnPause(true);
 		}
 
-        void OnShowCOntinueMessage()
+        void OnShowContinueMessage()
         {
             view.HideJoystck();
             view.OnPause(true);
